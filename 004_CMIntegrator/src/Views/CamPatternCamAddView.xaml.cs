@@ -1,0 +1,16 @@
+using System.Windows;
+
+namespace CMIntegrator.Views
+{
+    /// <summary>
+    /// CamPatternCamAddView.xaml の相互作用ロジック
+    /// </summary>
+    public partial class CamPatternCamAddView : Window
+    {
+        public CamPatternCamAddView()
+        {
+            InitializeComponent();
+        }
+    }
+
+}
