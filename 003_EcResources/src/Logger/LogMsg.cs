@@ -1,0 +1,10 @@
+namespace EcResources.Logger
+{
+	/**
+	 * Messages that are logged.
+	 */
+	public enum LogMsg
+	{
+		EErrLangManInvalidLanguages
+	}
+}
