@@ -104,7 +104,7 @@ namespace EcResources.Language
                 try
                 {
                     XmlDocument doc = new XmlDocument();
-                    doc.Load(filename);
+                    using (Stream stream = File.OpenRead(filename)) doc.Load(stream);
                     foreach (XmlElement item in doc.GetElementsByTagName("text"))
                     {
                         int id = int.Parse(item.GetAttribute("id"));

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Linq;
+using EcResources;
+using Xunit;
+
+namespace Tests.EcResources
+{
+    /// <summary>
+    /// The CoE object dictionary as the unit uploads it, and its XML export/import.
+    /// </summary>
+    public class ObjectDictionaryListTests
+    {
+        /// <summary>
+        /// One uploaded entry: big-endian words; the name and the value stand with their last word first.
+        /// </summary>
+        private static byte[] Entry(ushort p_index, ushort p_subIndex, ushort p_attribute, ushort p_type, ushort p_bits, string p_name, params ushort[] p_values)
+        {
+            byte[] name = System.Text.Encoding.ASCII.GetBytes(p_name);
+            if (name.Length % 2 > 0) Array.Resize(ref name, name.Length + 1);
+            ushort[] head = { (ushort)(6 + name.Length / 2 + p_values.Length), p_index, p_subIndex, p_attribute, p_type, p_bits, (ushort)p_name.Length };
+            return EcFuncs.convWordArrayToByteArray(head, false)
+                .Concat(EcFuncs.convByteOrderToWordOrder(name.Reverse().ToArray()))
+                .Concat(EcFuncs.convWordArrayToByteArray(p_values.Reverse().ToArray(), false)).ToArray();
+        }
+
+        [Fact]
+        public void UploadedEntriesAreParsedWithNameValueAndAccessFlags()
+        {
+            byte[] data = Entry(0x6040, 0, 0x0097, (ushort)ObjectDictionaryList.ENUM_EC_TYPE.UNSIGNED16, 16, "Controlword", 0x000F)
+                .Concat(Entry(0x607A, 0, 0x0001, (ushort)ObjectDictionaryList.ENUM_EC_TYPE.INTEGER32, 32, "Target", 0xFFFF, 0xFC18)).ToArray();
+
+            ObjectDictionaryList list = new ObjectDictionaryList(data);
+
+            var control = list[0x6040, 0];
+            Assert.Equal("Controlword", control.name);
+            Assert.Equal((ushort)0x000F, control.settingValue);
+            Assert.Equal("RX -- ( RW RO RO )", control.flagsAsString);
+            Assert.Contains(ObjectDictionaryList.ECoeOdFlags.ERxPdoMapping, control.flags);
+            Assert.Contains(ObjectDictionaryList.ECoeOdFlags.EPreOpAccessWrite, control.flags);
+            Assert.Equal(-1000, list[0x607A, 0].settingValue);
+            Assert.Equal(ObjectDictionaryList.ENUM_EC_TYPE.NULL, list[0x1000, 0].ecType);
+        }
+
+        [Fact]
+        public void XmlExportImportKeepsTheObjects()
+        {
+            byte[] data = Entry(0x6060, 0, 0x003F, (ushort)ObjectDictionaryList.ENUM_EC_TYPE.INTEGER8, 8, "Modes of operation", 0x0008);
+            ObjectDictionaryList list = new ObjectDictionaryList(data);
+            string path = Path.Combine(Path.GetTempPath(), "od" + Guid.NewGuid().ToString("N") + ".xml");
+
+            try
+            {
+                Assert.True(ObjectDictionaryList.xmlExport(list, path));
+                ObjectDictionaryList read;
+                Assert.True(ObjectDictionaryList.xmlImport(path, out read));
+
+                Assert.Equal("Modes of operation", read[0x6060, 0].name);
+                Assert.Equal((sbyte)8, read[0x6060, 0].settingValue);
+                Assert.Equal(typeof(sbyte), read[0x6060, 0].logicType);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+
+            ObjectDictionaryList none;
+            Assert.False(ObjectDictionaryList.xmlImport(path, out none));
+        }
+    }
+}
