@@ -9,13 +9,6 @@ using System.Management;
 using System.Windows.Forms;
 using Microsoft.Win32;
 
-using Livet;
-using Livet.Commands;
-using Livet.EventListeners;
-using Livet.Services;
-using Livet.Messaging;
-using Livet.Messaging.IO;
-using Livet.Messaging.Windows;
 
 using Infragistics.DocumentModel;
 using Infragistics.Windows;

@@ -1,7 +1,6 @@
 #region using
 
 
-using Livet;
 
 #endregion using
 

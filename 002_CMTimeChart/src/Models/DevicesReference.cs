@@ -4,12 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 using Livet;
-using Livet.Commands;
-using Livet.Messaging;
-using Livet.Messaging.IO;
-using Livet.Messaging.Windows;
-using Livet.Behaviors.Messaging;
-using Livet.Behaviors.Messaging.Windows;
 using CMTimeChart.ViewModels;
 
 namespace CMTimeChart.Models

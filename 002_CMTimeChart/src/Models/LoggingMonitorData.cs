@@ -2,8 +2,6 @@
 
 
 using Livet;
-using Livet.Commands;
-using Livet.Messaging;
 using CMTimeChart.Common;
 
 using CMTimeChart.Properties;

@@ -1,8 +1,4 @@
 using Livet;
-using Livet.Messaging;
-using Livet.Messaging.IO;
-using Livet.EventListeners;
-using Livet.Messaging.Windows;
 
 using CMTimeChart.Common;
 

@@ -6,11 +6,7 @@ using System.Linq;
 
 using CMTimeChart.Models;
 
-using Livet;
 using Livet.Commands;
-using Livet.EventListeners;
-using Livet.Messaging;
-using Livet.Messaging.IO;
 
 using Widen.WPF.Debug;
 using CMTimeChart.Common;

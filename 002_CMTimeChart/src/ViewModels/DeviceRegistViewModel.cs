@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
 using CMTimeChart.Models;
-using Livet;
-using Livet.Messaging;
 using System.Windows;
 using System.Windows.Threading;
 using System.Windows.Media;

@@ -2,8 +2,6 @@ using System.Windows;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 
-using Livet;
-using Livet.Commands;
 
 using CMTimeChart.Common;
 using CMTimeChart.Models;

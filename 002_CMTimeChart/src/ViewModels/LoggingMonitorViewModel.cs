@@ -5,7 +5,6 @@ using System;
 using CMTimeChart.Common;
 using CMTimeChart.Common.WrapMewtocolDLL;
 using CMTimeChart.Models;
-using Livet.Commands;
 
 using TimeChartComponent;
 

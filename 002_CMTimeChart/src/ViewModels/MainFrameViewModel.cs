@@ -6,12 +6,7 @@ using System.Windows.Threading;
 using System.Windows.Input;
 using System.Windows.Interop;
 
-using Livet;
 using Livet.Commands;
-using Livet.Messaging;
-using Livet.Messaging.IO;
-using Livet.EventListeners;
-using Livet.Messaging.Windows;
 
 
 using Microsoft.Win32;

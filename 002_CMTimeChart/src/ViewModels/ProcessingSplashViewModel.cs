@@ -1,8 +1,4 @@
-using Livet;
 using Livet.Commands;
-using Livet.EventListeners;
-using Livet.Messaging;
-using Livet.Messaging.IO;
 using Livet.Messaging.Windows;
 using System;
 using System.ComponentModel;

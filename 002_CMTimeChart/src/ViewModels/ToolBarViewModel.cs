@@ -1,11 +1,6 @@
 using CMTimeChart.Models;
 using CMTimeChart.Commons;
 
-using Livet;
-using Livet.EventListeners;
-using Livet.Commands;
-using Livet.Messaging;
-using Livet.Messaging.Windows;
 using System.IO;
 
 

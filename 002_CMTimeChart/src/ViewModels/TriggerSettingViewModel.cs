@@ -1,10 +1,6 @@
 using System;
 using System.Windows.Input;
-using Livet;
 using Livet.Commands;
-using Livet.Messaging;
-using Livet.Messaging.IO;
-using Livet.Messaging.Windows;
 using System.Collections.Generic;
 using CMTimeChart.Models;
 using System.Linq;

@@ -12,7 +12,6 @@ using CMIntegrator.Common;
 using CMIntegrator.Models;
 using CMIntegrator.Properties;
 using CMIntegrator.Views;
-using Livet;
 using Livet.EventListeners;
 
 using EcViewModel;

@@ -6,7 +6,6 @@ using System.Resources;
 using System.Windows.Forms;
 using System.Windows;
 using MotionStudio;
-using Livet;
 using System.Xml.Serialization;
 using Ec.Encryption;
 using CMIntegrator.ViewModels;

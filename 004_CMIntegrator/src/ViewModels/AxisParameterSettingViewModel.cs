@@ -1,7 +1,6 @@
 using Infragistics.Windows.Controls;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.Editors;
-using Livet.Messaging.IO;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using Livet;
-using Livet.Commands;
-using Livet.Messaging;
 
 using CMIntegrator.Views;
 using CMIntegrator.Models;

@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
 
-using Livet;
-using Livet.Commands;
-using Livet.Messaging;
-using Livet.Messaging.Windows;
 using Livet.EventListeners;
 using CMIntegrator.Models;
 using System.ComponentModel;

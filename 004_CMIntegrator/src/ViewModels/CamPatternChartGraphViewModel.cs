@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 
 using Livet;
-using Livet.Messaging;
 using CMIntegrator.Common;
 using System.ComponentModel.Design;
 

@@ -5,10 +5,7 @@ using System.Windows;
 using CMIntegrator.Common;
 using CMIntegrator.Xml;
 using CMIntegrator.Utils;
-using Livet;
-using Livet.Commands;
 using Livet.Messaging;
-using Livet.Messaging.Windows;
 using CMIntegrator.Properties;
 
 

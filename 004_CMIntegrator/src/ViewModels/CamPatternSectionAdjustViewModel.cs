@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Livet;
 using Livet.Commands;
 using Livet.Messaging;
-using Livet.Messaging.Windows;
 using CMIntegrator.Common;
 using CMIntegrator.Properties;
 using System.Windows;

@@ -5,10 +5,6 @@ using System.Windows.Input;
 using CMIntegrator.Common;
 using CMIntegrator.Xml;
 using CMIntegrator.Utils;
-using Livet;
-using Livet.Commands;
-using Livet.Messaging;
-using Livet.Messaging.Windows;
 using CMIntegrator.Properties;
 using System.Windows.Controls;
 

@@ -6,11 +6,7 @@ using System.Threading;
 
 using System.Windows;
 
-using Livet;
 using Livet.Commands;
-using Livet.Messaging;
-using Livet.Messaging.IO;
-using Livet.EventListeners;
 
 using CMIntegrator.Common;
 using CMIntegrator.Models;

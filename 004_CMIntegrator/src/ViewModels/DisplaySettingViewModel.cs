@@ -2,10 +2,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 
 using Livet;
-using Livet.Commands;
-using Livet.Messaging;
-using Livet.Messaging.IO;
-using Livet.EventListeners;
 
 using CMIntegrator.Common;
 using CMIntegrator.Models;

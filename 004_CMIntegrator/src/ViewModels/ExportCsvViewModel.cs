@@ -3,10 +3,7 @@ using System.IO;
 using CMIntegrator.Common;
 using CMIntegrator.Properties;
 using Livet.Commands;
-using Livet.Messaging;
-using Livet.Messaging.IO;
 using System.Windows;
-using Livet.Messaging.Windows;
 using System.Windows.Forms;
 
 using Resources = CMIntegrator.Properties.Resources;

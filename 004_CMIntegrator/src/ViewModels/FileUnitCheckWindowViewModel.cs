@@ -1,8 +1,3 @@
-using Livet;
-using Livet.Commands;
-using Livet.Messaging;
-using Livet.Messaging.IO;
-using Livet.EventListeners;
 using CMIntegrator.Common;
 using CMIntegrator.Properties;
 

@@ -3,7 +3,6 @@ using CMIntegrator.Models;
 using CMIntegrator.Views;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DockManager;
-using Livet.Messaging;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -19,10 +19,7 @@ using Infragistics.Windows.DockManager;
 using Infragistics.Windows.DockManager.Events;
 using Infragistics.Windows.Editors;
 using Infragistics.Windows.Licensing;
-using Livet;
 using Livet.Commands;
-using Livet.Messaging;
-using Livet.Messaging.IO;
 
 namespace CMIntegrator.ViewModels
 {

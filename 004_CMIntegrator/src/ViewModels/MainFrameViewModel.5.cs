@@ -8,8 +8,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using System.Windows.Controls;
-using Livet.EventListeners;
-using Livet.Messaging;
 using Microsoft.Win32;
 using CMIntegrator.Views;
 using CMIntegrator.Properties;

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Livet;
-using Livet.Messaging;
-using Livet.Commands;
 using CMIntegrator.Common;
 using CMIntegrator.Common.Define;
 using CMIntegrator.Properties;
@@ -13,7 +10,6 @@ using System.Diagnostics;
 using System.Windows;
 using System.Net.Sockets;
 using System.Threading;
-using Livet.Messaging.Windows;
 using System.Windows.Input;
 
 namespace CMIntegrator.ViewModels

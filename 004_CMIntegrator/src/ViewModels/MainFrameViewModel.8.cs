@@ -2,7 +2,6 @@ using System.Windows;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.Editors;
-using Livet.Messaging;
 
 using CMIntegrator.Common;
 using CMIntegrator.Models;

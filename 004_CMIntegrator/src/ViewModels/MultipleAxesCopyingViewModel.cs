@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
-using Livet;
-using Livet.Messaging;
 
 using CMIntegrator.Views;
 using CMIntegrator.Helpers;

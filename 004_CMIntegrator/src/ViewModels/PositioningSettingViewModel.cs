@@ -9,7 +9,6 @@ using CMIntegrator.Properties;
 
 using Infragistics.Windows.DataPresenter;
 
-using Livet.Messaging;
 
 namespace CMIntegrator.ViewModels
 {

@@ -10,12 +10,9 @@ namespace CMIntegrator.ViewModels
     using CMIntegrator.ViewModels;
     using CMIntegrator.Views;
     using Infragistics.Windows.DataPresenter;
-    using Livet;
     using Livet.EventListeners;
-    using Livet.Messaging.Windows;
     using Infragistics.Windows.DataPresenter.Events;
     using System.ComponentModel;
-    using Livet.Messaging;
     #endregion
 
     public class PositioningSettingViewModelList : AxisViewModelBase

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
-using Livet;
 using Livet.Commands;
-using Livet.Messaging;
 using Livet.Messaging.Windows;
 using CMIntegrator.Common;
 using CMIntegrator.Properties;

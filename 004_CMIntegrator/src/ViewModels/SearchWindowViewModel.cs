@@ -7,8 +7,6 @@ namespace CMIntegrator.ViewModels
     using System.Windows;
     using System.Windows.Input;
     using Livet.Commands;
-    using Livet.Messaging;
-    using Livet.Messaging.Windows;
     #endregion
 
     /// <summary>

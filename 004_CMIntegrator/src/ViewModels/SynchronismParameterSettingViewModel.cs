@@ -7,7 +7,6 @@ namespace CMIntegrator.ViewModels
     using CMIntegrator.Models;
     using CMIntegrator.Views;
     using Infragistics.Windows.DataPresenter;
-    using Livet;
 
     /// <summary>
     /// 同期パラメータViewModelクラス

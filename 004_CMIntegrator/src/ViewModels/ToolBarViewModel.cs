@@ -8,11 +8,6 @@ namespace CMIntegrator.ViewModels
     using CMIntegrator.Models;
     using CMIntegrator.Views;
     using Livet;
-    using Livet.Commands;
-    using Livet.EventListeners;
-    using Livet.Messaging;
-    using Livet.Messaging.IO;
-    using Livet.Messaging.Windows;
 
     /// <summary>
     /// ViewModel for ToolBar

@@ -1,5 +1,4 @@
 using System;
-using Livet;
 using Livet.Commands;
 using System.Windows;
 using System.Windows.Input;

@@ -1,11 +1,6 @@
 using System;
 using System.ComponentModel;
-using Livet;
 using Livet.Commands;
-using Livet.EventListeners;
-using Livet.Messaging;
-using Livet.Messaging.IO;
-using Livet.Messaging.Windows;
 using CMIntegrator.Models;
 using CMIntegrator.Common;
 using CMIntegrator.Properties;

@@ -1,12 +1,7 @@
 using System;
 using System.Windows;
 using System.Collections.Generic;
-using Livet;
 using Livet.Commands;
-using Livet.Messaging;
-using Livet.Messaging.IO;
-using Livet.EventListeners;
-using Livet.Messaging.Windows;
 using CMIntegrator.Views;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;

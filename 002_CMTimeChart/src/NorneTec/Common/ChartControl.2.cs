@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Media;
 using Microsoft.Win32;
-using Livet;
 using System.Windows.Interop;
 using System.Windows.Media.TextFormatting;
 using System.Drawing;
