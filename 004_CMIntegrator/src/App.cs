@@ -43,7 +43,7 @@ namespace CMIntegrator
         /// <summary>
         /// ドキュメント
         /// </summary>
-        public static CMDocument Doc;
+        public static Document Doc;
 
         //ECongine DLL通信完情報取得用
         public static ushort[] NodeCmdState = new ushort[64];

@@ -1,6 +1,6 @@
 namespace CMIntegrator.Common
 {
-    using CMIntegrator.Models.AxisParameter;
+    using static CMIntegrator.Models.AxisParameter;
     using CMIntegrator.Properties;
     using EcViewModel;
     using System;

@@ -18,7 +18,7 @@ namespace CMIntegrator.Common
         /// <param name="p_dstPath">書き込み先ディレクトリパス</param>
         /// <param name="p_baseFileName">拡張子を除いた共通のファイル名</param>
         /// <returns>true：成功、false：失敗</returns>
-        static public bool exportCsvPositioning(CMIntegrator.Models.Document p_tgtDoc, string p_dstPath, string p_baseFileName)
+        static public bool exportCsvPositioning(CMIntegrator.Common.Document p_tgtDoc, string p_dstPath, string p_baseFileName)
         {
             bool ret_ = false;
 
@@ -122,7 +122,7 @@ namespace CMIntegrator.Common
         /// <param name="p_dstPath">書き込み先ディレクトリパス</param>
         /// <param name="p_baseFileName">拡張子を除いた共通のファイル名</param>
         /// <returns>true：成功、false：失敗</returns>
-        static public bool exportCsvTorqueLimitSetting(CMIntegrator.Models.Document p_tgtDoc, string p_dstPath, string p_baseFileName)
+        static public bool exportCsvTorqueLimitSetting(CMIntegrator.Common.Document p_tgtDoc, string p_dstPath, string p_baseFileName)
         {
             bool retVal = false;
             string errorWord = string.Empty;
@@ -266,7 +266,7 @@ namespace CMIntegrator.Common
         /// <param name="p_dstPath">書き込み先ディレクトリパス</param>
         /// <param name="p_baseFileName">拡張子を除いた共通のファイル名</param>
         /// <returns>true：成功、false：失敗</returns>
-        static public bool exportCsvCamSettings(CMIntegrator.Models.Document p_tgtDoc, string p_dstPath, string p_baseFileName)
+        static public bool exportCsvCamSettings(CMIntegrator.Common.Document p_tgtDoc, string p_dstPath, string p_baseFileName)
         {
             //共通項目ファイルを出力
             if (exportCsvCamSettingsSubCommonInfo(p_tgtDoc, p_dstPath, p_baseFileName) == false)
@@ -293,7 +293,7 @@ namespace CMIntegrator.Common
         /// <param name="p_dstPath">書き込み先ディレクトリパス</param>
         /// <param name="p_baseFileName">拡張子を除いた共通のファイル名</param>
         /// <returns>true：成功、false：失敗</returns>
-        static public bool exportCsvEtherCATSettings(CMIntegrator.Models.Document p_tgtDoc, string p_dstPath, string p_baseFileName)
+        static public bool exportCsvEtherCATSettings(CMIntegrator.Common.Document p_tgtDoc, string p_dstPath, string p_baseFileName)
         {
             bool ret_ = false;
             string errWSymbolStr_ = string.Empty;
@@ -417,7 +417,7 @@ namespace CMIntegrator.Common
         /// <param name="p_baseFileName">拡張子を除いた共通のファイル名</param>
         /// <param name="p_checkedList">上書き確認した結果（ExistフィールドがTrueだったら上書きが発生する）</param>
         /// <returns></returns>
-        static public bool exportCsvMcCommonSettings_OverWriteCheck(CMIntegrator.Models.Document p_tgtDoc, string p_dstPath, string p_baseFileName, ref List<TCHECK_RESUL_TFILE_EXIST> p_checkedList)
+        static public bool exportCsvMcCommonSettings_OverWriteCheck(CMIntegrator.Common.Document p_tgtDoc, string p_dstPath, string p_baseFileName, ref List<TCHECK_RESUL_TFILE_EXIST> p_checkedList)
         {
             try
             {
@@ -453,7 +453,7 @@ namespace CMIntegrator.Common
         /// <param name="p_baseFileName">拡張子を除いた共通のファイル名</param>
         /// <param name="p_checkedList">上書き確認した結果（ExistフィールドがTrueだったら上書きが発生する）</param>
         /// <returns></returns>
-        static public bool exportCsvAxisParameter_OverWriteCheck(CMIntegrator.Models.Document p_tgtDoc, string p_dstPath, string p_baseFileName, ref List<TCHECK_RESUL_TFILE_EXIST> p_checkedList)
+        static public bool exportCsvAxisParameter_OverWriteCheck(CMIntegrator.Common.Document p_tgtDoc, string p_dstPath, string p_baseFileName, ref List<TCHECK_RESUL_TFILE_EXIST> p_checkedList)
         {
             try
             {
@@ -489,7 +489,7 @@ namespace CMIntegrator.Common
         /// <param name="p_baseFileName">拡張子を除いた共通のファイル名</param>
         /// <param name="p_checkedList">上書き確認した結果（ExistフィールドがTrueだったら上書きが発生する）</param>
         /// <returns></returns>
-        static public bool exportCsvSynchronismParameter_OverWriteCheck(CMIntegrator.Models.Document p_tgtDoc, string p_dstPath, string p_baseFileName, ref List<TCHECK_RESUL_TFILE_EXIST> p_checkedList)
+        static public bool exportCsvSynchronismParameter_OverWriteCheck(CMIntegrator.Common.Document p_tgtDoc, string p_dstPath, string p_baseFileName, ref List<TCHECK_RESUL_TFILE_EXIST> p_checkedList)
         {
             try
             {
@@ -525,7 +525,7 @@ namespace CMIntegrator.Common
         /// <param name="p_baseFileName">拡張子を除いた共通のファイル名</param>
         /// <param name="p_checkedList">上書き確認した結果（ExistフィールドがTrueだったら上書きが発生する）</param>
         /// <returns>true：成功、false：失敗</returns>
-        static public bool exportCsvPositioning_OverWriteCheck(CMIntegrator.Models.Document p_tgtDoc, string p_dstPath, string p_baseFileName, ref List<TCHECK_RESUL_TFILE_EXIST> p_checkedList)
+        static public bool exportCsvPositioning_OverWriteCheck(CMIntegrator.Common.Document p_tgtDoc, string p_dstPath, string p_baseFileName, ref List<TCHECK_RESUL_TFILE_EXIST> p_checkedList)
         {
             bool ret_ = false;
 
@@ -623,7 +623,7 @@ namespace CMIntegrator.Common
         /// <param name="p_baseFileName">拡張子を除いた共通のファイル名</param>
         /// <param name="p_checkedList">上書き確認した結果（ExistフィールドがTrueだったら上書きが発生する）</param>
         /// <returns>true：成功、false：失敗</returns>
-        static public bool exportCsvCamSettings_OverWriteCheck(CMIntegrator.Models.Document p_tgtDoc, string p_dstPath, string p_baseFileName, ref List<TCHECK_RESUL_TFILE_EXIST> p_checkedList)
+        static public bool exportCsvCamSettings_OverWriteCheck(CMIntegrator.Common.Document p_tgtDoc, string p_dstPath, string p_baseFileName, ref List<TCHECK_RESUL_TFILE_EXIST> p_checkedList)
         {
             //共通項目ファイルを出力
             if (exportCsvCamSettingsSubCommonInfo_OverWriteCheck(p_tgtDoc, p_dstPath, p_baseFileName, ref p_checkedList) == false)
@@ -651,7 +651,7 @@ namespace CMIntegrator.Common
         /// <param name="p_baseFileName">拡張子を除いた共通のファイル名</param>
         /// <param name="p_checkedList">上書き確認した結果（ExistフィールドがTrueだったら上書きが発生する）</param>
         /// <returns>true：成功、false：失敗</returns>
-        static public bool exportCsvEtherCATSettings_OverWriteCheck(CMIntegrator.Models.Document p_tgtDoc, string p_dstPath, string p_baseFileName, ref List<TCHECK_RESUL_TFILE_EXIST> p_checkedList)
+        static public bool exportCsvEtherCATSettings_OverWriteCheck(CMIntegrator.Common.Document p_tgtDoc, string p_dstPath, string p_baseFileName, ref List<TCHECK_RESUL_TFILE_EXIST> p_checkedList)
         {
             try
             {
@@ -687,7 +687,7 @@ namespace CMIntegrator.Common
         /// <param name="p_baseFileName">拡張子を除いた共通のファイル名</param>
         /// <param name="p_checkedList">上書き確認した結果（ExistフィールドがTrueだったら上書きが発生する）</param>
         /// <returns>true：成功、false：失敗</returns>
-        static public bool exportCsvTorqueLimitSetting_OverWriteCheck(CMIntegrator.Models.Document p_tgtDoc, string p_dstPath, string p_baseFileName, ref List<TCHECK_RESUL_TFILE_EXIST> p_checkedList)
+        static public bool exportCsvTorqueLimitSetting_OverWriteCheck(CMIntegrator.Common.Document p_tgtDoc, string p_dstPath, string p_baseFileName, ref List<TCHECK_RESUL_TFILE_EXIST> p_checkedList)
         {
             try
             {

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using CMIntegrator.Models;
-using CMIntegrator.Models.AxisParameter;
-using CMIntegrator.Models.Positioning;
+using static CMIntegrator.Models.AxisParameter;
+using static CMIntegrator.Models.Positioning;
 
 namespace CMIntegrator.ViewModels
 {
