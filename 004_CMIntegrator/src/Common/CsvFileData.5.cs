@@ -1,5 +1,4 @@
-using CCam;
-using CCpx.ETHERCAT;
+using static CMIntegrator.Common.CCam;
 using CMIntegrator.Models;
 using CMIntegrator.ViewModels;
 using EcViewModel.TreeVM;
