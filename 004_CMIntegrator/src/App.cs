@@ -10,14 +10,6 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 
 
-using Infragistics.DocumentModel;
-using Infragistics.Windows;
-using Infragistics.Windows.DataPresenter;
-using Infragistics.Windows.DataPresenter.Events;
-using Infragistics.Windows.Editors;
-using Infragistics.Windows.Editors.Events;
-using Infragistics.Windows.DockManager;
-using Infragistics.Windows.DockManager.Events;
 
 using EcCore;
 using EcEni;

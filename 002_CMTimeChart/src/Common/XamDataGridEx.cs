@@ -2,7 +2,6 @@ using Infragistics.Windows.Controls.Events;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.Editors;
-using Infragistics.Windows.Selection;
 using CMTimeChart.Models;
 using System;
 using System.Collections.Generic;

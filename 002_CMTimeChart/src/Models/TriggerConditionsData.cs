@@ -1,12 +1,10 @@
 using CMTimeChart.Common;
 using CMTimeChart.Models;
 using CMTimeChart.Resources.Conv;
-using Infragistics.Windows.DockManager;
 using Livet;
 using System;
 using System.Windows;
 using System.Collections.Concurrent;
-using Infragistics.Windows.Editors;
 
 namespace CMTimeChart.Models
 {

@@ -1,7 +1,6 @@
 using CMTimeChart.Common;
 using CMTimeChart.Models;
 using CMTimeChart.Models.DataAccess;
-using Infragistics.Windows.Editors;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

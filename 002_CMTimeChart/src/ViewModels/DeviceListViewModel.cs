@@ -10,9 +10,7 @@ using Livet.Commands;
 
 using Widen.WPF.Debug;
 using CMTimeChart.Common;
-using Infragistics.Windows.DataPresenter;
 
-using Infragistics.Windows.Editors;
 
 using CMTimeChart.Properties;
 using CMTimeChart.Common.WrapMewtocolDLL;

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.IO;
 using System.ComponentModel;
-using Infragistics.Windows.DockManager;
 
 using CMTimeChart.ViewModels;
 using CMTimeChart.Common;

@@ -21,8 +21,6 @@ using EcView;
 using CMIntegrator.ViewModels;
 using EcModel.TreeViewModel.SettingEatherCat.Helper;
 using EcViewModel.TreeVM;
-using Infragistics.Controls.Editors;
-using Infragistics.Controls.Grids.Primitives;
 using EcViewModel.Helper;
 namespace CMIntegrator.Common
 {

@@ -1,8 +1,5 @@
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
-using Infragistics.Windows.Helpers;
-using Infragistics.Windows.Selection;
-using Infragistics.Windows.Controls;
 using CMIntegrator.Properties;
 using System;
 using System.IO;

@@ -1,4 +1,3 @@
-using Infragistics.Windows.Controls;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.Editors;
 using System;

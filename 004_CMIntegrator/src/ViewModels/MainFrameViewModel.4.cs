@@ -16,9 +16,6 @@ using EcView.MessageBox;
 using EcView.MessageBox.VM;
 using EcViewModel;
 using Infragistics.Windows.DockManager;
-using Infragistics.Windows.DockManager.Events;
-using Infragistics.Windows.Editors;
-using Infragistics.Windows.Licensing;
 using Livet.Commands;
 
 namespace CMIntegrator.ViewModels

@@ -1,7 +1,4 @@
 using System.Windows;
-using Infragistics.Windows.DataPresenter;
-using Infragistics.Windows.DataPresenter.Events;
-using Infragistics.Windows.Editors;
 
 using CMIntegrator.Common;
 using CMIntegrator.Models;

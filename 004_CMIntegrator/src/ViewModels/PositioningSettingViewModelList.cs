@@ -11,7 +11,6 @@ namespace CMIntegrator.ViewModels
     using CMIntegrator.Views;
     using Infragistics.Windows.DataPresenter;
     using Livet.EventListeners;
-    using Infragistics.Windows.DataPresenter.Events;
     using System.ComponentModel;
     #endregion
 
