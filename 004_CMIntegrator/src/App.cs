@@ -11,15 +11,12 @@ using Microsoft.Win32;
 
 
 
-using EcCore;
-using EcEni;
 using EcResources;
 
 using CMIntegrator.Common;
 using CMIntegrator.Models;
 using CMIntegrator.ViewModels;
 using CMIntegrator.Views;
-using HaspInfoLib;
 
 namespace CMIntegrator
 {

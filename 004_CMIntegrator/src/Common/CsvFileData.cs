@@ -10,8 +10,6 @@ using CMIntegrator.Views;
 
 using System.Linq;
 using System.Security.Cryptography;
-using EcAxisParameter;
-using EcTorqueLimitSetting;
 #endregion
 
 namespace CMIntegrator.Common

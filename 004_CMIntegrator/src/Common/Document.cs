@@ -15,13 +15,9 @@ using CMIntegrator.Views;
 using Livet.EventListeners;
 
 using EcViewModel;
-using EcModel.EniModel;
-using EcModel;
 using EcView;
 using CMIntegrator.ViewModels;
-using EcModel.TreeViewModel.SettingEatherCat.Helper;
 using EcViewModel.TreeVM;
-using EcViewModel.Helper;
 namespace CMIntegrator.Common
 {
     /// <summary>

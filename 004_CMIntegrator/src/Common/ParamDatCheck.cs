@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using CMIntegrator.Models;
-using EcEN;
 using CMIntegrator.CMRemoteControl;
 using CMIntegrator.Common;
 using CMIntegrator.Common.Resources;

@@ -1,8 +1,6 @@
 namespace CMIntegrator.Common
 {
-    using EcCore;
     using EcCore.Enum;
-    using EcCore.Util;
     using System;
     using System.Linq;
     using System.Runtime.InteropServices;

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Windows;
 using MotionStudio;
 using System.Xml.Serialization;
-using Ec.Encryption;
 using CMIntegrator.ViewModels;
 using CMIntegrator.Util;
 

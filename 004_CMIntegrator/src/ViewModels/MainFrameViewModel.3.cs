@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.XPath;
-using EcNetMwtSet;
 using CMIntegrator.Common;
 using CMIntegrator.Properties;
 

@@ -9,12 +9,7 @@ using System.Windows.Interop;
 using CMIntegrator.Common;
 using CMIntegrator.Models;
 using CMIntegrator.Views;
-using EcCore;
-using EcEniEngine;
 using EcResources;
-using EcView.MessageBox;
-using EcView.MessageBox.VM;
-using EcViewModel;
 using Infragistics.Windows.DockManager;
 using Livet.Commands;
 

@@ -12,7 +12,6 @@ using Microsoft.Win32;
 using CMIntegrator.Views;
 using CMIntegrator.Properties;
 using Aladdin.HASP;
-using EcCore;
 using System.Globalization;
 
 namespace CMIntegrator.ViewModels

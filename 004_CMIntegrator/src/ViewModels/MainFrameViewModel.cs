@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using CMIntegrator.Common;
 using CMIntegrator.Models;
 using CMIntegrator.Views;
-using EcViewModel;
 using Livet.Commands;
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Threading;
 
-using HaspInfoLib;
 
 using CMIntegrator.Common;
 using CMIntegrator.ViewModels;
