@@ -1,4 +1,5 @@
 using CMTimeChart.Common;
+using CMIntegrator.Common;
 using CMTimeChart.Properties;
 
 namespace CMTimeChart.Models {

@@ -5,6 +5,8 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Xml.Serialization;
 using CMTimeChart.Common;
+using CMIntegrator.Common;
+using CMIntegrator.Models;
 using System.Windows;
 
 namespace CMTimeChart.Models {

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using CMTimeChart.Common;
+using CMIntegrator.Common;
 using CMTimeChart.ViewModels;
 using CMTimeChart.Properties;
 

@@ -1,8 +1,6 @@
 using CMIntegrator.Common;
 using CMIntegrator.Properties;
-using CMIntegrator.Translator;
 using CMIntegrator.ViewModels;
-using LibCommon;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,7 +7,6 @@ using System.Windows;
 using CMIntegrator.Models;
 using CMIntegrator.Properties;
 using CMIntegrator.Views;
-using CMIntegrator.Languages.Manager;
 
 namespace CMIntegrator.Common
 {

@@ -1,5 +1,4 @@
 using Adapter_EcTool;
-using CMIntegrator.FormToolCom;
 using CMIntegrator.Properties;
 using System;
 using System.Collections.Generic;

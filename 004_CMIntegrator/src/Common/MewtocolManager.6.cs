@@ -12,7 +12,6 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Net.NetworkInformation;
 
-using CMIntegrator.Document;
 
 namespace CMIntegrator.Common {
 	/// <summary>

@@ -3,9 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using CMIntegrator.Models;
-using CMIntegrator.CMRemoteControl;
 using CMIntegrator.Common;
-using CMIntegrator.Common.Resources;
 using CMIntegrator.ViewModels;
 namespace CMIntegrator.Common
 {

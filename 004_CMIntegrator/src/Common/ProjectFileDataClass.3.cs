@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
-using CMIntegrator.TriLayer;
 using EcCore;
 
 namespace CMIntegrator.Common

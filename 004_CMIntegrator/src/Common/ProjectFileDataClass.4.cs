@@ -5,10 +5,8 @@ using System.IO;
 using System.Resources;
 using System.Windows.Forms;
 using System.Windows;
-using MotionStudio;
 using System.Xml.Serialization;
 using CMIntegrator.ViewModels;
-using CMIntegrator.Util;
 
 
 namespace CMIntegrator.Common

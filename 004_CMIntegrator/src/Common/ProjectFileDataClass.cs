@@ -1,6 +1,5 @@
 namespace CMIntegrator.Common
 {
-    using CMIntegrator.Common.IOFile.Document;
     using CMIntegrator.Properties;
     using System;
     using System.Collections.Generic;

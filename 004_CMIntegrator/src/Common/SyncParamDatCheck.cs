@@ -1,9 +1,7 @@
 using System;
 using System.Text;
 using System.Windows;
-using CMIntegrator.Log;
 using CMIntegrator.Models;
-using CMIntegrator.Setting;
 
 namespace CMIntegrator.Common
 {

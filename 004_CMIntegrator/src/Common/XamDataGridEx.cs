@@ -21,8 +21,6 @@ using Infragistics.Windows.Editors;
 using Infragistics.Windows.Controls.Events;
 
 using CMIntegrator.Models;
-using CMIntegrator.Models.CategorySetting;
-using CMIntegrator.Utility;
 using INTEG = CMIntegrator.ViewModels;
 using USR = CMIntegrator.Properties;
 

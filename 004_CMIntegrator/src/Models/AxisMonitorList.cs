@@ -1,5 +1,3 @@
-using CMIntegrator.Common.Models.DataBase;
-using CMIntegrator.DataAccess.Lists;
 
 namespace CMIntegrator.Models
 {

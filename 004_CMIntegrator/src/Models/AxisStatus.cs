@@ -1,8 +1,5 @@
 using CMIntegrator.Common;
-using CMIntegrator.Exceptions;
 using CMIntegrator.Properties;
-using CMIntegrator.Views.ToolPages;
-using Moons_Library;
 using System;
 using System.Windows;
 

@@ -1,7 +1,5 @@
 using CMIntegrator.Common;
 using CMIntegrator.Properties;
-using CMIntegrator.Views.ToolPages;
-using Moons_Library;
 using System.Xml.Serialization;
 
 namespace CMIntegrator.Models

@@ -6,7 +6,7 @@ namespace CMIntegrator.Models
     /// <summary>
     /// 表示設定クラス
     /// </summary>
-    public class DisplaySetting : ModelBase
+    public class DisplaySetting : Model
     {
         #region コンストラクタ
         /// <summary>

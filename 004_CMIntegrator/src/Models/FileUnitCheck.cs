@@ -7,7 +7,7 @@ namespace CMIntegrator.Models
     /// <summary>
     /// 取込みファイル作成単位機能のオプションクラス
     /// </summary>
-    public class FileUnitCheck : ModelBase
+    public class FileUnitCheck : Model
     {
         #region フィールド
 

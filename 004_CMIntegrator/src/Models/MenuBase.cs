@@ -7,7 +7,7 @@ using System.Windows.Input;
 
 namespace CMIntegrator.Models
 {
-    public class MenuBase : ModelBase
+    public class MenuBase : Model
     {
         string m_strName;
         private MenuBase m_parent;

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using CMIntegrator.Common;
-using CMIntegrator.Common.ExtensionMethods.System.Collections.Generic;
 using CMIntegrator.Models;
 using CMIntegrator.Properties;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CMIntegrator.Views;
 using CMIntegrator.Models;
 using CMIntegrator.Common;
-using CMIntegrator.Resources;
 using System.Windows;
 
 

@@ -9,8 +9,6 @@ using System.Windows.Input;
 using CMIntegrator.Common;
 using CMIntegrator.Models;
 using System.Windows;
-using CMIntegrator.Common.Messages;
-using CMIntegrator.ViewModels.Assistance;
 using System.ComponentModel;
 using Microsoft.Win32;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using CMIntegrator.Common;
-using CMIntegrator.Xml;
-using CMIntegrator.Utils;
 using Livet.Messaging;
 using CMIntegrator.Properties;
 

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 using CMIntegrator.Common;
-using CMIntegrator.Xml;
-using CMIntegrator.Utils;
 using CMIntegrator.Properties;
 using System.Windows.Controls;
 

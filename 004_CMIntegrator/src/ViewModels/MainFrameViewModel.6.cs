@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CMIntegrator.Common;
-using CMIntegrator.Common.Define;
 using CMIntegrator.Properties;
 
 using System.IO;

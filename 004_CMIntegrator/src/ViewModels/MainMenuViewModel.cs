@@ -88,7 +88,7 @@ namespace CMIntegrator.ViewModels {
         /// </summary>
         /// <param name="menuTarget">対象のメニュー</param>
         private void AddListerHandler(MainMenu menuTarget) {
-            foreach (var menu in menuTarget.Children) {
+            foreach (MainMenu menu in menuTarget.Children) {
                 var listner = new PropertyChangedEventListener(menu);
                 // プロパティが変わった場合のハンドラ
                 listner.RegisterHandler(mainmenu_PropertyChanged);

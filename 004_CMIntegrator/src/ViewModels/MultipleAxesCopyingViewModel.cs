@@ -6,7 +6,6 @@ using System.Windows.Controls;
 
 
 using CMIntegrator.Views;
-using CMIntegrator.Helpers;
 using CMIntegrator.Common;
 using CMIntegrator.Models;
 using CMIntegrator.Properties;

@@ -5,7 +5,7 @@ namespace CMIntegrator.ViewModels {
 	/// <summary>
 	/// 1フェーズの設定情報
 	/// </summary>
-	public class PhasesBind : ModelBase {
+	public class PhasesBind : Model {
 		#region 画面表示用データ
 
 		/// <summary>カムパターン設定ビューモデルリスト</summary>

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Input;
 
 using CMIntegrator.Common;
-using CMIntegrator.Common.ViewModels;
 using CMIntegrator.Models;
 using CMIntegrator.Properties;
 

@@ -8,7 +8,6 @@ using Livet.Commands;
 using System.Windows.Controls;
 using CMIntegrator.Views;
 using CMIntegrator.Common;
-using CMIntegrator.Enums;
 using System.Windows;
 using EcViewModel;
 using EcCore;

@@ -15,8 +15,6 @@ using System.Diagnostics;
 using System.Globalization;
 
 using CMIntegrator.Common;
-using CMIntegrator.Common.HardwareControlLib;
-using CMIntegrator.Models.EtherCAT;
 
 namespace CMIntegrator.ViewModels
 {

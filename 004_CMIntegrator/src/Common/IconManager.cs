@@ -3,7 +3,7 @@ using System.Windows;
 using System.Collections.Generic;
 using System.Windows.Media.Imaging;
 
-namespace CMTimeChart.Common
+namespace CMIntegrator.Common
 {
     public class IconManager
     {
@@ -43,8 +43,28 @@ namespace CMTimeChart.Common
             /// <summary>[カーソル　B　へ移動]</summary>
             CURSOR_MOVETO_B,
             /// <summary>[カーソル　T　へ移動]</summary>
-            CURSOR_MOVETO_T
+            CURSOR_MOVETO_T,
+            /// <summary>[アップロード]</summary>
+            UPLOAD_PLC,
+            /// <summary>[ダウンロード]</summary>
+            DOWNLOAD_PLC,
+            /// <summary>[データモニタ]</summary>
+            DATA_MONITOR,
+            /// <summary>[ツール稼動]</summary>
+            TOOL_OPERATION,
+            /// <summary>[パラメータとデータの確認]</summary>
+            PARAMETER_CHECK,
+            /// <summary>[軸パラメータ設定]</summary>
+            AXIS_PARAMETER,
+            /// <summary>[カムパターン設定]</summary>
+            CAM_PATTERN,
+            /// <summary>[バージョン情報]</summary>
+            VERSION_INFORMATION
         }
+
+        // アイコンを格納しているアセンブリ(CMIntegrator)のリソースのパス
+        // CMTimeChart から使う場合も CMIntegrator のリソースを読む
+        private static readonly string RESOURCE_PATH = "/" + typeof(IconManager).Assembly.GetName().Name + ";component";
 
         //アイコンをキャッシュする為の辞書
         private Dictionary<IconKeys, BitmapImage> iconDictionary = new Dictionary<IconKeys, BitmapImage>();
@@ -56,6 +76,7 @@ namespace CMTimeChart.Common
         public IconManager()
         {
             // 画像、登録名称、グレー版画像
+            AddIconImageFile("/icon/NewDocumentHS.png", IconKeys.NEW_FILE, "/icon/NewDocumentHS_gray.png");
             AddIconImageFile("/icon/openHS.png", IconKeys.OPEN_FILE, "/icon/openHS_gray.png");
             AddIconImageFile("/icon/saveHS.png", IconKeys.SAVE_FILE, "/icon/saveHS_gray.png");
             AddIconImageFile("/icon/CopyHS.png", IconKeys.COPY_OBJECT, "/icon/CopyHS_gray.png");
@@ -71,6 +92,14 @@ namespace CMTimeChart.Common
             AddIconImageFile("/icon/TCToolbar_CURSOR_MOVETO_A.png", IconKeys.CURSOR_MOVETO_A, "/icon/TCToolbar_CURSOR_MOVETO_A_gray.png");
             AddIconImageFile("/icon/TCToolbar_CURSOR_MOVETO_B.png", IconKeys.CURSOR_MOVETO_B, "/icon/TCToolbar_CURSOR_MOVETO_B_gray.png");
             AddIconImageFile("/icon/TCToolbar_CURSOR_MOVETO_T.png", IconKeys.CURSOR_MOVETO_T, "/icon/TCToolbar_CURSOR_MOVETO_T_gray.png");
+            AddIconImageFile("/icon/CMIToolbar_UPLOAD_PLC.png", IconKeys.UPLOAD_PLC, "/icon/CMIToolbar_UPLOAD_PLC_gray.png");
+            AddIconImageFile("/icon/CMIToolbar_DOWNLOAD_PLC.png", IconKeys.DOWNLOAD_PLC, "/icon/CMIToolbar_DOWNLOAD_PLC_gray.png");
+            AddIconImageFile("/icon/CMIToolbar_DATA_MONITOR.png", IconKeys.DATA_MONITOR, "/icon/CMIToolbar_DATA_MONITOR_gray.png");
+            AddIconImageFile("/icon/CMIToolbar_TOOL_OPERATION.png", IconKeys.TOOL_OPERATION, "/icon/CMIToolbar_TOOL_OPERATION_gray.png");
+            AddIconImageFile("/icon/CMIToolbar_PARAMETER_CHECK.png", IconKeys.PARAMETER_CHECK, "/icon/CMIToolbar_PARAMETER_CHECK_gray.png");
+            AddIconImageFile("/icon/CMIToolbar_AXIS_PARAMETER.png", IconKeys.AXIS_PARAMETER, "/icon/CMIToolbar_AXIS_PARAMETER_gray.png");
+            AddIconImageFile("/icon/CMIToolbar_CAM_PATTERN.png", IconKeys.CAM_PATTERN, "/icon/CMIToolbar_CAM_PATTERN_gray.png");
+            AddIconImageFile("/icon/CMIToolbar_VERSION_INFORMATION.png", IconKeys.VERSION_INFORMATION, "/icon/CMIToolbar_VERSION_INFORMATION_gray.png");
         }
         /// <summary>
         /// アイコンを取得する。
@@ -105,7 +134,7 @@ namespace CMTimeChart.Common
 
             try
             {
-                var stream = Application.GetResourceStream(new System.Uri(filename, System.UriKind.Relative)).Stream;
+                var stream = Application.GetResourceStream(new System.Uri(RESOURCE_PATH + filename, System.UriKind.Relative)).Stream;
                 byte[] streamBuf = new byte[stream.Length];
                 stream.Read(streamBuf, 0, streamBuf.Length);
 
@@ -135,7 +164,7 @@ namespace CMTimeChart.Common
 
             var grayImage = new BitmapImage();
             try {
-                var grayStream = Application.GetResourceStream(new System.Uri(grayFileName, System.UriKind.Relative)).Stream;
+                var grayStream = Application.GetResourceStream(new System.Uri(RESOURCE_PATH + grayFileName, System.UriKind.Relative)).Stream;
                 byte[] grayStreamBuf = new byte[grayStream.Length];
                 grayStream.Read(grayStreamBuf, 0, grayStreamBuf.Length);
 

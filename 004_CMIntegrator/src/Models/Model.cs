@@ -1,8 +1,6 @@
 using Livet;
 
-using CMTimeChart.Common;
-
-namespace CMTimeChart.Models
+namespace CMIntegrator.Models
 {
     public class Model : NotificationObject
     {
