@@ -4,7 +4,6 @@ using Livet.Messaging.Windows;
 using System;
 using System.Linq;
 using System.Windows;
-using CMTimeChart.Models;
 
 namespace CMTimeChart.ViewModels
 {
