@@ -13,7 +13,7 @@ using CMTimeChart.Common;
 
 
 using CMTimeChart.Properties;
-using CMTimeChart.Common.WrapMewtocolDLL;
+using static CMIntegrator.Common.WrapMewtocolDLL;
 
 using TimeChartComponent;
 

@@ -3,7 +3,7 @@
 using System;
 
 using CMTimeChart.Common;
-using CMTimeChart.Common.WrapMewtocolDLL;
+using static CMIntegrator.Common.WrapMewtocolDLL;
 using CMTimeChart.Models;
 
 using TimeChartComponent;

@@ -763,7 +763,7 @@ namespace CMIntegrator.Common
                 if (p_sFileName.Length >= 8 && p_sFileName.IndexOf("_") > 0)
                 {
                     // 転送ファイル種類
-                    sFileType = p_sFileName.Substring(1, 3);
+                    sFileType = p_sFileName.Substring(0, 3);
                 }
                 else
                 {

@@ -438,7 +438,7 @@ namespace CMIntegrator.Common
                     strTempLzhUnpackFolder = strFileTmpFolder + @"\Pack_" + CommonFunc.ConvHexStr(p_nDataID, (ushort)4, String.Empty);
                     Directory.CreateDirectory(strTempLzhUnpackFolder);
 
-                    if (!FileOperationManager.Restore(strFileTmpFolder, strFileName + LZHEXTENSION, strTempLzhUnpackFolder))
+                    if (!FileOperationManager.LzhRestore(strFileTmpFolder, strFileName + LZHEXTENSION, strTempLzhUnpackFolder))
                     {
                         return 1;
                     }
@@ -524,7 +524,7 @@ namespace CMIntegrator.Common
                         strCompFile = p_sFileFullPath + LZHEXTENSION;
                     }
 
-                    if (!FileOperationManager.Pack(srcPath, dirPath, shortName))
+                    if (!FileOperationManager.LzhPack(srcPath, dirPath, shortName))
                     {
                         return 1;
                     }
@@ -584,6 +584,7 @@ namespace CMIntegrator.Common
                     case 18:
                     case 26:
                     case 27:
+                    case 28:
                         p_nWriteData[6] = 0;
                         p_nWriteData[7] = 0;
                         p_nWriteData[8] = 0;
@@ -600,6 +601,7 @@ namespace CMIntegrator.Common
                     case 23:
                     case 24:
                     case 25:
+                    case 29:
                         p_nWriteData[6] = p_tAddInfo.additionalInfo01;
                         p_nWriteData[7] = p_tAddInfo.additionalInfo02;
                         p_nWriteData[8] = p_tAddInfo.additionalInfo03;

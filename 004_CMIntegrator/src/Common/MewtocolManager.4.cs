@@ -461,7 +461,7 @@ namespace CMIntegrator.Common
                 #endregion
 
 
-                int slotNo = App.SLOT_NO;
+                int slotNo = (int)App.SLOT_NO;
 
                 int numAxisCount    = 0;
                 int numDevCount     = 0;
@@ -640,7 +640,7 @@ namespace CMIntegrator.Common
             {
                 p_isFRomWriting = false;
 
-                int slotNo = App.SLOT_NO;
+                int slotNo = (int)App.SLOT_NO;
 
                 int numAxisCount    = 0;
                 int numDevCount     = 0;

@@ -1,4 +1,3 @@
-using Adapter_EcTool;
 using CMIntegrator.Properties;
 using System;
 using System.Collections.Generic;

@@ -12,7 +12,6 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Net.NetworkInformation;
 
-
 namespace CMIntegrator.Common {
 	/// <summary>
 	/// WrapMewtocolDLLを直接使用せず，Wrapperでラッピングして一元管理します。
@@ -106,7 +105,7 @@ namespace CMIntegrator.Common {
 		readonly static public string[] TOOL_COMM_FILETYPE =
 		{
 			string.Empty, "001", "002", "003", "004", "005", "006", "007", "008", "009", "00A", "00B", "00C", "00D", "00E", "00F",
-			"010", "011", "012", "013", "014", "015", "016", "017", "018", "019", "01A", "01B", "090"
+			"010", "011", "012", "013", "014", "015", "016", "017", "018", "019", "01A", "01B", "090", "01D"
 		};
 
 		// COEデータ インデックス領域
@@ -340,6 +339,8 @@ namespace CMIntegrator.Common {
 			DATAID_ERRORCOUNTERCLEAR = 25,
 			DATAID_MASTERINFORMATION = 26,
 			DATAID_PIM = 27,
+			DATAID_TRIGGER_CONDITION = 28,
+			DATAID_LOGGING_DATA = 29,
 			DATAID_OTHER = 144,
 		}
 
@@ -1268,6 +1269,8 @@ namespace CMIntegrator.Common {
 					case (short)TOOLCOMMDATAID.DATAID_EEPROM:
 					case (short)TOOLCOMMDATAID.DATAID_PORTSTATUS:
 					case (short)TOOLCOMMDATAID.DATAID_MASTERINFORMATION:
+					case (short)TOOLCOMMDATAID.DATAID_TRIGGER_CONDITION:
+					case (short)TOOLCOMMDATAID.DATAID_LOGGING_DATA:
 					case (short)TOOLCOMMDATAID.DATAID_OTHER:
 						m_isCompressed = false;
 						if (p_nDivision == 1)	// ダウンロード

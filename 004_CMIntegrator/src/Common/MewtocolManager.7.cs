@@ -124,6 +124,8 @@ namespace CMIntegrator.Common
 
             public const string FILETYPE_PIM = "01B";									// PIMファイル
 
+            public const string FILETYPE_LOGGING_DATA = "01D";                          // ロギングデータ(CMTimeChart)
+
             public const string FILETYPE_OTHER = "090";                                 // その他(.ip,.mi,.tg)
 
             public const string FILETYPE_EXCEPTION = "XXX";                             // 上記種別以外の場合

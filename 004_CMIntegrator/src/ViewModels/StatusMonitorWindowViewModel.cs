@@ -6,7 +6,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using CMIntegrator.Common;
-using CMIntegrator.Common.WrapMewtocolDLL;
+using static CMIntegrator.Common.WrapMewtocolDLL;
 using CMIntegrator.Models;
 using CMIntegrator.Properties;
 using CMIntegrator.Views;

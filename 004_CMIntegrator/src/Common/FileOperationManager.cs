@@ -3,7 +3,7 @@ using System.IO;
 using System.Text;
 using System.Runtime.InteropServices;
 
-namespace CMTimeChart.Common
+namespace CMIntegrator.Common
 {
     /// <summary>
     /// ファイル操作クラス
