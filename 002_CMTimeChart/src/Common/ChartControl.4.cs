@@ -28,7 +28,7 @@ namespace CMTimeChart.Common
             // X軸設定
             td.XAxis.XAxisGridDataCount = App.Doc.DisplaySetting.XAxisGridDataCount;
             td.XAxis.XAxisViewGridCount = App.Doc.DisplaySetting.XAxisViewGridCount;
-            td.XAxis.XAxisUnitType = App.Doc.DisplaySetting.XAxisUnitType;
+            td.XAxis.XAxisUnitType = (TimeChartData.XAxisUnitTypes)App.Doc.DisplaySetting.XAxisUnitType;
             // Y軸設定
             td.YAxis.YAxisViewGridCount = App.Doc.DisplaySetting.YAxisViewGridCount;
             td.YAxis.YAxisTotalGridCount = App.Doc.DisplaySetting.YAxisMaxGridCount;

@@ -17,6 +17,14 @@ namespace CMTimeChart.Views
         {
             InitializeComponent();
             App.Doc.MainFrame = this;
+            ChartView.ChartPropertyChanged += ChartControl.ChartView_ChartPropertyChanged;
+            ChartView.CursorPropertyChanged += ChartControl.ChartView_CursorPropertyChanged;
+            ChartView.XAxisPropertyChanged += ChartControl.ChartView_XAxisPropertyChanged;
+            ChartView.YAxisPropertyChanged += ChartControl.ChartView_YAxisPropertyChanged;
+            ChartView.SeriesPropertyChanged += ChartControl.ChartView_SeriesPropertyChanged;
+            ChartView.SeriesPropertyChangeRequest += ChartControl.ChartView_SeriesPropertyChangeRequest;
+            ChartView.SystemKeyPressed += ChartControl.ChartView_SystemKeyPressed;
+            ChartView.FunctionRequest += ChartControl.ChartView_FunctionRequest;
             Loaded += MainFrame_Loaded;
             Closing += MainFrame_Closing;
         }

@@ -167,9 +167,9 @@ namespace NorneTec.Common
                     break;
 
                 case TimeChartData.XAxisPropertyIndex.XAxisUnitType:
-                    if (App.Doc.DisplaySetting.XAxisUnitType != sender.XAxisUnitType)
+                    if (App.Doc.DisplaySetting.XAxisUnitType != (DisplaySetting.UnitTypes)sender.XAxisUnitType)
                     {
-                        App.Doc.DisplaySetting.XAxisUnitType = sender.XAxisUnitType;
+                        App.Doc.DisplaySetting.XAxisUnitType = (DisplaySetting.UnitTypes)sender.XAxisUnitType;
                     }
                     break;
 
