@@ -422,7 +422,7 @@ namespace CMIntegrator.ViewModels
             {
                 if (VisibleAxes != null && m_axislist != null)
                 {
-                    int slot_no = App.SLOT_NO;
+                    uint slot_no = App.SLOT_NO;
                     int address, cnt = 0;
                     int mon_address = 0;
                     WrapMewtocolDLL.TMEWCOM7_MONI mon;

@@ -455,7 +455,7 @@ namespace CMIntegrator.ViewModels
 
             short[] serv_buf = new short[96];
 
-            int SLOT_NO = App.SLOT_NO;
+            uint SLOT_NO = App.SLOT_NO;
             int Address;
             int num = 0;
             int KISYU_INFO_CNT = 0;
@@ -742,7 +742,7 @@ namespace CMIntegrator.ViewModels
                 //VisibleAxesまたは軸リストがnullの場合、処理は行わない。
                 if (this.VisibleAxes != null && m_axislist != null)
                 {
-                    int SLOT_NO = App.SLOT_NO;
+                    uint SLOT_NO = App.SLOT_NO;
 
                     int Address;
 

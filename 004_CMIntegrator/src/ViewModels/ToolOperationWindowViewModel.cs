@@ -643,7 +643,7 @@ namespace CMIntegrator.ViewModels
 
                     if (this.m_axislist != null)
                     {
-                        int slotno = App.SLOT_NO;
+                        uint slotno = App.SLOT_NO;
                         int[] addr_stt = new int[5];
                         int dev_cnt = 0;
                         int eposh = 0;

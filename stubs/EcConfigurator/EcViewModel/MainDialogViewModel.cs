@@ -160,7 +160,7 @@ namespace EcViewModel
         /// <summary>
         /// Slot number of the unit in the PLC rack, set by the program before the dialog opens.
         /// </summary>
-        public static int CMI_SLOT_NO
+        public static uint CMI_SLOT_NO
         {
             get { return s_cmiSlotNo; }
             set { s_cmiSlotNo = value; }
