@@ -558,7 +558,6 @@ namespace CMIntegrator.ViewModels
                 
                 case MainMenu.MenuCommand.ExportCSV:
                     menu.Command = new ViewModelCommand(() => this.ExecuteExportCsv(), () => this.CanExecuteExportCsv());
-                    SelectSlotNumber = menu.Command;
                     break;
             }
         }
@@ -575,6 +574,7 @@ namespace CMIntegrator.ViewModels
                     menu.Command = new ListenerCommand<TreeMenu>((o) => this.ExecuteSetPositioning(o));
                     break;
                 case TreeMenu.MenuCommand.SynchronizationParameterSetting: // 'シーケンシャル制御パラメータ設定'
+                case TreeMenu.MenuCommand.SynchronizationParameterSettingVirtual:
                     menu.Command = new ListenerCommand<TreeMenu>((o) => this.ExecuteSynchronismParameterSetting(o));
                     break;
                 case TreeMenu.MenuCommand.AxisParameterSetting: // '軸パラメータ設定'

@@ -119,7 +119,7 @@ namespace EcViewModel
 
         #region メンバ
         /// <summary>Slot number of the unit in the PLC rack.</summary>
-        private static int s_cmiSlotNo;
+        private static uint s_cmiSlotNo;
 
         /// <summary>Root of the device tree.</summary>
         private readonly IoDevicesViewModel m_ioDevicesVm;
