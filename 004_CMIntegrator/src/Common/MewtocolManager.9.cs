@@ -221,7 +221,8 @@ namespace CMIntegrator.Common
         /// ステータスバーをオフライン表示にします
         /// (通信エラーで使えなくなったポートが残っていれば閉じます)
         /// </summary>
-        public static void MewComCloseOnlyStatus()
+        /// <returns>成功すればtrue</returns>
+        public static bool MewComCloseOnlyStatus()
         {
             try
             {
@@ -239,10 +240,12 @@ namespace CMIntegrator.Common
                     App.Doc.StatusBarInfo.OnlineStatus = CommonConst.TSTATUSBAR_INFO.STS_OFFLINE_NAME;
                     App.Doc.StatusBarInfo.ConnectStatus = CommonConst.FLAG_OFF;
                 }
+                return true;
             }
             catch (Exception ex)
             {
                 TRACE(ex);
+                return false;
             }
         }
 

@@ -203,7 +203,7 @@ namespace CMIntegrator.Common
                         break;
 
                     case ParamItemID.PlsPerLotation:
-                        if (unitSetType == AxisParameter.AxisUnitSetting.PulseSetting)
+                        if (unitSetType == AxisParameter.AxisUnitSetting.Pulse)
                         {
                             retVal = CommonConst.ItemType.ItemTypeNon;
                         }
@@ -214,7 +214,7 @@ namespace CMIntegrator.Common
                         break;
 
                     case ParamItemID.MovePerLotation:
-                        if (unitSetType == AxisParameter.AxisUnitSetting.PulseSetting)
+                        if (unitSetType == AxisParameter.AxisUnitSetting.Pulse)
                         {
                             retVal = CommonConst.ItemType.ItemTypeNon;
                         }
@@ -923,7 +923,7 @@ namespace CMIntegrator.Common
                         break;
 
                     case ParamItemID.PlsPerLotation:
-                        if (GetUnitSetType(p_axisIndex) == AxisParameter.AxisUnitSetting.PulseSetting)
+                        if (GetUnitSetType(p_axisIndex) == AxisParameter.AxisUnitSetting.Pulse)
                         {
                             // パルス設定
                             // nothing to do
@@ -936,7 +936,7 @@ namespace CMIntegrator.Common
                         break;
 
                     case ParamItemID.MovePerLotation:
-                        if (GetUnitSetType(p_axisIndex) == AxisParameter.AxisUnitSetting.PulseSetting)
+                        if (GetUnitSetType(p_axisIndex) == AxisParameter.AxisUnitSetting.Pulse)
                         {
                             // パルス設定
                             // nothing to do
@@ -967,7 +967,7 @@ namespace CMIntegrator.Common
                     case ParamItemID.MovChkVal:
                         if (!p_isEnableFirmDiffCheck)
                         {
-                            if (App.Doc.McCommon.MonitorValueSize == MonitorValueSize.Size2Byte)
+                            if (App.Doc.McCommon.MonitorValueSize == McCommonSetting.ValueWordSize.SizeIs1word)
                             {
                                 p_min = 0u;
                                 p_max = 65535u;
@@ -988,7 +988,7 @@ namespace CMIntegrator.Common
                                     break;
 
                                 default:
-                                    if (App.Doc.McCommon.MonitorValueSize == MonitorValueSize.Size2Byte)
+                                    if (App.Doc.McCommon.MonitorValueSize == McCommonSetting.ValueWordSize.SizeIs1word)
                                     {
                                         p_min = 0u;
                                         p_max = 65535u;
@@ -1039,14 +1039,14 @@ namespace CMIntegrator.Common
                     case ParamItemID.ActualSpeedJudgementValue:
                         if (!p_isEnableFirmDiffCheck)
                         {
-                            if (App.Doc.McCommon.MonitorValueSize == MonitorValueSize.Size2Byte)
+                            if (App.Doc.McCommon.MonitorValueSize == McCommonSetting.ValueWordSize.SizeIs1word)
                             {
                                 p_min = 0u;
                                 p_max = 5000u;
                             }
                             else
                             {
-                                if (App.Doc.AxisList[p_axisIndex].Parameter.ActualSpeedJudgementValueUnit == AxisParameter.JudgementValueUnit.PulseUnit)
+                                if (App.Doc.AxisList[p_axisIndex].Parameter.ActualSpeedJudgementValueUnit == AxisParameter.JudgementValueUnit.CommandUnitPerSecond)
                                 {
                                     p_min = 0u;
                                     p_max = 65000u;
@@ -1068,14 +1068,14 @@ namespace CMIntegrator.Common
                                     break;
 
                                 default:
-                                    if (App.Doc.McCommon.MonitorValueSize == MonitorValueSize.Size2Byte)
+                                    if (App.Doc.McCommon.MonitorValueSize == McCommonSetting.ValueWordSize.SizeIs1word)
                                     {
                                         p_min = 0u;
                                         p_max = 5000u;
                                     }
                                     else
                                     {
-                                        if (App.Doc.AxisList[p_axisIndex].Parameter.ActualSpeedJudgementValueUnit == AxisParameter.JudgementValueUnit.PulseUnit)
+                                        if (App.Doc.AxisList[p_axisIndex].Parameter.ActualSpeedJudgementValueUnit == AxisParameter.JudgementValueUnit.CommandUnitPerSecond)
                                         {
                                             p_min = 0u;
                                             p_max = 65000u;

@@ -128,7 +128,7 @@ namespace CMIntegrator.Common
                                         if (axis.IsSupplementMode == false)
                                         {
                                             if (positioning.OperationPattern != Positioning.Operation.ContinuationPoint
-                                                && positioning.OperationPattern != Positioning.Operation.End
+                                                && positioning.OperationPattern != Positioning.Operation.EndPoint
                                                 && positioning.OperationPattern != Positioning.Operation.PassPoint
                                                 && positioning.OperationPattern != Positioning.Operation.SpeedPoint)
                                             {
@@ -138,7 +138,7 @@ namespace CMIntegrator.Common
                                             }
                                         }
                                         else if (positioning.OperationPattern != Positioning.Operation.ContinuationPoint
-                                            && positioning.OperationPattern != Positioning.Operation.End
+                                            && positioning.OperationPattern != Positioning.Operation.EndPoint
                                             && positioning.OperationPattern != Positioning.Operation.PassPoint)
                                         {
                                             retValue = -1;
@@ -147,7 +147,7 @@ namespace CMIntegrator.Common
                                         }
 
                                         // 最終行である
-                                        if (j == tableCount - 1 && positioning.OperationPattern != Positioning.Operation.End)
+                                        if (j == tableCount - 1 && positioning.OperationPattern != Positioning.Operation.EndPoint)
                                         {
                                             retValue = -1;
                                             SetErrMessage(string.Format(TPosDataItemName.IDS_DATA_ERROR_CHECK_ERROR_EXISTS, j + 1, GetColumnName(id)));
@@ -217,7 +217,7 @@ namespace CMIntegrator.Common
                                     if (axis.IsSupplementMode == false || axis == axis.SupplementGroup.AxisList[0])
                                     {
                                         if (positioning.ControlMethod != Positioning.ControlSystem.Absolute
-                                            && positioning.ControlMethod != Positioning.ControlSystem.Incremental)
+                                            && positioning.ControlMethod != Positioning.ControlSystem.Increment)
                                         {
                                             retValue = -1;
                                             SetErrMessage(string.Format(TPosDataItemName.IDS_DATA_ERROR_CHECK_ERROR_EXISTS, j + 1, GetColumnName(id)));
@@ -274,7 +274,7 @@ namespace CMIntegrator.Common
                                 case PosParamItemID.dataAccDecSystem:
                                     if (axis.IsSupplementMode == false || axis == axis.SupplementGroup.AxisList[0])
                                     {
-                                        if (positioning.SpeedUpDownPattern != AxisParameter.SpeedUpDownPattern.TrapezoidAcceleration
+                                        if (positioning.SpeedUpDownPattern != AxisParameter.SpeedUpDownPattern.StraightLine
                                             && positioning.SpeedUpDownPattern != AxisParameter.SpeedUpDownPattern.S_Shaped)
                                         {
                                             retValue = -1;

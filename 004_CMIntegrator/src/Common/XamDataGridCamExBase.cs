@@ -335,7 +335,7 @@ namespace CMIntegrator.Common
         protected override void OnClipboardPasting(ClipboardPastingEventArgs args)
         {
             base.OnClipboardPasting(args);
-            if (App.Doc.Initial.GetCellChangedState(this.DataContext as ViewModelBase, this.ActiveCell.Field.Index, this.ActiveCell.Record.Index, this.ActiveCell.Value) == Models.Application.CellChangedState.Normal)
+            if (App.Doc.Initial.GetCellChangedState(this.DataContext as ViewModelBase, this.ActiveCell.Field.Index, this.ActiveCell.Record.Index, this.ActiveCell.Value) == Models.InitialDatas.ChangedState.NoChangeFromInitial)
             {
                 initialValue = this.ActiveCell.Value;
             }
@@ -423,7 +423,7 @@ namespace CMIntegrator.Common
         /// <param name="args">イベント情報</param>
         protected override void OnEditModeStarting(EditModeStartingEventArgs args)
         {
-            if (App.Doc.Initial.GetCellChangedState(this.DataContext as ViewModelBase, args.Cell.Field.Index, args.Cell.Record.Index, args.Cell.Value) == Models.Application.CellChangedState.Normal)
+            if (App.Doc.Initial.GetCellChangedState(this.DataContext as ViewModelBase, args.Cell.Field.Index, args.Cell.Record.Index, args.Cell.Value) == Models.InitialDatas.ChangedState.NoChangeFromInitial)
             {
                 initialValue = args.Cell.Value;
             }
@@ -499,7 +499,7 @@ namespace CMIntegrator.Common
                 e.DisplayErrorMessage = false;
                 if (isShowPastingErrorDialog)
                 {
-                    if (MessageBox.Show(Resources.DM6009_03_00010 + Environment.NewLine + Environment.NewLine + Resources.DM6009_03_00020, "Control Motion Integrator", MessageBoxButton.YesNo, MessageBoxImage.Exclamation) == MessageBoxResult.No)
+                    if (MessageBox.Show(Properties.Resources.DM6009_03_00010 + Environment.NewLine + Environment.NewLine + Properties.Resources.DM6009_03_00020, "Control Motion Integrator", MessageBoxButton.YesNo, MessageBoxImage.Exclamation) == MessageBoxResult.No)
                     {
                         e.Action = ClipboardErrorAction.Stop;
 
@@ -552,7 +552,7 @@ namespace CMIntegrator.Common
                     // 編集モード中ではないテキストなどの場合のみ表示
                     ContextMenu cm = new ContextMenu();
                     MenuItem pasteItem = new MenuItem();
-                    pasteItem.Header = Resources.MM0000_00_00067;
+                    pasteItem.Header = Properties.Resources.MM0000_00_00067;
                     pasteItem.InputGestureText = "Ctrl + V";
                     pasteItem.CommandParameter = ApplicationCommands.Paste;
                     pasteItem.Command = ApplicationCommands.Paste;

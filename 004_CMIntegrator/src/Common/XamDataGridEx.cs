@@ -1263,7 +1263,7 @@ namespace CMIntegrator.Common
 
             foreach (Cell cell in cellList)
             {
-                TCellChangedStatus changedStatus = TCellChangedStatus.Initial;
+                Models.InitialDatas.ChangedState changedStatus = Models.InitialDatas.ChangedState.NoChangeFromInitial;
                 if (App.Doc.Initial.GetCellChangedState(this.DataContext as INTEG.ViewModelBase, cell.Field.Index, cell.Record.Index, cell.Value) == changedStatus)
                 {
                     TCellPosition position;
@@ -1742,7 +1742,7 @@ namespace CMIntegrator.Common
 
             foreach (Cell cell in cellList)
             {
-                TCellChangedStatus changedStatus = TCellChangedStatus.Initial;
+                Models.InitialDatas.ChangedState changedStatus = Models.InitialDatas.ChangedState.NoChangeFromInitial;
                 if (App.Doc.Initial.GetCellChangedState(this.DataContext as INTEG.ViewModelBase, cell.Field.Index, cell.Record.Index, cell.Value) == changedStatus)
                 {
                     TCellPosition position;

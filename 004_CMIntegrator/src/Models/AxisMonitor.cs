@@ -468,7 +468,7 @@ namespace CMIntegrator.Models
                     return ((decimal)ActualSpeed).ToString() + " rpm";
                 }
 
-                return (ActualSpeedJudgementValueUnit == AxisParameter.JudgementValueUnit.Rpm)
+                return (ActualSpeedJudgementValueUnit == AxisParameter.JudgementValueUnit.RpmDividedBy10)
                     ? ((decimal)ActualSpeed2Word / 10).ToString("0.0") + " rpm"
                     : ConvertActualSpeed2WordFromUM(ActualSpeed2Word, UnitCode)
                         + " " + CMIntegrator.Common.CommonFunc.getUnitNameSpeedByOuterCDWithPerSecond(UnitCode);

@@ -533,7 +533,7 @@ namespace CMIntegrator.ViewModels
             if (false == sourceValue.Equals(targetone))
             {
 
-                if (App.Doc.Initial.GetCellChangedState(exVm, tergetColimnsindex, targetRecordIndex, targetone) == PropertyChangedState.NoChange)
+                if (App.Doc.Initial.GetCellChangedState(exVm, tergetColimnsindex, targetRecordIndex, targetone) == InitialDatas.ChangedState.NoChangeFromInitial)
                 {
                     App.Doc.Initial.SetInitialData(exVm, tergetColimnsindex, targetRecordIndex, targetone);
                 }

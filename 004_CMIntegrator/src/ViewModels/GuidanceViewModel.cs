@@ -52,8 +52,8 @@ namespace CMIntegrator.ViewModels
             else
                 return;
 
-            if (viewModel is Models.PositioningSettingViewModelList)
-                this.relatedViewModelBase = (viewModel as Models.PositioningSettingViewModelList).PositioningSettingViewModel;
+            if (viewModel is PositioningSettingViewModelList)
+                this.relatedViewModelBase = (viewModel as PositioningSettingViewModelList).PositioningSettingViewModel;
             else
                 this.relatedViewModelBase = viewModel;
 

@@ -641,7 +641,7 @@ namespace CMIntegrator.ViewModels
                     if (m_worker != null && m_worker.CancellationPending)
                         return true;
 
-                    if (this.m_axislist != null)
+                    if (m_axislist != null)
                     {
                         uint slotno = App.SLOT_NO;
                         int[] addr_stt = new int[5];
@@ -792,7 +792,7 @@ namespace CMIntegrator.ViewModels
 
                         short[] OUT8320 = new short[6];
 
-                        if (this.m_axislist != null)
+                        if (m_axislist != null)
                         {
                             // データ達エリアに値を読込
                             pn = 0;
@@ -816,7 +816,7 @@ namespace CMIntegrator.ViewModels
                             }
 
                             // 取得した値を軸モニタに設定する
-                            foreach (AxisMonitor axis in this.m_axislist)
+                            foreach (AxisMonitor axis in m_axislist)
                             {
                                 if (VisibleAxes.Contains(axis.No))
                                 {

@@ -36,5 +36,13 @@ namespace CMIntegrator.Views
         /// 処理中画面のビューモデル
         /// </summary>
         public ProcessingSplashViewModel VM { get; private set; }
+
+        /// <summary>
+        /// キャンセルされたか
+        /// </summary>
+        public bool IsCanceld
+        {
+            get { return this.VM.IsCanceld; }
+        }
     }
 }
