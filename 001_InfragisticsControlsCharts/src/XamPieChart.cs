@@ -8,8 +8,6 @@ using Infragistics;
 using Infragistics.Shared;
 using Infragistics.Windows.Licensing;
 using System.Windows.Automation.Peers;
-using Infragistics.Controls.Charts.Util;
-using Infragistics.Controls.Charts.Automation.Peers;
 using System.Windows.Automation.Provider;
 using System.Runtime.CompilerServices;
 

@@ -7,8 +7,6 @@ using Infragistics.Windows.Automation.Peers;
 using Infragistics.Windows.Helpers;
 using Infragistics.Windows.Themes;
 
-using Infragistics.Windows.Internal;
-using Infragistics.Windows.Internal.PropertyGridUtilities;
 using System.Windows.Interop;
 
 namespace Infragistics.Windows.Ribbon

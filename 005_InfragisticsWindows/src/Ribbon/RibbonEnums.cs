@@ -3,10 +3,6 @@ using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Infragistics.Windows.Editors.Internal;
-using Infragistics.Windows.Internal;
-using Infragistics.Windows.Ribbon.Events;
-using Infragistics.Windows.Ribbon.Primitives;
 using Infragistics.Windows.Themes;
 using Infragistics.Shared;
 

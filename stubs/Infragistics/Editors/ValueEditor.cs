@@ -211,11 +211,15 @@ namespace Infragistics.Windows.Editors
             {
                 this.SetChild(m_editElement);
                 this.UpdateLayout();
-                m_editElement.Focus();
-                TextBox textBox = m_editElement as TextBox;
+                TextBox textBox = this.EditTextBox;
                 if (textBox != null)
                 {
+                    textBox.Focus();
                     textBox.SelectAll();
+                }
+                else
+                {
+                    m_editElement.Focus();
                 }
             }
 
@@ -229,7 +233,18 @@ namespace Infragistics.Windows.Editors
         {
             if (m_editElement != null)
             {
-                m_editElement.Focus();
+                ((UIElement)this.EditTextBox ?? m_editElement).Focus();
+            }
+        }
+
+        /// <summary>
+        /// The text box of the edit element: the edit element itself, or the one within a panel (a text box with buttons).
+        /// </summary>
+        private TextBox EditTextBox
+        {
+            get
+            {
+                return m_editElement is Panel ? Utilities.GetTemplateChild<TextBox>(m_editElement, null) : m_editElement as TextBox;
             }
         }
 
@@ -242,6 +257,12 @@ namespace Infragistics.Windows.Editors
             this.SetValue(IsInEditModePropertyKey, false);
             if (m_editElement != null)
             {
+                TextBox textBox = this.EditTextBox;
+                if (textBox != null && textBox != m_editElement)
+                {
+                    BindingOperations.ClearAllBindings(textBox);
+                }
+
                 BindingOperations.ClearAllBindings(m_editElement);
                 m_editElement = null;
                 this.SetChild(this.CreateDisplayElement());

@@ -27,6 +27,15 @@ namespace Infragistics.Windows.Editors
         public static readonly DependencyProperty ValuePathProperty = DependencyProperty.Register(
             "ValuePath", typeof(string), typeof(XamComboEditor), new FrameworkPropertyMetadata(null, OnListChanged));
 
+        /// <summary>Whether a value can also be typed (the list's text box), not only chosen.</summary>
+        public static readonly DependencyProperty IsEditableProperty = DependencyProperty.Register(
+            "IsEditable", typeof(bool), typeof(XamComboEditor), new FrameworkPropertyMetadata(KnownBoxes.FalseBox));
+
+        /// <summary>Whether the list is dropped down (set to true, it enters edit mode and drops the list down).</summary>
+        public static readonly DependencyProperty IsDropDownOpenProperty = DependencyProperty.Register(
+            "IsDropDownOpen", typeof(bool), typeof(XamComboEditor),
+            new FrameworkPropertyMetadata(KnownBoxes.FalseBox, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnIsDropDownOpenChanged));
+
         /// <summary>The items to choose from.</summary>
         public IEnumerable ItemsSource
         {
@@ -46,6 +55,20 @@ namespace Infragistics.Windows.Editors
         {
             get { return (string)this.GetValue(ValuePathProperty); }
             set { this.SetValue(ValuePathProperty, value); }
+        }
+
+        /// <summary>Whether a value can also be typed, not only chosen.</summary>
+        public bool IsEditable
+        {
+            get { return (bool)this.GetValue(IsEditableProperty); }
+            set { this.SetValue(IsEditableProperty, value); }
+        }
+
+        /// <summary>Whether the list is dropped down.</summary>
+        public bool IsDropDownOpen
+        {
+            get { return (bool)this.GetValue(IsDropDownOpenProperty); }
+            set { this.SetValue(IsDropDownOpenProperty, value); }
         }
 
         /// <summary>
@@ -68,7 +91,7 @@ namespace Infragistics.Windows.Editors
             ComboBox comboBox = new ComboBox
             {
                 ItemsSource = this.ItemsSource,
-                IsEditable = false,
+                IsEditable = this.IsEditable,
                 VerticalContentAlignment = VerticalAlignment.Center,
             };
 
@@ -80,6 +103,7 @@ namespace Infragistics.Windows.Editors
             }
 
             comboBox.SetBinding(Selector.SelectedValueProperty, new Binding("Value") { Source = this, Mode = BindingMode.TwoWay });
+            comboBox.SetBinding(ComboBox.IsDropDownOpenProperty, new Binding("IsDropDownOpen") { Source = this, Mode = BindingMode.TwoWay });
             return comboBox;
         }
 
@@ -247,6 +271,18 @@ namespace Infragistics.Windows.Editors
         private static void OnListChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ((XamComboEditor)d).UpdateDisplay();
+        }
+
+        /// <summary>
+        /// Dropping the list down puts the editor in edit mode, where its combo box shows the list.
+        /// </summary>
+        private static void OnIsDropDownOpenChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            XamComboEditor editor = (XamComboEditor)d;
+            if ((bool)e.NewValue && !editor.IsInEditMode && !editor.StartEditMode())
+            {
+                editor.SetCurrentValue(IsDropDownOpenProperty, KnownBoxes.FalseBox);
+            }
         }
     }
 }
