@@ -176,7 +176,7 @@ namespace CMIntegrator.Common
                         App.Doc.AxisList.GetMainAxis(axisNoList[listNo], out targetAxis);
                         if (targetAxis != null)
                         {
-                            if(targetAxis.Parameter.UnitSetting != AxisParameter.UnitSettingMode.PulseMotion)
+                            if(targetAxis.Parameter.UnitSetting != AxisParameter.AxisUnitSetting.Pulse)
                             {
                                 str += targetAxis.Parameter.PulseCount.ToString();
                             }
@@ -202,7 +202,7 @@ namespace CMIntegrator.Common
                         App.Doc.AxisList.GetMainAxis(axisNoList[listNo], out targetAxis);
                         if (targetAxis != null)
                         {
-                            if (targetAxis.Parameter.UnitSetting != AxisParameter.UnitSettingMode.PulseMotion)
+                            if (targetAxis.Parameter.UnitSetting != AxisParameter.AxisUnitSetting.Pulse)
                             {
                                 str += ConvertMoveDistanceStringFromPulse(targetAxis.Parameter.PulseCount, targetAxis.Parameter.UnitSetting);
                             }
@@ -285,7 +285,7 @@ namespace CMIntegrator.Common
                         App.Doc.AxisList.GetMainAxis(axisNoList[listNo], out targetAxis);
                         if (targetAxis != null)
                         {
-                            if (targetAxis.Parameter.LimitSwitch==AxisParameter.LimitSwitchMode.Validity)
+                            if (targetAxis.Parameter.LimitSwitch==AxisParameter.EnabledDisabled.Enabled)
                             {
                                 str += enclosedDoubleQuote(getSelectStringAxisParameter(EnumComboBoxItemIdAxisParameter.LimitSwitchConnection, 
                                                                                                     (int)targetAxis.Parameter.LimitSwitchConnection), true);
@@ -313,7 +313,7 @@ namespace CMIntegrator.Common
                         App.Doc.AxisList.GetMainAxis(axisNoList[listNo], out targetAxis);
                         if (targetAxis != null)
                         {
-                            if (targetAxis.Parameter.LimitSwitch == AxisParameter.LimitSwitchMode.Validity)
+                            if (targetAxis.Parameter.LimitSwitch == AxisParameter.EnabledDisabled.Enabled)
                             {
                                 str += enclosedDoubleQuote(getSelectStringAxisParameter(EnumComboBoxItemIdAxisParameter.LimitPlusLogic, 
                                                                                                                 (int)targetAxis.Parameter.LimitPlusLogic), true);
@@ -341,7 +341,7 @@ namespace CMIntegrator.Common
                         App.Doc.AxisList.GetMainAxis(axisNoList[listNo], out targetAxis);
                         if (targetAxis != null)
                         {
-                            if (targetAxis.Parameter.LimitSwitch == AxisParameter.LimitSwitchMode.Validity)
+                            if (targetAxis.Parameter.LimitSwitch == AxisParameter.EnabledDisabled.Enabled)
                             {
                                 str += enclosedDoubleQuote(getSelectStringAxisParameter(EnumComboBoxItemIdAxisParameter.LimitMinusLogic, 
                                                                                                                 (int)targetAxis.Parameter.LimitMinusLogic), true);
@@ -728,7 +728,7 @@ namespace CMIntegrator.Common
                             }
                             else
                             {
-                                if (targetAxis.Parameter.ActualSpeedJudgementValueUnit == AxisParameter.ActualSpeedJudgeValueUnitMode.TenTimesUnit)
+                                if (targetAxis.Parameter.ActualSpeedJudgementValueUnit == AxisParameter.JudgementValueUnit.RpmDividedBy10)
                                 {
                                     str += (targetAxis.Parameter.ActualSpeedJudgementValue / 10).ToString("0.0");
                                 }

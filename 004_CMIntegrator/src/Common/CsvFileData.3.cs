@@ -744,9 +744,7 @@ namespace CMIntegrator.Common
 
                             if (masterAxis != null)
                             {
-                                if (tgtAxis.SynchronismParameter.ClutchSetting.IsUse &&
-                                    (tgtAxis.SynchronismParameter.ClutchSetting.OnEdgeSelect == ClutchSetting.ClutchOnEdgeSelect.Rise) &&
-                                    (tgtAxis.SynchronismParameter.ClutchSetting.OffTrigger == ClutchSetting.ClutchOffTrigger.IOandClutchAfterPhase))
+                                if (tgtAxis.SynchronismParameter.IsEnableClutchOffPhaseRatio)
                                 {
                                     outputCsvBuffer += tgtAxis.SynchronismParameter.ClutchSetting.OffPhaseRatio.ToString();
                                 }
@@ -785,10 +783,7 @@ namespace CMIntegrator.Common
 
                             if (masterAxis != null)
                             {
-                                if (tgtAxis.SynchronismParameter.ClutchSetting.IsUse &&
-                                    ((tgtAxis.SynchronismParameter.ClutchSetting.OnEdgeSelect == ClutchSetting.ClutchOnEdgeSelect.Rise) ||
-                                     ((tgtAxis.SynchronismParameter.ClutchSetting.OnEdgeSelect == ClutchSetting.ClutchOnEdgeSelect.Fall) &&
-                                      (tgtAxis.SynchronismParameter.ClutchSetting.OffEdgeSelect == ClutchSetting.ClutchOffEdgeSelect.Rise_Fall_Same))))
+                                if (tgtAxis.SynchronismParameter.IsEnableClutchOffMethod)
                                 {
                                     outputCsvBuffer += enclosedDoubleQuote(getSelectStringSynchronismParameter(EnumComboBoxItemIdSynchronismParameter.ClutchSetting_OffMethod,
                                             (int)tgtAxis.SynchronismParameter.ClutchSetting.OffMethod), true);
@@ -828,11 +823,7 @@ namespace CMIntegrator.Common
 
                             if (masterAxis != null)
                             {
-                                if (tgtAxis.SynchronismParameter.ClutchSetting.IsUse &&
-                                    ((tgtAxis.SynchronismParameter.ClutchSetting.OnEdgeSelect == ClutchSetting.ClutchOnEdgeSelect.Rise) ||
-                                     ((tgtAxis.SynchronismParameter.ClutchSetting.OnEdgeSelect == ClutchSetting.ClutchOnEdgeSelect.Fall) &&
-                                      (tgtAxis.SynchronismParameter.ClutchSetting.OffEdgeSelect == ClutchSetting.ClutchOffEdgeSelect.Rise_Fall_Same))) &&
-                                    (tgtAxis.SynchronismParameter.ClutchSetting.OffMethod == ClutchSetting.ClutchOffMethod.Slip))
+                                if (tgtAxis.SynchronismParameter.IsEnableClutchOffSlipMethod)
                                 {
                                     outputCsvBuffer += enclosedDoubleQuote(getSelectStringSynchronismParameter(EnumComboBoxItemIdSynchronismParameter.ClutchSetting_OffSlipMethod,
                                             (int)tgtAxis.SynchronismParameter.ClutchSetting.OffSlipMethod), true);
@@ -872,11 +863,7 @@ namespace CMIntegrator.Common
 
                             if (masterAxis != null)
                             {
-                                if (tgtAxis.SynchronismParameter.ClutchSetting.IsUse &&
-                                    ((tgtAxis.SynchronismParameter.ClutchSetting.OnEdgeSelect == ClutchSetting.ClutchOnEdgeSelect.Rise) ||
-                                     ((tgtAxis.SynchronismParameter.ClutchSetting.OnEdgeSelect == ClutchSetting.ClutchOnEdgeSelect.Fall) &&
-                                      (tgtAxis.SynchronismParameter.ClutchSetting.OffEdgeSelect == ClutchSetting.ClutchOffEdgeSelect.Rise_Fall_Same))) &&
-                                    (tgtAxis.SynchronismParameter.ClutchSetting.OffMethod == ClutchSetting.ClutchOffMethod.Slip))
+                                if (tgtAxis.SynchronismParameter.IsEnableClutchOffSlipTime)
                                 {
                                     outputCsvBuffer += tgtAxis.SynchronismParameter.ClutchSetting.OffSlipTime.ToString();
                                 }
@@ -915,11 +902,7 @@ namespace CMIntegrator.Common
 
                             if (masterAxis != null)
                             {
-                                if (tgtAxis.SynchronismParameter.ClutchSetting.IsUse &&
-                                    ((tgtAxis.SynchronismParameter.ClutchSetting.OnEdgeSelect == ClutchSetting.ClutchOnEdgeSelect.Rise) ||
-                                     ((tgtAxis.SynchronismParameter.ClutchSetting.OnEdgeSelect == ClutchSetting.ClutchOnEdgeSelect.Fall) &&
-                                      (tgtAxis.SynchronismParameter.ClutchSetting.OffEdgeSelect == ClutchSetting.ClutchOffEdgeSelect.Rise_Fall_Same))) &&
-                                    (tgtAxis.SynchronismParameter.ClutchSetting.OffMethod == ClutchSetting.ClutchOffMethod.Slip))
+                                if (tgtAxis.SynchronismParameter.IsEnableClutchOffSlipCurve)
                                 {
                                     outputCsvBuffer += enclosedDoubleQuote(getSelectStringSynchronismParameter(EnumComboBoxItemIdSynchronismParameter.ClutchSetting_OffSlipCurve,
                                             (int)tgtAxis.SynchronismParameter.ClutchSetting.OffSlipCurve), true);

@@ -394,7 +394,7 @@ namespace CMIntegrator.Common
                     #region クラッチON動作トリガ
                     switch ((Models.ClutchSetting.ClutchOnTrigger)p_SelectValue)
                     {
-                        case Models.ClutchSetting.ClutchOnTrigger.IO:
+                        case Models.ClutchSetting.ClutchOnTrigger.RequestIOClutchOn:
                             localSelectString = CMIntegrator.Properties.Resources.CM6003_00_00030;
                             break;
                         default:
@@ -439,7 +439,7 @@ namespace CMIntegrator.Common
                     #region クラッチON速度同期方法
                     switch ((Models.ClutchSetting.SlipMethod)p_SelectValue)
                     {
-                        case Models.ClutchSetting.SlipMethod.Output:
+                        case Models.ClutchSetting.SlipMethod.SlipTime:
                             localSelectString = CMIntegrator.Properties.Resources.CM6003_00_00060;
                             break;
                         default:
@@ -451,7 +451,7 @@ namespace CMIntegrator.Common
                     #region クラッチON速度同期カーブ
                     switch ((Models.ClutchSetting.SlipCurve)p_SelectValue)
                     {
-                        case Models.ClutchSetting.SlipCurve.None:
+                        case Models.ClutchSetting.SlipCurve.Straight:
                             localSelectString = CMIntegrator.Properties.Resources.CM6003_00_00130;
                             break;
                         default:
@@ -511,7 +511,7 @@ namespace CMIntegrator.Common
                     #region クラッチOff速度同期方法
                     switch ((Models.ClutchSetting.SlipMethod)p_SelectValue)
                     {
-                        case Models.ClutchSetting.SlipMethod.Output:
+                        case Models.ClutchSetting.SlipMethod.SlipTime:
                             localSelectString = CMIntegrator.Properties.Resources.CM6003_00_00060;
                             break;
                         default:
@@ -523,7 +523,7 @@ namespace CMIntegrator.Common
                     #region クラッチOff速度同期カーブ
                     switch ((Models.ClutchSetting.SlipCurve)p_SelectValue)
                     {
-                        case Models.ClutchSetting.SlipCurve.None:
+                        case Models.ClutchSetting.SlipCurve.Straight:
                             localSelectString = CMIntegrator.Properties.Resources.CM6003_00_00130;
                             break;
                         default:

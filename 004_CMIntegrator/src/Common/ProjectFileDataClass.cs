@@ -221,7 +221,7 @@ namespace CMIntegrator.Common
                 }
                 else
                 {
-                    if (!this.ProjectFileClose())
+                    if (!ProjectFileClose())
                     {
                         return -9;
                     }
@@ -480,7 +480,7 @@ namespace CMIntegrator.Common
 
                         //画面のDocから作成したNADファイル
                         string srcNadFilFilePath = Path.Combine(CommonFunc.getWorkFolderPathForTmpFiles(), FILENAME_NAD_COMPARE_SOURCE);
-                        this.saveEcNadFile(App.Doc, srcNadFilFilePath, false);
+                        saveEcNadFile(App.Doc, srcNadFilFilePath, false);
 
 
                         if (ret == -5)
@@ -549,7 +549,7 @@ namespace CMIntegrator.Common
                 {
                     //画面のDocからNADファイルを作成
                     string srcNadFilFilePath = Path.Combine(CommonFunc.getWorkFolderPathForTmpFiles(), FILENAME_NAD_COMPARE_SOURCE);
-                    this.saveEcNadFile(App.Doc, srcNadFilFilePath, false);
+                    saveEcNadFile(App.Doc, srcNadFilFilePath, false);
 
 
                     ret = this.Compare(p_tgtPF, out p_result, false);
