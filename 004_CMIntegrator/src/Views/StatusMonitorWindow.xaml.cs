@@ -33,6 +33,30 @@ namespace CMIntegrator.Views
         #region "イベント"
 
         /// <summary>
+        /// 表示後、ビューモデルを初期化する(ステータスの取得を始める)
+        /// </summary>
+        private void Window_ContentRendered(object sender, EventArgs e)
+        {
+            var viewmodel = this.DataContext as StatusMonitorWindowViewModel;
+            if (viewmodel != null)
+            {
+                viewmodel.Initialize();
+            }
+        }
+
+        /// <summary>
+        /// 閉じた後、ビューモデルを破棄する(ステータスの取得を止める)
+        /// </summary>
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            var viewmodel = this.DataContext as IDisposable;
+            if (viewmodel != null)
+            {
+                viewmodel.Dispose();
+            }
+        }
+
+        /// <summary>
         /// 表示軸変更
         /// </summary>
         void viewmodel_AxisSelectChange(object sender, EventArgs e)
