@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using CMTimeChart.Models;
+using CMIntegrator.Common;
 using TimeChartComponent;
 
 namespace CMTimeChart.Common
@@ -22,8 +23,8 @@ namespace CMTimeChart.Common
             {
                 l_Diff = 1;
             }
-            dynamic l_ToMax = CommonFunc.subWithLimit(l_Dev.DeviceType, l_SelectedSeries.Series.ScaleMaxValue, l_Diff);
-            dynamic l_ToMin = CommonFunc.subWithLimit(l_Dev.DeviceType, l_SelectedSeries.Series.ScaleMinValue, l_Diff);
+            dynamic l_ToMax = subWithLimit(l_Dev.DeviceType, l_SelectedSeries.Series.ScaleMaxValue, l_Diff);
+            dynamic l_ToMin = subWithLimit(l_Dev.DeviceType, l_SelectedSeries.Series.ScaleMinValue, l_Diff);
 
             // 最大値が最小値以下になる場合は処理しない
             if (l_ToMax <= l_ToMin)

@@ -100,7 +100,7 @@ namespace CMTimeChart.Common
                 CMTimeChart.Models.LoggingDevice tgtDevice = App.Doc.TriggerConditionDataList.GetDevice(sdp.PrimaryKey);
                 if (tgtDevice != null)
                 {
-                    if (sdp.DataType == TimeChartData.DataTypes.BIT)
+                    if (sdp.DataType == TimeChartData.DataTypes.Bit)
                     {
                         sdp.ScaleMaxValue = 0;
                         sdp.ScaleMinValue = 1;

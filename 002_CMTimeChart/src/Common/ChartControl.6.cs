@@ -1,9 +1,6 @@
 using System;
 using System.Windows;
 using CMTimeChart.Models;
-using CMWorkspaceService.WorkspaceFacadeModels;
-using CMTimeChartComponent.Models.Chart;
-using ScaleStruct = CMTimeChart.ViewModels.TimeChartSettingViewModel.SignalListItemViewModel.ScaleStruct;
 
 namespace CMTimeChart.Common
 {

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Interactivity;
+using CMIntegrator.Common;
 
 namespace CMTimeChart.Common {
     /// <summary>

@@ -3,6 +3,7 @@ using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.Editors;
 using CMTimeChart.Models;
+using CMIntegrator.Common;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

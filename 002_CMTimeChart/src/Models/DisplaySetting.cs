@@ -1,6 +1,7 @@
 using System.Windows;
 using Livet;
 using CMTimeChart.Common;
+using CMIntegrator.Common;
 
 namespace CMTimeChart.Models
 {
@@ -133,7 +134,7 @@ namespace CMTimeChart.Models
                 RaisePropertyChanged("YAxisMaxGridCount");
                 RaisePropertyChanged("YAxisViewGridCount_MaxLimit");
 
-                DispSettingDialogViewModel VM = App.Doc.DispSetDialogVM;
+                ViewModels.DispSetDialogViewModel VM = App.Doc.DispSetDialogVM;
                 // 軸の最大段数が変更された場合は目盛数と最大段数の整合性チェックを再実施
                 if (VM != null)
                 {

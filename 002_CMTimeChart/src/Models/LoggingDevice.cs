@@ -4,6 +4,7 @@ using System.Windows.Media;
 using System.Windows;
 using System.Xml.Serialization;
 using CMTimeChart.Common;
+using CMIntegrator.Common;
 
 namespace CMTimeChart.Models
 {

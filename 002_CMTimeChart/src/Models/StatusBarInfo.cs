@@ -3,6 +3,7 @@
 
 using Livet;
 using CMTimeChart.Common;
+using CMIntegrator.Common;
 
 using Res = CMTimeChart.Properties.Resources;
 using CMTimeChart.Properties;

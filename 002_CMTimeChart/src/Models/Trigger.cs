@@ -1,6 +1,5 @@
 using CMTimeChart.Common;
 using CMTimeChart.Models;
-using CMTimeChart.Resources.Conv;
 using Livet;
 using System.Windows;
 

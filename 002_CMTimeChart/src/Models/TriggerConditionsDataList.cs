@@ -1,6 +1,6 @@
 using CMTimeChart.Common;
+using CMIntegrator.Common;
 using CMTimeChart.Models;
-using CMTimeChart.Models.DataAccess;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

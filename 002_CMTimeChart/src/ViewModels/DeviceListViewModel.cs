@@ -8,7 +8,6 @@ using CMTimeChart.Models;
 
 using Livet.Commands;
 
-using Widen.WPF.Debug;
 using CMTimeChart.Common;
 
 
@@ -113,7 +112,7 @@ namespace CMTimeChart.ViewModels
                         }
                     }
                     TimeChartData chartData = App.Doc.MainFrame.ChartView.ChartData;
-                    if (App.Doc.DisplaySetting.XAxisUnitType != DisplaySetting.UnitTypes.Auto)
+                    if (App.Doc.DisplaySetting.XAxisUnitType != DisplaySetting.UnitTypes.SamplingNumber)
                     {
                         chartData.XAxis.XAxisUnitValue = axisInterval;
                     }

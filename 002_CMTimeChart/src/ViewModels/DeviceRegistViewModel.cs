@@ -7,8 +7,7 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Windows.Media;
 using CMTimeChart.Common;
-using CMTimeChart.Models.Bind_Classes;
-using CMTimeChart.Common.Config;
+using CMIntegrator.Common;
 
 namespace CMTimeChart.ViewModels
 {

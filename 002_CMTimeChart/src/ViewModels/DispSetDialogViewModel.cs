@@ -305,7 +305,7 @@ namespace CMTimeChart.ViewModels
                 this.RaisePropertyChanged("DispRangeSet");
             
 
-                if (m_DispRangeSet == LoggingDevice.EnumDispRangeSetting.ResetRange)
+                if (m_DispRangeSet == LoggingDevice.EnumDispRangeSetting.DataTypeRange)
                 {
                     // デバイス仕様範囲に変更する場合
                     switch( SelectedItem.DeviceType ) 

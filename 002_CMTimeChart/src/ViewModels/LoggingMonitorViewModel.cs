@@ -3,12 +3,12 @@
 using System;
 
 using CMTimeChart.Common;
+using CMIntegrator.Common;
 using static CMIntegrator.Common.WrapMewtocolDLL;
 using CMTimeChart.Models;
 
 using TimeChartComponent;
 
-using Widen.WPF.Debug;
 
 #endregion using
 

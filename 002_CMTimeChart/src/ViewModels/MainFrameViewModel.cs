@@ -17,6 +17,9 @@ using CMTimeChart.Models;
 using CMTimeChart.Common;
 using CMTimeChart.Views;
 using CMTimeChart.Properties;
+using CommonFunc = CMIntegrator.Common.CommonFunc;
+using MewtocolManager = CMIntegrator.Common.MewtocolManager;
+using Win32API = CMIntegrator.Common.Win32API;
 
 using TimeChartComponent;
 
@@ -647,7 +650,7 @@ namespace CMTimeChart.ViewModels
 
                 ChartControl.SetDisplaySetting();
 
-                if (App.Doc.DisplaySetting.XAxisUnitType != DisplaySetting.UnitTypes.Frame)
+                if (App.Doc.DisplaySetting.XAxisUnitType != DisplaySetting.UnitTypes.SamplingNumber)
                 {
                     timeChartData.XAxis.XAxisUnitValue = xAxisUnitValueMax;
                 }

@@ -124,18 +124,18 @@ namespace CMTimeChart.ViewModels
         {
             if (IsToolCommCancelable == true)
             {
-                Common.MewtocolManager.WriteLogComm("Cancel(),START");
+                CMIntegrator.Common.MewtocolManager.WriteLogComm("Cancel(),START");
             }
 
             this.IsCanceld = true;
 
             if (IsToolCommCancelable == true)
             {
-                Common.MewtocolManager.WriteLogComm("Cancel(),InAbort");
+                CMIntegrator.Common.MewtocolManager.WriteLogComm("Cancel(),InAbort");
                 // 通信ワークエリア書込み中断
-                Common.MewtocolManager.MewCommWorkAreaCommWriteAbort(out m_Response);
-                Common.MewtocolManager.IsCommunicatingToolComm = false;
-                Common.MewtocolManager.WriteLogComm("Cancel(),END");
+                CMIntegrator.Common.MewtocolManager.MewCommWorkAreaCommWriteAbort(out m_Response);
+                CMIntegrator.Common.MewtocolManager.IsCommunicatingToolComm = false;
+                CMIntegrator.Common.MewtocolManager.WriteLogComm("Cancel(),END");
             }
 
 

@@ -1,5 +1,4 @@
 using CMTimeChart.Models;
-using CMTimeChart.Commons;
 
 using Livet.EventListeners;
 using System.ComponentModel;

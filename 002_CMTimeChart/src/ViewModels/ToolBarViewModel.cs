@@ -1,5 +1,4 @@
 using CMTimeChart.Models;
-using CMTimeChart.Commons;
 
 using System.IO;
 

@@ -4,8 +4,10 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using CMTimeChart.Common;
+using CMIntegrator.Common;
 using CMTimeChart.Models;
 using CMTimeChart.Properties;
+using Trigger = CMTimeChart.Models.Trigger;
 
 namespace CMTimeChart.ViewModels
 {
@@ -1520,7 +1522,7 @@ namespace CMTimeChart.ViewModels
 		public TriggerDeviceSettingViewModel(Trigger.ETrigSetTarget CompT, Trigger triggerdata, UInt16 p_TriggerNo)
 		{
 			//比較先のテキスト表示を変更
-			if (CompT == Trigger.ETrigSetTarget.eTargetTrigCond) { m_CompTarget = Resources.TC0100_00_01390; }
+			if (CompT == Trigger.ETrigSetTarget.A) { m_CompTarget = Resources.TC0100_00_01390; }
 			else { m_CompTarget = Resources.TC0100_00_01400; }
 
 			//トリガ番号

@@ -6,6 +6,7 @@ using System.ComponentModel;
 
 using CMTimeChart.ViewModels;
 using CMTimeChart.Common;
+using CMIntegrator.Common;
 using CMTimeChart.Models;
 using TimeChartComponent;
 

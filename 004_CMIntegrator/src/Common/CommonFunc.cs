@@ -1539,5 +1539,63 @@ namespace CMIntegrator.Common
             }
             return flag;
         }
+
+        /// <summary>
+        /// 値の指定ビットがONか(CMTimeChart：ロギングの起動フラグ、ロギングモニタ)
+        /// </summary>
+        /// <param name="p_numFlagValue">フラグの値(short, ushort)</param>
+        /// <param name="p_numCheckBit">ビット位置(0～15)</param>
+        /// <returns>ONでtrue</returns>
+        public static bool checkBitFlag(int p_numFlagValue, ushort p_numCheckBit)
+        {
+            return ((p_numFlagValue & (1 << p_numCheckBit)) != 0);
+        }
+
+        /// <summary>
+        /// 0xAARRGGBB の値を色にする
+        /// </summary>
+        /// <param name="p_argb">0xAARRGGBB</param>
+        /// <returns>色</returns>
+        public static Color ConvUintToColor(uint p_argb)
+        {
+            return Color.FromArgb((byte)(p_argb >> 24), (byte)(p_argb >> 16), (byte)(p_argb >> 8), (byte)p_argb);
+        }
+
+        /// <summary>
+        /// 番号ごとに異なる描画色(16色を繰り返す)
+        /// </summary>
+        /// <param name="p_index">番号(0～)</param>
+        /// <returns>色</returns>
+        public static Color GetRgbColorFromIndex(int p_index)
+        {
+            uint[] colors = new uint[]
+            {
+                0xFFFF0000u, 0xFF00C000u, 0xFF0080FFu, 0xFFFFFF00u, 0xFFFF00FFu, 0xFF00FFFFu, 0xFFFF8000u, 0xFF8000FFu,
+                0xFF80FF80u, 0xFFFF8080u, 0xFF8080FFu, 0xFFC0C000u, 0xFF00C0C0u, 0xFFC000C0u, 0xFFC0C0C0u, 0xFF804000u,
+            };
+            return ConvUintToColor(colors[Math.Abs(p_index) % colors.Length]);
+        }
+
+        /// <summary>
+        /// 要素自身から親へたどり、型名が一致する最初の要素を返す
+        /// </summary>
+        /// <param name="p_child">要素</param>
+        /// <param name="p_typeName">親の型名(例："ScrollBar")</param>
+        /// <returns>一致する親、なければnull</returns>
+        public static DependencyObject FindParent(DependencyObject p_child, string p_typeName)
+        {
+            DependencyObject parent = p_child;
+            while (parent != null)
+            {
+                if (parent.GetType().Name == p_typeName)
+                {
+                    return parent;
+                }
+                parent = (parent is Visual || parent is System.Windows.Media.Media3D.Visual3D)
+                    ? VisualTreeHelper.GetParent(parent)
+                    : LogicalTreeHelper.GetParent(parent);
+            }
+            return null;
+        }
     }
 }

@@ -6,20 +6,18 @@ using System.Windows.Media.TextFormatting;
 using System.Drawing;
 using System.Linq;
 using System.ComponentModel;
-using NorneTec.Common.Extensions;
-using NorneTec.Properties;
+using CMTimeChart.Properties;
 using TimeChartComponent;
 using System.Windows.Threading;
 using System.Windows.Controls;
-using System.Printing;
 using Brush = System.Drawing.Brush;
 using Color = System.Drawing.Color;
 using FontFamily = System.Windows.Media.FontFamily;
 using Point = System.Windows.Point;
 using Microsoft.Win32.SafeHandles;
-using NorneTec.Models;
+using CMTimeChart.Models;
 
-namespace NorneTec.Common
+namespace CMTimeChart.Common
 {
     /// <summary>
     /// グラフ表示制御。
@@ -334,10 +332,10 @@ namespace NorneTec.Common
                             App.Doc.DeviceListVM.XamDataGridInViewForBitDevice.SelectRowByDevicePrimaryKey(p_DevicePrimaryKey);
                             break;
 
-                        case LoggingDevice.EnumDeviceType.WORD:
-                        case LoggingDevice.EnumDeviceType.DWORD:
-                        case LoggingDevice.EnumDeviceType.SIGNED_WORD:
-                        case LoggingDevice.EnumDeviceType.SIGNED_DWORD:
+                        case LoggingDevice.EnumDeviceType.U16:
+                        case LoggingDevice.EnumDeviceType.U32:
+                        case LoggingDevice.EnumDeviceType.I16:
+                        case LoggingDevice.EnumDeviceType.I32:
 
                             App.Doc.DeviceListVM.XamDataGridInViewForWordDevice.SelectRowByDevicePrimaryKey(p_DevicePrimaryKey);
                             break;

@@ -1,4 +1,4 @@
-namespace NorneTec.Common
+namespace CMTimeChart.Common
 {
     public partial class ChartControl
     {
