@@ -8,6 +8,7 @@ using CMTimeChart.ViewModels;
 using CMTimeChart.Common;
 using CMIntegrator.Common;
 using CMTimeChart.Models;
+using CMIntegrator.Common;
 using TimeChartComponent;
 
 namespace CMTimeChart.Views
@@ -187,7 +188,7 @@ namespace CMTimeChart.Views
         private void MenuItem_MouseEnter(object sender, EventArgs e)
         {
             MenuItem mi = (MenuItem)sender;
-            if (mi.DataContext == null)
+            if (!(mi.DataContext is MenuBase))
             {
                 return;
             }
