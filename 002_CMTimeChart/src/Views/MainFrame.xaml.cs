@@ -8,7 +8,6 @@ using CMTimeChart.ViewModels;
 using CMTimeChart.Common;
 using CMIntegrator.Common;
 using CMTimeChart.Models;
-using CMIntegrator.Common;
 using TimeChartComponent;
 
 namespace CMTimeChart.Views
