@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using CMIntegrator.Common;
@@ -9,10 +10,10 @@ using static CMIntegrator.Common.WrapMewtocolDLL;
 namespace Tests.CMIntegrator
 {
     /// <summary>
-    /// The MEWTOCOL binding (WrapMewtocolDLL), MewtocolManager's unit addresses and work-area contract,
-    /// and the connection settings, with the unit stand-in (stubs/MewtocolDLL, loaded through
-    /// CMIntegrator.dll.config) as the partner. MewtocolManager's own loops (MewtocolManager*.cs less .7/.8)
-    /// wait for App/CommonFunc/ProjectFileDataClass and are not reachable from here yet.
+    /// The MEWTOCOL binding (WrapMewtocolDLL), MewtocolManager's unit addresses and work-area contract, its
+    /// work-area request, tool-communication file names and LZH packing (FileOperationManager with the unlha32
+    /// stand-in), and the connection settings, with the unit stand-in (stubs/MewtocolDLL) as the partner.
+    /// MewtocolManager's own loops read App's slot and station numbers and work folders and are not reachable here.
     /// </summary>
     public class MewtocolTests : IDisposable
     {
@@ -262,6 +263,84 @@ namespace Tests.CMIntegrator
             Assert.Equal((int)MewtocolManager.eRetCode.RETSTS_TIMEOUT_UNIT, (int)MewtocolManager.CMIConst.ResEthernetCommand.RES_CMI_COMMAND_TIMEOUT_UNIT);
             Assert.Equal((int)MewtocolManager.eRetCode.RETSTS_OTHER_ERR, (int)MewtocolManager.CMIConst.ResEthernetCommand.RES_CANCEL);
             Assert.Equal((int)MewtocolManager.eIntervalWaitMode.intervalWaitGetResponse, (int)MewtocolManager.CMIConst.TimeoutRetry.RETRY);
+        }
+
+        /// <summary>
+        /// The work-area request as MakeWorkCommand builds it: the data ID, the processing division by data ID and
+        /// direction (compressed C1/C0 or plain 81/80, none for the FROM initialisation) and the additional
+        /// information only for the IDs that carry it.
+        /// </summary>
+        [Fact]
+        public void WorkCommand_TakesDivisionByDataIdAndDirection()
+        {
+            MewtocolManager.TAdditionalInfo info = new MewtocolManager.TAdditionalInfo { additionalInfo01 = 5, additionalInfo06 = 6 };
+            Func<short, MewtocolManager.TOOLCOMMDATAID, short[]> make = (p_download, p_id) =>
+            {
+                int count;
+                short[] command;
+                Assert.Equal(0, MewtocolManager.MakeWorkCommand(p_download, (short)p_id, info, out count, out command));
+                Assert.Equal(MewtocolManager.WORKAREACOMMAND_LENGTH, count);
+                return command.Skip((int)MewtocolManager.WORKAREACOMMAND.ProcessingDivision).ToArray();
+            };
+
+            Assert.Equal(new short[] { 0xC1, 4, 0, 0, 0, 0, 0, 0 }, make(1, MewtocolManager.TOOLCOMMDATAID.DATAID_CAM));
+            Assert.Equal(new short[] { 0xC0, 9, 5, 0, 0, 0, 0, 6 }, make(0, MewtocolManager.TOOLCOMMDATAID.DATAID_COE));
+            Assert.Equal(new short[] { 0x81, 3, 0, 0, 0, 0, 0, 0 }, make(1, MewtocolManager.TOOLCOMMDATAID.DATAID_NAD));
+            Assert.Equal(new short[] { 0x80, 28, 0, 0, 0, 0, 0, 0 }, make(0, MewtocolManager.TOOLCOMMDATAID.DATAID_TRIGGER_CONDITION));
+            Assert.Equal(new short[] { 0, 20, 5, 0, 0, 0, 0, 6 }, make(1, MewtocolManager.TOOLCOMMDATAID.DATAID_INITIALIZE_FROM));
+        }
+
+        [Fact]
+        public void FileNames_MapBackToTheirDataId()
+        {
+            string name;
+            short id;
+            for (short dataId = 1; dataId < MewtocolManager.TOOL_COMM_FILETYPE.Length; dataId++)
+            {
+                Assert.Equal(0, MewtocolManager.MewCommMakeFileName(dataId, out name));
+                Assert.True(MewtocolManager.MewCommGetDataIDFromFileName(name, out id) && id == dataId, name);
+            }
+            Assert.Equal(0, MewtocolManager.MewCommMakeFileName(28, out name));
+            Assert.StartsWith("090_", name);                 // CMTimeChart's trigger conditions
+            Assert.Equal(0, MewtocolManager.MewCommMakeFileName(200, out name));
+            Assert.StartsWith("XXX_", name);
+            Assert.Equal(8, name.Length);
+            Assert.False(MewtocolManager.MewCommGetDataIDFromFileName("004", out id));
+        }
+
+        /// <summary>
+        /// A compressed download file as MewCommWorkAreaCommWriteCMI reads it (MewCommFileReadComp packs it with
+        /// LzhPack), and the archive restored as MewCommFileWriteMeltByte does on upload (LzhRestore).
+        /// </summary>
+        [Fact]
+        public void CompressedFile_PacksAndRestores()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "lzh" + Guid.NewGuid().ToString("N"));
+            string melt = Path.Combine(dir, "Pack_0004");
+            Directory.CreateDirectory(melt);
+            try
+            {
+                string name;
+                MewtocolManager.MewCommMakeFileName((int)MewtocolManager.TOOLCOMMDATAID.DATAID_CAM, out name);
+                byte[] data = Enumerable.Range(0, 5000).Select(i => (byte)(i * 13)).ToArray();
+                File.WriteAllBytes(Path.Combine(dir, name), data);
+
+                int size;
+                byte[] packed;
+                Assert.Equal(0, MewtocolManager.MewCommFileReadComp(Path.Combine(dir, name), true, out size, out packed));
+                Assert.Equal(File.ReadAllBytes(Path.Combine(dir, name + MewtocolManager.LZHEXTENSION)), packed);
+                Assert.Equal(packed.Length, size);
+
+                Assert.True(FileOperationManager.LzhRestore(dir, name + MewtocolManager.LZHEXTENSION, melt));
+                Assert.Equal(data, File.ReadAllBytes(Path.Combine(melt, name)));
+
+                Assert.Equal(1, MewtocolManager.MewCommFileReadComp(Path.Combine(dir, "none"), true, out size, out packed));
+                Assert.False(FileOperationManager.LzhRestore(dir, "none.lzh", melt));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
 
         [Fact]
