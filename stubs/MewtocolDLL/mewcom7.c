@@ -2,7 +2,7 @@
  * Stand-in for the MEWTOCOL communication DLL (MewCom7.dll) and for the PLC rack and motion control
  * unit behind it. Written from the callers in CMIntegrator (004 src/Common/WrapMewtocolDLL.cs and
  * MewtocolManager*.cs); on Windows the real DLL is used. Built by .ci/run with gcc as libMewCom7.so
- * next to CMIntegrator.dll; Mono finds it through the dllmap in CMIntegrator.dll.config.
+ * next to CMIntegrator.exe; Mono finds it as the library name it tries for MewCom7.dll (libMewCom7.so).
  *
  * What it keeps and answers:
  *  - the port: MewOpen checks the settings (serial or Ethernet) and opens, MewClose closes;

@@ -1,8 +1,8 @@
 /*
  * Stand-in for the LHA archiver DLL unlha32.dll, written from its caller
  * CMIntegrator.Common.FileOperationManager (LzhPack / LzhRestore); on Windows the real DLL is used.
- * Built by .ci/run with gcc as libunlha32.so next to CMIntegrator.dll; Mono finds it through the
- * dllmap in CMIntegrator.dll.config.
+ * Built by .ci/run with gcc as libunlha32.so next to CMIntegrator.exe, the library name Mono
+ * tries for unlha32.dll.
  *
  * int Unlha(int hwnd, const char *cmdLine, char *output, int size)
  *   a [-switches] "archive" "base\" file...   add the files (relative to base) to the archive
