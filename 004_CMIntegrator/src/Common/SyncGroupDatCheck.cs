@@ -615,7 +615,7 @@ namespace CMIntegrator.Common
             //基本機種は8軸
             switch(App.KISYU_CD)
             {
-            case 1556:
+            case CommonConst.TKISYU_CD.AFP7MC16EC:
                 if (App.Doc.AxisList
                 .Where(x => (x as Axis).SynchronismParameter.MasterAxisNo > 0)
                 .Select(x => (x as Axis).SynchronismParameter.MasterAxisNo).Distinct().Count() > 8)
@@ -627,7 +627,7 @@ namespace CMIntegrator.Common
                 }
                 break;
 
-            case 1557:
+            case CommonConst.TKISYU_CD.AFP7MC32EC:
 
             //ガイド付き機種は16軸
             if(App.Doc.AxisList
@@ -641,7 +641,7 @@ namespace CMIntegrator.Common
             }
             break;
 
-            case 1558:
+            case CommonConst.TKISYU_CD.AFP7MC64EC:
                                         
             //サーボフル機種は32軸
             if(App.Doc.AxisList

@@ -1043,19 +1043,19 @@ namespace CMIntegrator.ViewModels
 
             switch (this.SelectModel)
             {
-                case 1556:
+                case CommonConst.TKISYU_CD.AFP7MC16EC:
                     HighSpeed = 16;
                     LowSpeed = 8;
 
                     break;
 
-                case 1557:
+                case CommonConst.TKISYU_CD.AFP7MC32EC:
                     HighSpeed = 32;
                     LowSpeed = 16;
 
                     break;
 
-                case 1558:
+                case CommonConst.TKISYU_CD.AFP7MC64EC:
                     HighSpeed = 64;
                     LowSpeed = 32;
 

@@ -259,17 +259,17 @@ namespace CMIntegrator.ViewModels {
 				TitleBar = Properties.Resources.CM6009_00_00020;
 
 			switch (App.KISYU_CD) {
-				case 1556:
+				case CommonConst.TKISYU_CD.AFP7MC16EC:
 					AxisSelect32Visible = Visibility.Collapsed;
 					AxisSelect64Visible = Visibility.Collapsed;
 					CaptionVirtualAxisGroup1 = VIRTUAL_AXIS_CHECKBOX_NAME_01_08;
 					break;
-				case 1557:
+				case CommonConst.TKISYU_CD.AFP7MC32EC:
 					AxisSelect32Visible = Visibility.Visible;
 					AxisSelect64Visible = Visibility.Collapsed;
 					CaptionVirtualAxisGroup1 = VIRTUAL_AXIS_CHECKBOX_NAME_01_16;
 					break;
-				case 1558:
+				case CommonConst.TKISYU_CD.AFP7MC64EC:
 					AxisSelect32Visible = Visibility.Visible;
 					AxisSelect64Visible = Visibility.Visible;
 					CaptionVirtualAxisGroup1 = VIRTUAL_AXIS_CHECKBOX_NAME_01_16;

@@ -877,17 +877,17 @@ namespace CMIntegrator.ViewModels
 
                         switch (value)
                         {
-                            case 1556:
+                            case CommonConst.TKISYU_CD.AFP7MC16EC:
                                 unit = CommonConst.TAXIS_MODEL_NAME.AFP7MC16EC_NAME;
                                 UnitName = unit;
                                 break;
 
-                            case 1557:
+                            case CommonConst.TKISYU_CD.AFP7MC32EC:
                                 unit = CommonConst.TAXIS_MODEL_NAME.AFP7MC32EC_NAME;
                                 UnitName = unit;
                                 break;
 
-                            case 1558:
+                            case CommonConst.TKISYU_CD.AFP7MC64EC:
                                 unit = CommonConst.TAXIS_MODEL_NAME.AFP7MC64EC_NAME;
                                 UnitName = unit;
                                 break;
