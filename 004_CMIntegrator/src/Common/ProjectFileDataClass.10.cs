@@ -85,6 +85,79 @@ namespace CMIntegrator.Common
             return p_fileMasterAxisNo;
         }
 
+        /// <summary>
+        /// ダウンロード用データを作成する共通処理：書き込んだ並びをワード配列にする
+        /// </summary>
+        /// <param name="p_numDataArray">ワード配列（失敗時はnull）</param>
+        /// <param name="p_write">ストリームに並びを書き込み、成否を返す処理</param>
+        /// <returns>0:正常 -9:異常</returns>
+        private static int makeUnitDownloadData(out ushort[] p_numDataArray, Func<Stream, bool> p_write)
+        {
+            int ret = -9;
+            p_numDataArray = null;
+
+            try
+            {
+                using (MemoryStream memStream = new MemoryStream())
+                {
+                    if (!p_write(memStream))
+                    {
+                        return ret;
+                    }
+                    p_numDataArray = toUnitWordArray(memStream.ToArray());
+                }
+                ret = 0;
+            }
+            catch (Exception ex)
+            {
+                ret = -9;
+                CommonFunc.ProcException(ex, false);
+            }
+            return ret;
+        }
+
+        /// <summary>
+        /// 全96軸（実軸64 + 仮想軸32）を1軸ずつ書き込むダウンロード用データを作成する
+        /// </summary>
+        /// <param name="p_numDataArray">ワード配列（失敗時はnull）</param>
+        /// <param name="p_numAxisSize">1軸あたりのバイト数（0:確かめない）</param>
+        /// <param name="p_writeAxis">ストリームに全軸の添字（0～95）の1軸分を書き込む処理</param>
+        /// <returns>0:正常 -9:異常（1軸の大きさが違う場合も）</returns>
+        private static int makeUnitDownloadDataEachAxis(out ushort[] p_numDataArray, int p_numAxisSize, Action<Stream, int> p_writeAxis)
+        {
+            return makeUnitDownloadData(out p_numDataArray, memStream =>
+            {
+                for (int i = 0; i < 96; i++)
+                {
+                    long start = memStream.Position;
+                    p_writeAxis(memStream, i);
+                    if (p_numAxisSize != 0 && memStream.Position - start != p_numAxisSize)
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// アップロードしたデータを反映する共通処理
+        /// </summary>
+        /// <param name="p_apply">反映し、0:正常 -9:異常 を返す処理</param>
+        /// <returns>0:正常 -9:異常（例外も）</returns>
+        private static int applyUnitUploadData(Func<int> p_apply)
+        {
+            try
+            {
+                return p_apply();
+            }
+            catch (Exception ex)
+            {
+                CommonFunc.ProcException(ex, false);
+                return -9;
+            }
+        }
+
         #endregion
 
         #region ユニットダウンロード用の関数
@@ -96,112 +169,85 @@ namespace CMIntegrator.Common
         /// <returns>0:正常 -9:異常</returns>
         public int makeUnitDownloadData_MemoryMapCommon_AxisParameterArea(out ushort[] p_numDataArray)
         {
-            int ret = -9;
-            p_numDataArray = null;
-
-            try
+            return makeUnitDownloadDataEachAxis(out p_numDataArray, UNIT_AXIS_PARAMETER_SIZE, (p_stream, p_index) =>
             {
                 bool isVersion1 = (App.FIRM_VERSION_CMI == (UInt16)ProductFirmVersion.ProductFirmVersion_Version1_0);
+                TFLPositioning_AxisSettings axis = getByAxisIndex(m_structPositioning.structAxisSettingsArray, m_structPositioning.structAxisSettingsVirtualAxisArray, p_index);
 
-                using (MemoryStream memStream = new MemoryStream())
+                writeValue(p_stream, axis.numUnitSettings);
+                writeReserve(p_stream, 2);
+                writeValue(p_stream, axis.numNumberOfPulsesPerOneRound);
+                writeValue(p_stream, axis.numQuantityOfMovementPerOneRound);
+                writeReserve(p_stream, 8);
+                writeValue(p_stream, axis.numMoveDistanceCheckOperation);
+                writeValue(p_stream, axis.numSoftlimitEnabled);
+                writeValue(p_stream, axis.numSoftlimitUpperLimit);
+                writeValue(p_stream, axis.numSoftlimitLowerLimit);
+                writeReserve(p_stream, 4);
+                writeValue(p_stream, axis.numAuxiliaryOutputMode);
+                writeValue(p_stream, axis.numAuxiliaryOutputDelayRatio);
+                writeValue(p_stream, axis.numAmpOperationSettings);
+                writeReserve(p_stream, 4);
+                writeValue(p_stream, axis.numCompletionWidthCheckTime);
+                if (isVersion1)
                 {
-                    for (int i = 0; i < 96; i++)
-                    {
-                        TFLPositioning_AxisSettings axis = (i < 64)
-                            ? m_structPositioning.structAxisSettingsArray[i]
-                            : m_structPositioning.structAxisSettingsVirtualAxisArray[i - 64];
-                        long start = memStream.Position;
-
-                        writeValue(memStream, axis.numUnitSettings);
-                        writeReserve(memStream, 2);
-                        writeValue(memStream, axis.numNumberOfPulsesPerOneRound);
-                        writeValue(memStream, axis.numQuantityOfMovementPerOneRound);
-                        writeReserve(memStream, 8);
-                        writeValue(memStream, axis.numMoveDistanceCheckOperation);
-                        writeValue(memStream, axis.numSoftlimitEnabled);
-                        writeValue(memStream, axis.numSoftlimitUpperLimit);
-                        writeValue(memStream, axis.numSoftlimitLowerLimit);
-                        writeReserve(memStream, 4);
-                        writeValue(memStream, axis.numAuxiliaryOutputMode);
-                        writeValue(memStream, axis.numAuxiliaryOutputDelayRatio);
-                        writeValue(memStream, axis.numAmpOperationSettings);
-                        writeReserve(memStream, 4);
-                        writeValue(memStream, axis.numCompletionWidthCheckTime);
-                        if (isVersion1)
-                        {
-                            //移動量確認パルス数は下位1ワードのみ
-                            writeValue(memStream, (UInt16)Math.Min(axis.numMoveDistanceCheckPulse, UInt16.MaxValue));
-                            writeReserve(memStream, 2);
-                            //完了幅は2ワード目の1ワードのみ
-                            writeReserve(memStream, 2);
-                            writeValue(memStream, (UInt16)Math.Min(axis.numCompletionWidth, UInt16.MaxValue));
-                            //モニタ値エラー判定のワーニング（bit4）は非対応
-                            writeValue(memStream, (UInt16)(axis.numMonitorValueErrorSettings & ~0x10));
-                            writeValue(memStream, axis.numTorqueJudgmentValue);
-                            //実速度判定値は下位1ワードのみ
-                            writeValue(memStream, (UInt16)Math.Min(axis.numActualSpeedJudgmentValue, UInt16.MaxValue));
-                            writeReserve(memStream, 2);
-                        }
-                        else
-                        {
-                            writeValue(memStream, axis.numMoveDistanceCheckPulse);
-                            writeValue(memStream, axis.numCompletionWidth);
-                            writeValue(memStream, axis.numMonitorValueErrorSettings);
-                            writeValue(memStream, axis.numTorqueJudgmentValue);
-                            writeValue(memStream, axis.numActualSpeedJudgmentValue);
-                        }
-                        writeValue(memStream, axis.numOriginReturnSettingsCode);
-                        writeValue(memStream, axis.numOriginReturnDirection);
-                        writeValue(memStream, axis.numOriginReturnAccelarationTime);
-                        writeValue(memStream, axis.numOriginReturnDecelerationTime);
-                        writeValue(memStream, axis.numOriginReturnTargetSpeed);
-                        writeValue(memStream, axis.numOriginReturnCreepSpeed);
-                        writeReserve(memStream, 2);
-                        writeValue(memStream, axis.numJogOperationSettingsCode);
-                        writeValue(memStream, axis.numJogOperationAccelarationTime);
-                        writeValue(memStream, axis.numJogOperationDecelerationTime);
-                        writeValue(memStream, axis.numJogOperationTargetSpeed);
-                        writeValue(memStream, axis.numQuantityOfMovementInching);
-                        writeReserve(memStream, 2);
-                        writeValue(memStream, axis.numDecelerationStopSlodownTime);
-                        writeReserve(memStream, 2);
-                        writeValue(memStream, axis.numEmergencyStopDecelerationTime);
-                        writeReserve(memStream, 2);
-                        writeValue(memStream, axis.numLimitStopDecelerationTime);
-                        writeReserve(memStream, 2);
-                        writeValue(memStream, axis.numErrorStopDecelerationTime);
-                        writeReserve(memStream, 10);
-                        writeValue(memStream, axis.numOriginReturnContactStopperTorqueJudgmentValue);
-                        writeValue(memStream, axis.numOriginReturnContactStopperJudgmentTime);
-                        writeReserve(memStream, 4);
-                        writeValue(memStream, axis.numJpointControlCode);
-                        writeValue(memStream, axis.numJpointAccelarationTime);
-                        writeValue(memStream, axis.numJpointDecelerationTime);
-                        writeValue(memStream, axis.numJpointTargetSpeed);
-                        writeReserve(memStream, 4);
-                        writeValue(memStream, axis.numTpointTorqueRamp);
-                        writeValue(memStream, axis.numTpointMovementDirection);
-                        writeValue(memStream, axis.numTpointTargetTorqueValue);
-                        writeReserve(memStream, 4);
-                        writeValue(memStream, axis.numOriginCoordinateValue);
-                        writeReserve(memStream, 96);
-
-                        if (memStream.Position - start != UNIT_AXIS_PARAMETER_SIZE)
-                        {
-                            return ret;
-                        }
-                    }
-
-                    p_numDataArray = toUnitWordArray(memStream.ToArray());
+                    //移動量確認パルス数は下位1ワードのみ
+                    writeValue(p_stream, (UInt16)Math.Min(axis.numMoveDistanceCheckPulse, UInt16.MaxValue));
+                    writeReserve(p_stream, 2);
+                    //完了幅は2ワード目の1ワードのみ
+                    writeReserve(p_stream, 2);
+                    writeValue(p_stream, (UInt16)Math.Min(axis.numCompletionWidth, UInt16.MaxValue));
+                    //モニタ値エラー判定のワーニング（bit4）は非対応
+                    writeValue(p_stream, (UInt16)(axis.numMonitorValueErrorSettings & ~0x10));
+                    writeValue(p_stream, axis.numTorqueJudgmentValue);
+                    //実速度判定値は下位1ワードのみ
+                    writeValue(p_stream, (UInt16)Math.Min(axis.numActualSpeedJudgmentValue, UInt16.MaxValue));
+                    writeReserve(p_stream, 2);
                 }
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                ret = -9;
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+                else
+                {
+                    writeValue(p_stream, axis.numMoveDistanceCheckPulse);
+                    writeValue(p_stream, axis.numCompletionWidth);
+                    writeValue(p_stream, axis.numMonitorValueErrorSettings);
+                    writeValue(p_stream, axis.numTorqueJudgmentValue);
+                    writeValue(p_stream, axis.numActualSpeedJudgmentValue);
+                }
+                writeValue(p_stream, axis.numOriginReturnSettingsCode);
+                writeValue(p_stream, axis.numOriginReturnDirection);
+                writeValue(p_stream, axis.numOriginReturnAccelarationTime);
+                writeValue(p_stream, axis.numOriginReturnDecelerationTime);
+                writeValue(p_stream, axis.numOriginReturnTargetSpeed);
+                writeValue(p_stream, axis.numOriginReturnCreepSpeed);
+                writeReserve(p_stream, 2);
+                writeValue(p_stream, axis.numJogOperationSettingsCode);
+                writeValue(p_stream, axis.numJogOperationAccelarationTime);
+                writeValue(p_stream, axis.numJogOperationDecelerationTime);
+                writeValue(p_stream, axis.numJogOperationTargetSpeed);
+                writeValue(p_stream, axis.numQuantityOfMovementInching);
+                writeReserve(p_stream, 2);
+                writeValue(p_stream, axis.numDecelerationStopSlodownTime);
+                writeReserve(p_stream, 2);
+                writeValue(p_stream, axis.numEmergencyStopDecelerationTime);
+                writeReserve(p_stream, 2);
+                writeValue(p_stream, axis.numLimitStopDecelerationTime);
+                writeReserve(p_stream, 2);
+                writeValue(p_stream, axis.numErrorStopDecelerationTime);
+                writeReserve(p_stream, 10);
+                writeValue(p_stream, axis.numOriginReturnContactStopperTorqueJudgmentValue);
+                writeValue(p_stream, axis.numOriginReturnContactStopperJudgmentTime);
+                writeReserve(p_stream, 4);
+                writeValue(p_stream, axis.numJpointControlCode);
+                writeValue(p_stream, axis.numJpointAccelarationTime);
+                writeValue(p_stream, axis.numJpointDecelerationTime);
+                writeValue(p_stream, axis.numJpointTargetSpeed);
+                writeReserve(p_stream, 4);
+                writeValue(p_stream, axis.numTpointTorqueRamp);
+                writeValue(p_stream, axis.numTpointMovementDirection);
+                writeValue(p_stream, axis.numTpointTargetTorqueValue);
+                writeReserve(p_stream, 4);
+                writeValue(p_stream, axis.numOriginCoordinateValue);
+                writeReserve(p_stream, 96);
+            });
         }
 
         /// <summary>
@@ -211,75 +257,50 @@ namespace CMIntegrator.Common
         /// <returns>0:正常 -9:異常</returns>
         public int makeUnitDownloadData_SynchronizationSettings(out ushort[] p_numDataArray)
         {
-            int ret = -9;
-            p_numDataArray = null;
-
-            try
+            return makeUnitDownloadDataEachAxis(out p_numDataArray, UNIT_SYNCHRONIZATION_SETTING_SIZE, (p_stream, p_index) =>
             {
-                using (MemoryStream memStream = new MemoryStream())
-                {
-                    for (int i = 0; i < 96; i++)
-                    {
-                        TFLSynchronizationControlSettings_SettingsData data = (i < 64)
-                            ? m_structSynchronizationControlSettings.structSynchronizationSettingDataArray[i]
-                            : m_structSynchronizationControlSettings.structSynchronizationSettingDataVirtualAxisArray[i - 64];
-                        long start = memStream.Position;
+                TFLSynchronizationControlSettings_SettingsData data = getByAxisIndex(
+                    m_structSynchronizationControlSettings.structSynchronizationSettingDataArray, m_structSynchronizationControlSettings.structSynchronizationSettingDataVirtualAxisArray, p_index);
 
-                        writeValue(memStream, toUnitMasterAxisNo(data.numCommonSynchronizationMasterAxis));
-                        writeValue(memStream, data.numCommonSynchronizationOutputFunctionSelection);
-                        writeValue(memStream, data.numDecelerationStopMethod);
-                        writeValue(memStream, data.numDecelerationStopTime);
-                        writeReserve(memStream, 24);
-                        writeValue(memStream, data.numElectronicGearMoleculesOfGearRatio);
-                        writeValue(memStream, data.numElectronicGearDenominatorOfGearRatio);
-                        writeValue(memStream, data.numElectronicGearChangeTimeOfGearRatio);
-                        writeReserve(memStream, 22);
-                        writeValue(memStream, data.numClutchOnTriggerType);
-                        writeValue(memStream, data.numClutchOnEdgeSelection);
-                        writeReserve(memStream, 12);
-                        writeValue(memStream, data.numClutchOffTriggerType);
-                        writeValue(memStream, data.numClutchOffEdgeSelection);
-                        writeValue(memStream, data.numClutchOffPhaseRatio);
-                        writeReserve(memStream, 10);
-                        writeValue(memStream, data.numClutchOnMethod);
-                        writeReserve(memStream, 2);
-                        writeValue(memStream, data.numClutchOnSlipMethod);
-                        writeValue(memStream, data.numClutchOnSlipTime);
-                        writeReserve(memStream, 4);
-                        writeValue(memStream, data.numClutchOnSlipCurveSelection);
-                        writeReserve(memStream, 18);
-                        writeValue(memStream, data.numClutchOffMethod);
-                        writeReserve(memStream, 2);
-                        writeValue(memStream, data.numClutchOffSlipMethod);
-                        writeValue(memStream, data.numClutchOffSlipTime);
-                        writeReserve(memStream, 4);
-                        writeValue(memStream, data.numClutchOffSlipCurveSelection);
-                        writeReserve(memStream, 18);
-                        writeValue(memStream, data.numElectronicCamControlSynchronizationMasterAxisPeriod);
-                        writeReserve(memStream, 2);
-                        writeValue(memStream, data.numElectronicCamUseCamPatternNo);
-                        writeValue(memStream, data.numElectronicCamStroke);
-                        writeValue(memStream, data.numElectronicCamAdvanceAngleCorrectionReferenceAmount);
-                        writeValue(memStream, data.numElectronicCamAdvanceAngleCorrectionReferenceSpeed);
-                        writeValue(memStream, data.numElectronicCamAdvanceAngleCorrectionChangeTime);
-                        writeReserve(memStream, 42);
-
-                        if (memStream.Position - start != UNIT_SYNCHRONIZATION_SETTING_SIZE)
-                        {
-                            return ret;
-                        }
-                    }
-
-                    p_numDataArray = toUnitWordArray(memStream.ToArray());
-                }
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                ret = -9;
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+                writeValue(p_stream, toUnitMasterAxisNo(data.numCommonSynchronizationMasterAxis));
+                writeValue(p_stream, data.numCommonSynchronizationOutputFunctionSelection);
+                writeValue(p_stream, data.numDecelerationStopMethod);
+                writeValue(p_stream, data.numDecelerationStopTime);
+                writeReserve(p_stream, 24);
+                writeValue(p_stream, data.numElectronicGearMoleculesOfGearRatio);
+                writeValue(p_stream, data.numElectronicGearDenominatorOfGearRatio);
+                writeValue(p_stream, data.numElectronicGearChangeTimeOfGearRatio);
+                writeReserve(p_stream, 22);
+                writeValue(p_stream, data.numClutchOnTriggerType);
+                writeValue(p_stream, data.numClutchOnEdgeSelection);
+                writeReserve(p_stream, 12);
+                writeValue(p_stream, data.numClutchOffTriggerType);
+                writeValue(p_stream, data.numClutchOffEdgeSelection);
+                writeValue(p_stream, data.numClutchOffPhaseRatio);
+                writeReserve(p_stream, 10);
+                writeValue(p_stream, data.numClutchOnMethod);
+                writeReserve(p_stream, 2);
+                writeValue(p_stream, data.numClutchOnSlipMethod);
+                writeValue(p_stream, data.numClutchOnSlipTime);
+                writeReserve(p_stream, 4);
+                writeValue(p_stream, data.numClutchOnSlipCurveSelection);
+                writeReserve(p_stream, 18);
+                writeValue(p_stream, data.numClutchOffMethod);
+                writeReserve(p_stream, 2);
+                writeValue(p_stream, data.numClutchOffSlipMethod);
+                writeValue(p_stream, data.numClutchOffSlipTime);
+                writeReserve(p_stream, 4);
+                writeValue(p_stream, data.numClutchOffSlipCurveSelection);
+                writeReserve(p_stream, 18);
+                writeValue(p_stream, data.numElectronicCamControlSynchronizationMasterAxisPeriod);
+                writeReserve(p_stream, 2);
+                writeValue(p_stream, data.numElectronicCamUseCamPatternNo);
+                writeValue(p_stream, data.numElectronicCamStroke);
+                writeValue(p_stream, data.numElectronicCamAdvanceAngleCorrectionReferenceAmount);
+                writeValue(p_stream, data.numElectronicCamAdvanceAngleCorrectionReferenceSpeed);
+                writeValue(p_stream, data.numElectronicCamAdvanceAngleCorrectionChangeTime);
+                writeReserve(p_stream, 42);
+            });
         }
 
         /// <summary>
@@ -289,35 +310,16 @@ namespace CMIntegrator.Common
         /// <returns>0:正常 -9:異常</returns>
         public int makeUnitDownloadData_SynchronizationSettings_SynchronizationMonitorArea(out ushort[] p_numDataArray)
         {
-            int ret = -9;
-            p_numDataArray = null;
-
-            try
+            return makeUnitDownloadDataEachAxis(out p_numDataArray, UNIT_SYNCHRONIZATION_MONITOR_SIZE, (p_stream, p_index) =>
             {
-                using (MemoryStream memStream = new MemoryStream())
-                {
-                    for (int i = 0; i < 96; i++)
-                    {
-                        TFLSynchronizationControlSettings_SettingsData data = (i < 64)
-                            ? m_structSynchronizationControlSettings.structSynchronizationSettingDataArray[i]
-                            : m_structSynchronizationControlSettings.structSynchronizationSettingDataVirtualAxisArray[i - 64];
+                TFLSynchronizationControlSettings_SettingsData data = getByAxisIndex(
+                    m_structSynchronizationControlSettings.structSynchronizationSettingDataArray, m_structSynchronizationControlSettings.structSynchronizationSettingDataVirtualAxisArray, p_index);
 
-                        writeReserve(memStream, 4);
-                        writeValue(memStream, data.numDifferenceValue);
-                        writeValue(memStream, data.numGroupOperatingMethod);
-                        writeReserve(memStream, 2);
-                    }
-
-                    p_numDataArray = toUnitWordArray(memStream.ToArray());
-                }
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                ret = -9;
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+                writeReserve(p_stream, 4);
+                writeValue(p_stream, data.numDifferenceValue);
+                writeValue(p_stream, data.numGroupOperatingMethod);
+                writeReserve(p_stream, 2);
+            });
         }
 
         /// <summary>
@@ -327,40 +329,10 @@ namespace CMIntegrator.Common
         /// <returns>0:正常 -9:異常</returns>
         public int makeUnitDownloadData_MemoryMapCommon_PositioningTable(out ushort[] p_numDataArray)
         {
-            int ret = -9;
-            p_numDataArray = null;
-
-            try
+            return makeUnitDownloadDataEachAxis(out p_numDataArray, 0, (p_stream, p_index) =>
             {
-                int tableMax = (int)TFLConstants.en_POSITIONING_TABLE_INFORMATION.POSITIONING_TABLE_MAX;
-                using (MemoryStream memStream = new MemoryStream())
-                {
-                    for (int i = 0; i < 96; i++)
-                    {
-                        TFLPositioning_AxisSettings axis = (i < 64)
-                            ? m_structPositioning.structAxisSettingsArray[i]
-                            : m_structPositioning.structAxisSettingsVirtualAxisArray[i - 64];
-                        for (int j = 0; j < tableMax; j++)
-                        {
-                            TFLPositioning_AxisSettings_TableData table = new TFLPositioning_AxisSettings_TableData();
-                            if (axis.structPositioningTableDataList != null && j < axis.structPositioningTableDataList.Count)
-                            {
-                                table = axis.structPositioningTableDataList[j];
-                            }
-                            writeTableData(memStream, table);
-                        }
-                    }
-
-                    p_numDataArray = toUnitWordArray(memStream.ToArray());
-                }
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                ret = -9;
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+                writeTableDataList(p_stream, getByAxisIndex(m_structPositioning.structAxisSettingsArray, m_structPositioning.structAxisSettingsVirtualAxisArray, p_index));
+            });
         }
 
         /// <summary>
@@ -370,25 +342,16 @@ namespace CMIntegrator.Common
         /// <returns>0:正常 -9:異常</returns>
         public int makeUnitDownloadData_CamPattern(out ushort[] p_numDataArray)
         {
-            int ret = -9;
-            p_numDataArray = null;
-
-            try
+            return makeUnitDownloadData(out p_numDataArray, p_stream =>
             {
                 byte[] camData;
                 if (!this.createByteArray_CamPattern(out camData))
                 {
-                    return ret;
+                    return false;
                 }
-                p_numDataArray = toUnitWordArray(camData);
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                ret = -9;
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+                p_stream.Write(camData, 0, camData.Length);
+                return true;
+            });
         }
 
         /// <summary>
@@ -399,33 +362,20 @@ namespace CMIntegrator.Common
         /// <returns>0:正常 -9:異常</returns>
         public int makeUnitDownloadData_CommentData(out ushort[] p_numDataArray)
         {
-            int ret = -9;
-            p_numDataArray = null;
-
-            try
+            return makeUnitDownloadData(out p_numDataArray, p_stream =>
             {
                 byte[] axisComment, positioningComment;
                 if (!this.createByteArray_AxisComment(out axisComment) || !this.createByteArray_PositioningComment(out positioningComment))
                 {
-                    return ret;
+                    return false;
                 }
 
-                using (MemoryStream memStream = new MemoryStream())
-                {
-                    writeValue(memStream, (UInt32)axisComment.Length);
-                    writeValue(memStream, (UInt32)positioningComment.Length);
-                    memStream.Write(axisComment, 0, axisComment.Length);
-                    memStream.Write(positioningComment, 0, positioningComment.Length);
-                    p_numDataArray = toUnitWordArray(memStream.ToArray());
-                }
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                ret = -9;
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+                writeValue(p_stream, (UInt32)axisComment.Length);
+                writeValue(p_stream, (UInt32)positioningComment.Length);
+                p_stream.Write(axisComment, 0, axisComment.Length);
+                p_stream.Write(positioningComment, 0, positioningComment.Length);
+                return true;
+            });
         }
 
         #endregion
@@ -525,12 +475,11 @@ namespace CMIntegrator.Common
         /// <returns>0:正常 -9:異常</returns>
         public int applyUnitUploadData_MemoryMapCommon_SpeedLimitArea(UInt16[] p_numDataArray)
         {
-            int numResult = -9;
-            try
+            return applyUnitUploadData(() =>
             {
                 if (p_numDataArray == null || p_numDataArray.Length < 4 + 12 + 64 * 2)
                 {
-                    return numResult;
+                    return -9;
                 }
                 byte[] numByteArray = convWordArrayToByteArray(p_numDataArray, true);
                 ulong numDataOffset = 0;
@@ -539,18 +488,9 @@ namespace CMIntegrator.Common
                 readValue(numByteArray, ref numDataOffset, ref m_structMemoryMapCommonArea.numSpeedLimitEnabledFlagAxis48to33);
                 readValue(numByteArray, ref numDataOffset, ref m_structMemoryMapCommonArea.numSpeedLimitEnabledFlagAxis64to49);
                 numDataOffset += 24;        // 予約
-                for (int i = 0; i < 64; i++)
-                {
-                    readValue(numByteArray, ref numDataOffset, ref m_structMemoryMapCommonArea.numSpeedLimitValueArray[i]);
-                }
-                numResult = 0;
-            }
-            catch (Exception ex)
-            {
-                numResult = -9;
-                CommonFunc.ProcException(ex, false);
-            }
-            return numResult;
+                readValues(numByteArray, ref numDataOffset, m_structMemoryMapCommonArea.numSpeedLimitValueArray);
+                return 0;
+            });
         }
 
         /// <summary>
@@ -604,13 +544,12 @@ namespace CMIntegrator.Common
         /// <returns>0:正常 -9:異常</returns>
         public int applyUnitUploadData_MemoryMapCommon_PositioningTable(UInt16[] p_numDataArray)
         {
-            int numResult = -9;
-            try
+            return applyUnitUploadData(() =>
             {
                 int tableMax = (int)TFLConstants.en_POSITIONING_TABLE_INFORMATION.POSITIONING_TABLE_MAX;
                 if (p_numDataArray == null || p_numDataArray.Length < 96 * tableMax * 16)
                 {
-                    return numResult;
+                    return -9;
                 }
                 byte[] numByteArray = convWordArrayToByteArray(p_numDataArray, true);
                 ulong numDataOffset = 0;
@@ -621,23 +560,12 @@ namespace CMIntegrator.Common
                     {
                         list.Add(readTableData(numByteArray, ref numDataOffset));
                     }
-                    if (i < 64)
-                    {
-                        m_structPositioning.structAxisSettingsArray[i].structPositioningTableDataList = list;
-                    }
-                    else
-                    {
-                        m_structPositioning.structAxisSettingsVirtualAxisArray[i - 64].structPositioningTableDataList = list;
-                    }
+                    TFLPositioning_AxisSettings axis = getByAxisIndex(m_structPositioning.structAxisSettingsArray, m_structPositioning.structAxisSettingsVirtualAxisArray, i);
+                    axis.structPositioningTableDataList = list;
+                    setByAxisIndex(m_structPositioning.structAxisSettingsArray, m_structPositioning.structAxisSettingsVirtualAxisArray, i, axis);
                 }
-                numResult = 0;
-            }
-            catch (Exception ex)
-            {
-                numResult = -9;
-                CommonFunc.ProcException(ex, false);
-            }
-            return numResult;
+                return 0;
+            });
         }
 
         /// <summary>
@@ -668,23 +596,16 @@ namespace CMIntegrator.Common
         /// <returns>0:正常 -9:異常</returns>
         public int applyUnitUploadData_CamPattern(UInt16[] p_numDataArray)
         {
-            int numResult = -9;
-            try
+            return applyUnitUploadData(() =>
             {
                 if (p_numDataArray == null || p_numDataArray.Length == 0)
                 {
-                    return numResult;
+                    return -9;
                 }
                 byte[] numByteArray = convWordArrayToByteArray(p_numDataArray, true);
                 ulong numDataOffset = 0;
-                numResult = this.parseCamPattern(numByteArray, ref numDataOffset) ? 0 : -9;
-            }
-            catch (Exception ex)
-            {
-                numResult = -9;
-                CommonFunc.ProcException(ex, false);
-            }
-            return numResult;
+                return this.parseCamPattern(numByteArray, ref numDataOffset) ? 0 : -9;
+            });
         }
 
         /// <summary>
@@ -694,8 +615,7 @@ namespace CMIntegrator.Common
         /// <returns>0:正常 -9:異常</returns>
         public int applyUnitUploadData_CommentData(UInt16[] p_numDataArray)
         {
-            int numResult = -9;
-            try
+            return applyUnitUploadData(() =>
             {
                 m_structAxisCommentList = new List<TFLAxisComment>();
                 m_structPositioningCommentList = new List<TFLPositioningComment>();
@@ -713,7 +633,7 @@ namespace CMIntegrator.Common
                 readValue(numByteArray, ref numDataOffset, ref positioningCommentLength);
                 if ((ulong)numByteArray.LongLength < numDataOffset + axisCommentLength + positioningCommentLength)
                 {
-                    return numResult;
+                    return -9;
                 }
 
                 ulong axisCommentEnd = numDataOffset + axisCommentLength;
@@ -726,14 +646,8 @@ namespace CMIntegrator.Common
                 {
                     parsePositioningComment(numByteArray, ref numDataOffset, m_structPositioningCommentList);
                 }
-                numResult = 0;
-            }
-            catch (Exception ex)
-            {
-                numResult = -9;
-                CommonFunc.ProcException(ex, false);
-            }
-            return numResult;
+                return 0;
+            });
         }
 
         #endregion

@@ -258,6 +258,23 @@ namespace CMIntegrator.Common
         }
 
         /// <summary>
+        /// 比較の共通処理
+        /// </summary>
+        /// <param name="p_compare">比較し、0:正常 -9:異常 を返す処理</param>
+        /// <returns>0:正常 -9:異常（例外も）</returns>
+        private static int compareSection(Func<int> p_compare)
+        {
+            try
+            {
+                return p_compare();
+            }
+            catch (Exception)
+            {
+                return -9;
+            }
+        }
+
+        /// <summary>
         /// 画面のデータで使っている軸番号（1～64、101～132）
         /// </summary>
         private List<int> getUseAxisNos()
@@ -285,27 +302,40 @@ namespace CMIntegrator.Common
         /// </summary>
         private int ComparePrameterInfo(TFLPositioning p_tgtData, ref List<TCOMPARE_RESULT> p_result, bool isFileCompare)
         {
-            int ret = -9;
-            try
+            return this.compareEachAxis(
+                index => getByAxisIndex(m_structPositioning.structAxisSettingsArray, m_structPositioning.structAxisSettingsVirtualAxisArray, index),
+                index => getByAxisIndex(p_tgtData.structAxisSettingsArray, p_tgtData.structAxisSettingsVirtualAxisArray, index),
+                COMPARE_AXIS_SETTINGS_FIELDS, COMPARE_FILE_ONLY_AXIS_FIELDS, isFileCompare, COMPARE_GROUP_PARAMETER, ref p_result);
+        }
+
+        /// <summary>
+        /// 使用軸ごとに、軸ごとの設定（構造体）の項目を比べる
+        /// </summary>
+        /// <param name="p_getSavData">全軸の添字（0～95）から画面（比較元）の設定を取得する処理</param>
+        /// <param name="p_getTgtData">全軸の添字（0～95）から比較先の設定を取得する処理</param>
+        /// <param name="p_fields">比較項目</param>
+        /// <param name="p_fileOnlyFields">ファイル比較のときだけ比べる項目</param>
+        /// <param name="p_isFileCompare">ファイル比較ならtrue</param>
+        /// <param name="p_group">グループ</param>
+        /// <param name="p_result">比較結果</param>
+        /// <returns>0:正常 -9:異常</returns>
+        private int compareEachAxis(Func<int, object> p_getSavData, Func<int, object> p_getTgtData, FieldInfo[] p_fields, string[] p_fileOnlyFields, bool p_isFileCompare,
+            int p_group, ref List<TCOMPARE_RESULT> p_result)
+        {
+            List<TCOMPARE_RESULT> resultList = p_result;
+            return compareSection(() =>
             {
                 foreach (int axisNo in this.getUseAxisNos())
                 {
                     int index = axisNoToIndex(axisNo);
-                    object savData = (index < 64) ? m_structPositioning.structAxisSettingsArray[index] : m_structPositioning.structAxisSettingsVirtualAxisArray[index - 64];
-                    object tgtData = (index < 64) ? p_tgtData.structAxisSettingsArray[index] : p_tgtData.structAxisSettingsVirtualAxisArray[index - 64];
-                    if (!compareFields(savData, tgtData, COMPARE_AXIS_SETTINGS_FIELDS, COMPARE_FILE_ONLY_AXIS_FIELDS, isFileCompare,
-                        COMPARE_GROUP_PARAMETER, axisNo, 0, ref p_result))
+                    if (!compareFields(p_getSavData(index), p_getTgtData(index), p_fields, p_fileOnlyFields, p_isFileCompare, p_group, axisNo, 0, ref resultList))
                     {
                         return -9;
                     }
                 }
-                ret = 0;
-            }
-            catch (Exception)
-            {
-                ret = -9;
-            }
-            return ret;
+
+                return 0;
+            });
         }
 
         /// <summary>
@@ -313,8 +343,8 @@ namespace CMIntegrator.Common
         /// </summary>
         private int ComparePositioningInfo(ProjectFileDataClass p_tgtPF, ref List<TCOMPARE_RESULT> p_result, bool isFileCompare)
         {
-            int ret = -9;
-            try
+            List<TCOMPARE_RESULT> resultList = p_result;
+            return compareSection(() =>
             {
                 bool result = false;
                 foreach (int axisNo in this.getUseAxisNos())
@@ -324,7 +354,7 @@ namespace CMIntegrator.Common
                     //繰返し回数
                     if (!compareValue(m_structMemoryMapCommonArea.numPositioningTableRepeatCountArray[index],
                                       p_tgtPF.StructMemoryMapCommonArea.numPositioningTableRepeatCountArray[index],
-                                      COMPARE_GROUP_POSITIONING, axisNo, COMPARE_ITEM_REPEAT_COUNT, 0, ref result, ref p_result))
+                                      COMPARE_GROUP_POSITIONING, axisNo, COMPARE_ITEM_REPEAT_COUNT, 0, ref result, ref resultList))
                     {
                         return -9;
                     }
@@ -346,7 +376,7 @@ namespace CMIntegrator.Common
                         {
                             continue;
                         }
-                        if (!compareFields(savTable, tgtTable, COMPARE_TABLE_FIELDS, null, isFileCompare, COMPARE_GROUP_POSITIONING, axisNo, j + 1, ref p_result))
+                        if (!compareFields(savTable, tgtTable, COMPARE_TABLE_FIELDS, null, isFileCompare, COMPARE_GROUP_POSITIONING, axisNo, j + 1, ref resultList))
                         {
                             return -9;
                         }
@@ -363,32 +393,15 @@ namespace CMIntegrator.Common
                         string savComment, tgtComment;
                         savComments.TryGetValue(key, out savComment);
                         tgtComments.TryGetValue(key, out tgtComment);
-                        if (!compareValue(savComment ?? string.Empty, tgtComment ?? string.Empty, COMPARE_GROUP_POSITIONING, key.Item1, COMPARE_ITEM_POSITIONING_COMMENT, key.Item2, ref result, ref p_result))
+                        if (!compareValue(savComment ?? string.Empty, tgtComment ?? string.Empty, COMPARE_GROUP_POSITIONING, key.Item1, COMPARE_ITEM_POSITIONING_COMMENT, key.Item2, ref result, ref resultList))
                         {
                             return -9;
                         }
                     }
                 }
 
-                ret = 0;
-            }
-            catch (Exception)
-            {
-                ret = -9;
-            }
-            return ret;
-        }
-
-        /// <summary>
-        /// 軸設定のテーブルを取得する（無ければ空のテーブル）
-        /// </summary>
-        private static TFLPositioning_AxisSettings_TableData getTable(TFLPositioning_AxisSettings p_axis, int p_tableIndex)
-        {
-            if (p_axis.structPositioningTableDataList == null || p_axis.structPositioningTableDataList.Count <= p_tableIndex)
-            {
-                return new TFLPositioning_AxisSettings_TableData();
-            }
-            return p_axis.structPositioningTableDataList[p_tableIndex];
+                return 0;
+            });
         }
 
         /// <summary>
@@ -413,31 +426,11 @@ namespace CMIntegrator.Common
         /// </summary>
         private int CompareSynchronizationInfo(TFLSynchronizationControlSettings p_tgtData, ref List<TCOMPARE_RESULT> p_result, bool isFileCompare)
         {
-            int ret = -9;
-            try
-            {
-                foreach (int axisNo in this.getUseAxisNos())
-                {
-                    int index = axisNoToIndex(axisNo);
-                    object savData = (index < 64)
-                        ? m_structSynchronizationControlSettings.structSynchronizationSettingDataArray[index]
-                        : m_structSynchronizationControlSettings.structSynchronizationSettingDataVirtualAxisArray[index - 64];
-                    object tgtData = (index < 64)
-                        ? p_tgtData.structSynchronizationSettingDataArray[index]
-                        : p_tgtData.structSynchronizationSettingDataVirtualAxisArray[index - 64];
-                    if (!compareFields(savData, tgtData, COMPARE_SYNC_FIELDS, COMPARE_FILE_ONLY_SYNC_FIELDS, isFileCompare,
-                        COMPARE_GROUP_SYNCHRONIZATION, axisNo, 0, ref p_result))
-                    {
-                        return -9;
-                    }
-                }
-                ret = 0;
-            }
-            catch (Exception)
-            {
-                ret = -9;
-            }
-            return ret;
+            return this.compareEachAxis(
+                index => getByAxisIndex(m_structSynchronizationControlSettings.structSynchronizationSettingDataArray,
+                    m_structSynchronizationControlSettings.structSynchronizationSettingDataVirtualAxisArray, index),
+                index => getByAxisIndex(p_tgtData.structSynchronizationSettingDataArray, p_tgtData.structSynchronizationSettingDataVirtualAxisArray, index),
+                COMPARE_SYNC_FIELDS, COMPARE_FILE_ONLY_SYNC_FIELDS, isFileCompare, COMPARE_GROUP_SYNCHRONIZATION, ref p_result);
         }
 
         /// <summary>
@@ -449,14 +442,14 @@ namespace CMIntegrator.Common
         /// </remarks>
         private int CompareCamPatternInfo(TFLCamPattern p_tgtData, ref List<TCOMPARE_RESULT> p_result, bool isFileCompare)
         {
-            int ret = -9;
-            try
+            List<TCOMPARE_RESULT> resultList = p_result;
+            return compareSection(() =>
             {
                 bool result = false;
                 int wkGroup = COMPARE_GROUP_CAM;
                 int camMax = (int)TFLConstants.en_CAM_PATTERN_INFORMATION.CAM_PATTERN_MAX;
 
-                if (!compareValue(m_structCamPattern.numResolution, p_tgtData.numResolution, wkGroup, 0, 1, 0, ref result, ref p_result))
+                if (!compareValue(m_structCamPattern.numResolution, p_tgtData.numResolution, wkGroup, 0, 1, 0, ref result, ref resultList))
                 {
                     return -9;
                 }
@@ -466,7 +459,7 @@ namespace CMIntegrator.Common
                     int camNo = camIndex + 1;
                     bool savUse = CommonFunc.checkBitFlag(m_structCamPattern.byteUseCamFlag, (ushort)camIndex);
                     bool tgtUse = CommonFunc.checkBitFlag(p_tgtData.byteUseCamFlag, (ushort)camIndex);
-                    if (!compareValue(savUse, tgtUse, wkGroup, 0, 2, camNo, ref result, ref p_result))
+                    if (!compareValue(savUse, tgtUse, wkGroup, 0, 2, camNo, ref result, ref resultList))
                     {
                         return -9;
                     }
@@ -477,8 +470,8 @@ namespace CMIntegrator.Common
 
                     TFLCamPattern_PatternManagementInformation sav = m_structCamPattern.structCamPatternManagementInformationArray[camIndex];
                     TFLCamPattern_PatternManagementInformation tgt = p_tgtData.structCamPatternManagementInformationArray[camIndex];
-                    if (!compareValue(sav.numSectionCnt, tgt.numSectionCnt, wkGroup, 0, 3, camNo, ref result, ref p_result)
-                     || !compareValue(sav.numPhaseShift, tgt.numPhaseShift, wkGroup, 0, 4, camNo, ref result, ref p_result))
+                    if (!compareValue(sav.numSectionCnt, tgt.numSectionCnt, wkGroup, 0, 3, camNo, ref result, ref resultList)
+                     || !compareValue(sav.numPhaseShift, tgt.numPhaseShift, wkGroup, 0, 4, camNo, ref result, ref resultList))
                     {
                         return -9;
                     }
@@ -487,9 +480,9 @@ namespace CMIntegrator.Common
                     for (int sec = 0; sec < sectionCount; sec++)
                     {
                         int itemBase = 100 * (sec + 1);
-                        if (!compareValue(sav.structSectionDataArray[sec].numStartPhase, tgt.structSectionDataArray[sec].numStartPhase, wkGroup, 0, itemBase + 1, camNo, ref result, ref p_result)
-                         || !compareValue(sav.structSectionDataArray[sec].numDisplacement, tgt.structSectionDataArray[sec].numDisplacement, wkGroup, 0, itemBase + 2, camNo, ref result, ref p_result)
-                         || !compareValue(sav.structSectionDataArray[sec].numCamCurveNo, tgt.structSectionDataArray[sec].numCamCurveNo, wkGroup, 0, itemBase + 3, camNo, ref result, ref p_result))
+                        if (!compareValue(sav.structSectionDataArray[sec].numStartPhase, tgt.structSectionDataArray[sec].numStartPhase, wkGroup, 0, itemBase + 1, camNo, ref result, ref resultList)
+                         || !compareValue(sav.structSectionDataArray[sec].numDisplacement, tgt.structSectionDataArray[sec].numDisplacement, wkGroup, 0, itemBase + 2, camNo, ref result, ref resultList)
+                         || !compareValue(sav.structSectionDataArray[sec].numCamCurveNo, tgt.structSectionDataArray[sec].numCamCurveNo, wkGroup, 0, itemBase + 3, camNo, ref result, ref resultList))
                         {
                             return -9;
                         }
@@ -498,18 +491,14 @@ namespace CMIntegrator.Common
                     //調整データ（位相点と調整値の並び）
                     string savAdjust = getCamAdjustText(m_structCamPattern, camIndex);
                     string tgtAdjust = getCamAdjustText(p_tgtData, camIndex);
-                    if (!compareValue(savAdjust, tgtAdjust, wkGroup, 0, 5, camNo, ref result, ref p_result))
+                    if (!compareValue(savAdjust, tgtAdjust, wkGroup, 0, 5, camNo, ref result, ref resultList))
                     {
                         return -9;
                     }
                 }
-                ret = 0;
-            }
-            catch (Exception)
-            {
-                ret = -9;
-            }
-            return ret;
+
+                return 0;
+            });
         }
 
         /// <summary>
@@ -909,8 +898,8 @@ namespace CMIntegrator.Common
         /// <returns>0:正常 -9:異常</returns>
         private int CompareAxisTypeFromEcNadFile(string p_srcNadFilePath, string p_tgtNadFilePath, ref List<TCOMPARE_RESULT> p_result)
         {
-            int ret = -9;
-            try
+            List<TCOMPARE_RESULT> resultList = p_result;
+            return compareSection(() =>
             {
                 List<EcFuncs.TNAD_DATA> srcList = new List<EcFuncs.TNAD_DATA>();
                 List<EcFuncs.TNAD_DATA> tgtList = new List<EcFuncs.TNAD_DATA>();
@@ -933,25 +922,21 @@ namespace CMIntegrator.Common
 
                     object srcType = srcExists ? (object)src.axisClassification : null;
                     object tgtType = tgtExists ? (object)tgt.axisClassification : null;
-                    if (!compareValue(srcType, tgtType, COMPARE_GROUP_AXIS, axisNo, COMPARE_ITEM_AXIS_TYPE, 0, ref result, ref p_result))
+                    if (!compareValue(srcType, tgtType, COMPARE_GROUP_AXIS, axisNo, COMPARE_ITEM_AXIS_TYPE, 0, ref result, ref resultList))
                     {
                         return -9;
                     }
 
                     object srcStation = srcExists ? (object)src.stationAddress : null;
                     object tgtStation = tgtExists ? (object)tgt.stationAddress : null;
-                    if (!compareValue(srcStation, tgtStation, COMPARE_GROUP_AXIS, axisNo, COMPARE_ITEM_STATION_ADDRESS, 0, ref result, ref p_result))
+                    if (!compareValue(srcStation, tgtStation, COMPARE_GROUP_AXIS, axisNo, COMPARE_ITEM_STATION_ADDRESS, 0, ref result, ref resultList))
                     {
                         return -9;
                     }
                 }
-                ret = 0;
-            }
-            catch (Exception)
-            {
-                ret = -9;
-            }
-            return ret;
+
+                return 0;
+            });
         }
 
         #endregion

@@ -252,6 +252,18 @@ namespace CMIntegrator.Common
         }
 
         /// <summary>
+        /// 軸設定のテーブルを取得する（無ければ空のテーブル）
+        /// </summary>
+        private static TFLPositioning_AxisSettings_TableData getTable(TFLPositioning_AxisSettings p_axis, int p_tableIndex)
+        {
+            if (p_axis.structPositioningTableDataList == null || p_axis.structPositioningTableDataList.Count <= p_tableIndex)
+            {
+                return new TFLPositioning_AxisSettings_TableData();
+            }
+            return p_axis.structPositioningTableDataList[p_tableIndex];
+        }
+
+        /// <summary>
         /// 軸番号（1～64:実軸 101～132:仮想軸）の軸設定を取得する
         /// </summary>
         /// <param name="p_axisNo">軸番号</param>
@@ -330,6 +342,29 @@ namespace CMIntegrator.Common
         private static int indexToAxisNo(int p_index)
         {
             return (p_index < 64) ? (p_index + 1) : (p_index - 64 + 101);
+        }
+
+        /// <summary>
+        /// 全軸の添字（0～95）の要素を、実軸（0～63）と仮想軸（64～95）の配列から取得する
+        /// </summary>
+        private static T getByAxisIndex<T>(T[] p_axisArray, T[] p_virtualAxisArray, int p_index)
+        {
+            return (p_index < 64) ? p_axisArray[p_index] : p_virtualAxisArray[p_index - 64];
+        }
+
+        /// <summary>
+        /// 全軸の添字（0～95）の要素を、実軸（0～63）と仮想軸（64～95）の配列に格納する
+        /// </summary>
+        private static void setByAxisIndex<T>(T[] p_axisArray, T[] p_virtualAxisArray, int p_index, T p_value)
+        {
+            if (p_index < 64)
+            {
+                p_axisArray[p_index] = p_value;
+            }
+            else
+            {
+                p_virtualAxisArray[p_index - 64] = p_value;
+            }
         }
 
         /// <summary>
@@ -662,6 +697,28 @@ namespace CMIntegrator.Common
         }
 
         /// <summary>
+        /// ストリームに配列の値を順に書き込む（リトルエンディアン）
+        /// </summary>
+        private static void writeValues(Stream p_stream, UInt16[] p_values)
+        {
+            foreach (UInt16 value in p_values)
+            {
+                writeValue(p_stream, value);
+            }
+        }
+
+        /// <summary>
+        /// ストリームに配列の値を順に書き込む（リトルエンディアン）
+        /// </summary>
+        private static void writeValues(Stream p_stream, UInt32[] p_values)
+        {
+            foreach (UInt32 value in p_values)
+            {
+                writeValue(p_stream, value);
+            }
+        }
+
+        /// <summary>
         /// ストリームにバイト数（UInt16）付きの文字列（Unicode）を書き込む
         /// </summary>
         private static void writeString(Stream p_stream, string p_value)
@@ -705,6 +762,28 @@ namespace CMIntegrator.Common
         {
             EndianConvToNum(p_buf, ref p_value, Endian.Little, (int)p_numPos);
             p_numPos += sizeof(UInt64);
+        }
+
+        /// <summary>
+        /// バイト配列から配列の長さ分の値を順に読み込み、位置を進める（リトルエンディアン）
+        /// </summary>
+        private static void readValues(byte[] p_buf, ref ulong p_numPos, UInt16[] p_values)
+        {
+            for (int i = 0; i < p_values.Length; i++)
+            {
+                readValue(p_buf, ref p_numPos, ref p_values[i]);
+            }
+        }
+
+        /// <summary>
+        /// バイト配列から配列の長さ分の値を順に読み込み、位置を進める（リトルエンディアン）
+        /// </summary>
+        private static void readValues(byte[] p_buf, ref ulong p_numPos, UInt32[] p_values)
+        {
+            for (int i = 0; i < p_values.Length; i++)
+            {
+                readValue(p_buf, ref p_numPos, ref p_values[i]);
+            }
         }
 
         /// <summary>

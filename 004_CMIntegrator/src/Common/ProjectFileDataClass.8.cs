@@ -102,9 +102,12 @@ namespace CMIntegrator.Common
         }
 
         /// <summary>
-        /// MCヘッダのバイト配列を作成します（全体サイズ、区画の位置とサイズは ApendData で書き込む）
+        /// 区画のバイト配列を作成する共通処理
         /// </summary>
-        private bool createByteArray_McHeader(out byte[] p_retArray, ref ulong p_numOffsetTotalSize, ref ulong[] p_numOffsetSeekpointArray, ref ulong[] p_numOffsetSizeArray)
+        /// <param name="p_retArray">作成したバイト配列（失敗時はnull）</param>
+        /// <param name="p_write">ストリームに区画の並びを書き込む処理</param>
+        /// <returns>成否（書込みで例外が起きたら失敗）</returns>
+        private static bool createSectionByteArray(out byte[] p_retArray, Action<Stream> p_write)
         {
             bool ret = false;
             p_retArray = null;
@@ -113,40 +116,8 @@ namespace CMIntegrator.Common
             {
                 try
                 {
-                    //ファイル識別子
-                    memStream.Write(m_structMCHeader.byteFileIdentification, 0, 8);
-                    //ファイルバージョン
-                    writeValue(memStream, m_structMCHeader.numFileVersion);
-                    //ヘッダサイズ
-                    writeValue(memStream, (UInt16)MC_HEADER_SIZE);
-                    //機種コード
-                    writeValue(memStream, m_structMCHeader.numMcuModelInfo);
-                    //ファームウェアバージョン
-                    writeValue(memStream, m_structMCHeader.numFirmwareVersion);
-                    //区画の数
-                    writeValue(memStream, (UInt16)DATA_SECTION_COUNT);
-                    //予約
-                    writeValue(memStream, m_structMCHeader.numReserve);
-
-                    //ファイル全体のサイズ
-                    p_numOffsetTotalSize = (ulong)memStream.Position;
-                    writeValue(memStream, m_structMCHeader.numDataSize);
-
-                    //区画情報
-                    for (int i = 0; i < DATA_SECTION_COUNT; i++)
-                    {
-                        writeValue(memStream, m_structMCHeader.structDataInfoArray[i].numDataVersion);
-                        writeValue(memStream, m_structMCHeader.structDataInfoArray[i].numReserve01);
-                        writeValue(memStream, m_structMCHeader.structDataInfoArray[i].numReserve02);
-
-                        p_numOffsetSeekpointArray[i] = (ulong)memStream.Position;
-                        writeValue(memStream, m_structMCHeader.structDataInfoArray[i].numDataSeekpoint);
-
-                        p_numOffsetSizeArray[i] = (ulong)memStream.Position;
-                        writeValue(memStream, m_structMCHeader.structDataInfoArray[i].numDataSize);
-                    }
-
-                    ret = (memStream.Length == MC_HEADER_SIZE);
+                    p_write(memStream);
+                    ret = true;
                 }
                 catch (Exception e)
                 {
@@ -157,6 +128,61 @@ namespace CMIntegrator.Common
                 {
                     p_retArray = memStream.ToArray();
                 }
+            }
+            return ret;
+        }
+
+        /// <summary>
+        /// MCヘッダのバイト配列を作成します（全体サイズ、区画の位置とサイズは ApendData で書き込む）
+        /// </summary>
+        private bool createByteArray_McHeader(out byte[] p_retArray, ref ulong p_numOffsetTotalSize, ref ulong[] p_numOffsetSeekpointArray, ref ulong[] p_numOffsetSizeArray)
+        {
+            ulong numOffsetTotalSize = p_numOffsetTotalSize;
+            ulong[] numOffsetSeekpointArray = p_numOffsetSeekpointArray;
+            ulong[] numOffsetSizeArray = p_numOffsetSizeArray;
+
+            bool ret = createSectionByteArray(out p_retArray, memStream =>
+            {
+                //ファイル識別子
+                memStream.Write(m_structMCHeader.byteFileIdentification, 0, 8);
+                //ファイルバージョン
+                writeValue(memStream, m_structMCHeader.numFileVersion);
+                //ヘッダサイズ
+                writeValue(memStream, (UInt16)MC_HEADER_SIZE);
+                //機種コード
+                writeValue(memStream, m_structMCHeader.numMcuModelInfo);
+                //ファームウェアバージョン
+                writeValue(memStream, m_structMCHeader.numFirmwareVersion);
+                //区画の数
+                writeValue(memStream, (UInt16)DATA_SECTION_COUNT);
+                //予約
+                writeValue(memStream, m_structMCHeader.numReserve);
+
+                //ファイル全体のサイズ
+                numOffsetTotalSize = (ulong)memStream.Position;
+                writeValue(memStream, m_structMCHeader.numDataSize);
+
+                //区画情報
+                for (int i = 0; i < DATA_SECTION_COUNT; i++)
+                {
+                    writeValue(memStream, m_structMCHeader.structDataInfoArray[i].numDataVersion);
+                    writeValue(memStream, m_structMCHeader.structDataInfoArray[i].numReserve01);
+                    writeValue(memStream, m_structMCHeader.structDataInfoArray[i].numReserve02);
+
+                    numOffsetSeekpointArray[i] = (ulong)memStream.Position;
+                    writeValue(memStream, m_structMCHeader.structDataInfoArray[i].numDataSeekpoint);
+
+                    numOffsetSizeArray[i] = (ulong)memStream.Position;
+                    writeValue(memStream, m_structMCHeader.structDataInfoArray[i].numDataSize);
+                }
+            });
+            p_numOffsetTotalSize = numOffsetTotalSize;
+
+            //ヘッダは固定長
+            if (ret && p_retArray.Length != MC_HEADER_SIZE)
+            {
+                p_retArray = null;
+                ret = false;
             }
             return ret;
         }
@@ -166,43 +192,26 @@ namespace CMIntegrator.Common
         /// </summary>
         private bool createByteArray_McSystem(out byte[] p_retArray)
         {
-            bool ret = false;
-            p_retArray = null;
-
-            using (var memStream = new MemoryStream())
+            return createSectionByteArray(out p_retArray, memStream =>
             {
-                try
-                {
-                    TFLMcSystem target = m_structMcSystem;
-                    writeValue(memStream, target.numManagementInformationDataIdentification);
-                    writeValue(memStream, target.numManagementInformationVersion);
-                    writeValue(memStream, target.numKisyuCode);
-                    writeValue(memStream, target.numFirmwareVersion);
-                    foreach (UInt16 value in target.numUseAxisArray) { writeValue(memStream, value); }
-                    foreach (UInt16 value in target.numUseVirtualAxisArray) { writeValue(memStream, value); }
-                    foreach (UInt16 value in target.numEncoderAxisArray) { writeValue(memStream, value); }
-                    foreach (UInt16 value in target.numEncoderVirtualAxisArray) { writeValue(memStream, value); }
-                    foreach (UInt16 value in target.numPositioningTableCountArray) { writeValue(memStream, value); }
-                    foreach (UInt16 value in target.numInterpolationGroupAxisNoArray) { writeValue(memStream, value); }
-                    writeValue(memStream, target.numToolOperationMonitorTime);
-                    writeValue(memStream, target.numNodeAddressDiscrimination);
-                    writeValue(memStream, target.numRevisionCheck);
-                    writeValue(memStream, target.numEcPacketRequestFlag);
-                    writeValue(memStream, target.numEcPacketMonitorRun);
-                    writeValue(memStream, target.numReserve);
-                    ret = true;
-                }
-                catch (Exception e)
-                {
-                    CommonFunc.ProcException(e, false);
-                }
-
-                if (ret)
-                {
-                    p_retArray = memStream.ToArray();
-                }
-            }
-            return ret;
+                TFLMcSystem target = m_structMcSystem;
+                writeValue(memStream, target.numManagementInformationDataIdentification);
+                writeValue(memStream, target.numManagementInformationVersion);
+                writeValue(memStream, target.numKisyuCode);
+                writeValue(memStream, target.numFirmwareVersion);
+                writeValues(memStream, target.numUseAxisArray);
+                writeValues(memStream, target.numUseVirtualAxisArray);
+                writeValues(memStream, target.numEncoderAxisArray);
+                writeValues(memStream, target.numEncoderVirtualAxisArray);
+                writeValues(memStream, target.numPositioningTableCountArray);
+                writeValues(memStream, target.numInterpolationGroupAxisNoArray);
+                writeValue(memStream, target.numToolOperationMonitorTime);
+                writeValue(memStream, target.numNodeAddressDiscrimination);
+                writeValue(memStream, target.numRevisionCheck);
+                writeValue(memStream, target.numEcPacketRequestFlag);
+                writeValue(memStream, target.numEcPacketMonitorRun);
+                writeValue(memStream, target.numReserve);
+            });
         }
 
         /// <summary>
@@ -210,35 +219,18 @@ namespace CMIntegrator.Common
         /// </summary>
         private bool createByteArray_AxisComment(out byte[] p_retArray)
         {
-            bool ret = false;
-            p_retArray = null;
-
-            using (var memStream = new MemoryStream())
+            return createSectionByteArray(out p_retArray, memStream =>
             {
-                try
+                //コメント数
+                writeValue(memStream, (UInt16)m_structAxisCommentList.Count);
+                foreach (TFLAxisComment comment in m_structAxisCommentList)
                 {
-                    //コメント数
-                    writeValue(memStream, (UInt16)m_structAxisCommentList.Count);
-                    foreach (TFLAxisComment comment in m_structAxisCommentList)
-                    {
-                        //軸番号
-                        writeValue(memStream, comment.numAxisNo);
-                        //コメント（バイト数付き）
-                        writeString(memStream, comment.strComment);
-                    }
-                    ret = true;
+                    //軸番号
+                    writeValue(memStream, comment.numAxisNo);
+                    //コメント（バイト数付き）
+                    writeString(memStream, comment.strComment);
                 }
-                catch (Exception e)
-                {
-                    CommonFunc.ProcException(e, false);
-                }
-
-                if (ret)
-                {
-                    p_retArray = memStream.ToArray();
-                }
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -246,37 +238,20 @@ namespace CMIntegrator.Common
         /// </summary>
         private bool createByteArray_PositioningComment(out byte[] p_retArray)
         {
-            bool ret = false;
-            p_retArray = null;
-
-            using (var memStream = new MemoryStream())
+            return createSectionByteArray(out p_retArray, memStream =>
             {
-                try
+                //コメント数
+                writeValue(memStream, (UInt32)m_structPositioningCommentList.Count);
+                foreach (TFLPositioningComment comment in m_structPositioningCommentList)
                 {
-                    //コメント数
-                    writeValue(memStream, (UInt32)m_structPositioningCommentList.Count);
-                    foreach (TFLPositioningComment comment in m_structPositioningCommentList)
-                    {
-                        //軸番号
-                        writeValue(memStream, comment.numAxisNo);
-                        //テーブル番号
-                        writeValue(memStream, comment.numTableNo);
-                        //コメント（バイト数付き）
-                        writeString(memStream, comment.strComment);
-                    }
-                    ret = true;
+                    //軸番号
+                    writeValue(memStream, comment.numAxisNo);
+                    //テーブル番号
+                    writeValue(memStream, comment.numTableNo);
+                    //コメント（バイト数付き）
+                    writeString(memStream, comment.strComment);
                 }
-                catch (Exception e)
-                {
-                    CommonFunc.ProcException(e, false);
-                }
-
-                if (ret)
-                {
-                    p_retArray = memStream.ToArray();
-                }
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -284,37 +259,20 @@ namespace CMIntegrator.Common
         /// </summary>
         private bool createByteArray_EtherCatData(out byte[] p_retArray)
         {
-            bool ret = false;
-            p_retArray = null;
-
-            using (var memStream = new MemoryStream())
+            return createSectionByteArray(out p_retArray, memStream =>
             {
-                try
+                //ファイル数
+                writeValue(memStream, (UInt16)m_structEtherCatDataList.Count);
+                foreach (TFLEtherCatDataFile dataFile in m_structEtherCatDataList)
                 {
-                    //ファイル数
-                    writeValue(memStream, (UInt16)m_structEtherCatDataList.Count);
-                    foreach (TFLEtherCatDataFile dataFile in m_structEtherCatDataList)
-                    {
-                        //ファイル名（バイト数付き）
-                        writeString(memStream, dataFile.strFileName);
-                        //ファイルの内容（バイト数付き）
-                        byte[] data = dataFile.byteData ?? new byte[0];
-                        writeValue(memStream, (UInt32)data.Length);
-                        memStream.Write(data, 0, data.Length);
-                    }
-                    ret = true;
+                    //ファイル名（バイト数付き）
+                    writeString(memStream, dataFile.strFileName);
+                    //ファイルの内容（バイト数付き）
+                    byte[] data = dataFile.byteData ?? new byte[0];
+                    writeValue(memStream, (UInt32)data.Length);
+                    memStream.Write(data, 0, data.Length);
                 }
-                catch (Exception e)
-                {
-                    CommonFunc.ProcException(e, false);
-                }
-
-                if (ret)
-                {
-                    p_retArray = memStream.ToArray();
-                }
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -322,65 +280,47 @@ namespace CMIntegrator.Common
         /// </summary>
         private bool createByteArray_MemoryMapCommon(out byte[] p_retArray)
         {
-            bool ret = false;
-            p_retArray = null;
-
-            using (var memStream = new MemoryStream())
+            return createSectionByteArray(out p_retArray, memStream =>
             {
-                try
+                TFLMemoryMapCommonArea target = m_structMemoryMapCommonArea;
+
+                //情報データ識別子、情報バージョン
+                writeValue(memStream, target.numManagementInformationDataIdentification);
+                writeValue(memStream, target.numManagementInformationVersion);
+
+                //補間グループ設定、独立軸設定
+                for (int i = 0; i < target.structInterpolationGroupSettingsArray.Length; i++)
                 {
-                    TFLMemoryMapCommonArea target = m_structMemoryMapCommonArea;
-
-                    //情報データ識別子、情報バージョン
-                    writeValue(memStream, target.numManagementInformationDataIdentification);
-                    writeValue(memStream, target.numManagementInformationVersion);
-
-                    //補間グループ設定、独立軸設定
-                    for (int i = 0; i < target.structInterpolationGroupSettingsArray.Length; i++)
-                    {
-                        writeAxisGroupSettings(memStream, target.structInterpolationGroupSettingsArray[i]);
-                    }
-                    writeAxisGroupSettings(memStream, target.structIndependentAxisSettings);
-
-                    //速度制限
-                    writeValue(memStream, target.numSpeedLimitEnabledFlagAxis16to01);
-                    writeValue(memStream, target.numSpeedLimitEnabledFlagAxis32to17);
-                    writeValue(memStream, target.numSpeedLimitEnabledFlagAxis48to33);
-                    writeValue(memStream, target.numSpeedLimitEnabledFlagAxis64to49);
-                    foreach (UInt32 value in target.numSpeedLimitValueArray) { writeValue(memStream, value); }
-
-                    //トルク制限
-                    writeValue(memStream, target.numTorqueLimitEnabledFlagAxis16to01);
-                    writeValue(memStream, target.numTorqueLimitEnabledFlagAxis32to17);
-                    writeValue(memStream, target.numTorqueLimitEnabledFlagAxis48to33);
-                    writeValue(memStream, target.numTorqueLimitEnabledFlagAxis64to49);
-                    foreach (UInt16 value in target.numTorqueLimitValueArray) { writeValue(memStream, value); }
-
-                    //位置決めテーブル繰返し回数
-                    foreach (UInt16 value in target.numPositioningTableRepeatCountArray) { writeValue(memStream, value); }
-
-                    //システム動作設定
-                    writeValue(memStream, target.numSystemOperationSettingsAmpControlMode);
-                    writeValue(memStream, target.numSystemOperationSettingsEtherCatCommunicationCycle);
-                    writeValue(memStream, target.numSystemOperationSettingsEtherCatOperationOfCommunicationCycleOver);
-                    writeValue(memStream, target.numSystemOperationSettingsAllParticipationWaitingTime);
-                    writeValue(memStream, target.numSystemOperationSettingsPdoErrorDecisionCountThreshold);
-                    writeValue(memStream, target.numSystemOperationSettingsMcSystemOperationSettings);
-                    writeValue(memStream, target.numSystemOperationSettingsOperationOfDecelerationStopOp);
-
-                    ret = true;
+                    writeAxisGroupSettings(memStream, target.structInterpolationGroupSettingsArray[i]);
                 }
-                catch (Exception e)
-                {
-                    CommonFunc.ProcException(e, false);
-                }
+                writeAxisGroupSettings(memStream, target.structIndependentAxisSettings);
 
-                if (ret)
-                {
-                    p_retArray = memStream.ToArray();
-                }
-            }
-            return ret;
+                //速度制限
+                writeValue(memStream, target.numSpeedLimitEnabledFlagAxis16to01);
+                writeValue(memStream, target.numSpeedLimitEnabledFlagAxis32to17);
+                writeValue(memStream, target.numSpeedLimitEnabledFlagAxis48to33);
+                writeValue(memStream, target.numSpeedLimitEnabledFlagAxis64to49);
+                writeValues(memStream, target.numSpeedLimitValueArray);
+
+                //トルク制限
+                writeValue(memStream, target.numTorqueLimitEnabledFlagAxis16to01);
+                writeValue(memStream, target.numTorqueLimitEnabledFlagAxis32to17);
+                writeValue(memStream, target.numTorqueLimitEnabledFlagAxis48to33);
+                writeValue(memStream, target.numTorqueLimitEnabledFlagAxis64to49);
+                writeValues(memStream, target.numTorqueLimitValueArray);
+
+                //位置決めテーブル繰返し回数
+                writeValues(memStream, target.numPositioningTableRepeatCountArray);
+
+                //システム動作設定
+                writeValue(memStream, target.numSystemOperationSettingsAmpControlMode);
+                writeValue(memStream, target.numSystemOperationSettingsEtherCatCommunicationCycle);
+                writeValue(memStream, target.numSystemOperationSettingsEtherCatOperationOfCommunicationCycleOver);
+                writeValue(memStream, target.numSystemOperationSettingsAllParticipationWaitingTime);
+                writeValue(memStream, target.numSystemOperationSettingsPdoErrorDecisionCountThreshold);
+                writeValue(memStream, target.numSystemOperationSettingsMcSystemOperationSettings);
+                writeValue(memStream, target.numSystemOperationSettingsOperationOfDecelerationStopOp);
+            });
         }
 
         /// <summary>
@@ -401,40 +341,23 @@ namespace CMIntegrator.Common
         /// </summary>
         private bool createByteArray_PositioningSettings(out byte[] p_retArray)
         {
-            bool ret = false;
-            p_retArray = null;
-
-            using (var memStream = new MemoryStream())
+            return createSectionByteArray(out p_retArray, memStream =>
             {
-                try
-                {
-                    //管理情報
-                    writeValue(memStream, m_structPositioning.numManagementInformationDataIdentification);
-                    writeValue(memStream, m_structPositioning.numManagementInformationVersion);
+                //管理情報
+                writeValue(memStream, m_structPositioning.numManagementInformationDataIdentification);
+                writeValue(memStream, m_structPositioning.numManagementInformationVersion);
 
-                    //軸情報（実軸）
-                    for (int i = 0; i < (int)TFLConstants.en_AXIS_INFORMATION.AXIS_MAX; i++)
-                    {
-                        writeAxisSettings(memStream, m_structPositioning.structAxisSettingsArray[i]);
-                    }
-                    //軸情報（仮想軸）
-                    for (int i = 0; i < (int)TFLConstants.en_AXIS_INFORMATION.VIRTUAL_AXIS_MAX; i++)
-                    {
-                        writeAxisSettings(memStream, m_structPositioning.structAxisSettingsVirtualAxisArray[i]);
-                    }
-                    ret = true;
-                }
-                catch (Exception e)
+                //軸情報（実軸）
+                for (int i = 0; i < (int)TFLConstants.en_AXIS_INFORMATION.AXIS_MAX; i++)
                 {
-                    CommonFunc.ProcException(e, false);
+                    writeAxisSettings(memStream, m_structPositioning.structAxisSettingsArray[i]);
                 }
-
-                if (ret)
+                //軸情報（仮想軸）
+                for (int i = 0; i < (int)TFLConstants.en_AXIS_INFORMATION.VIRTUAL_AXIS_MAX; i++)
                 {
-                    p_retArray = memStream.ToArray();
+                    writeAxisSettings(memStream, m_structPositioning.structAxisSettingsVirtualAxisArray[i]);
                 }
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -494,16 +417,19 @@ namespace CMIntegrator.Common
             writeValue(p_stream, p_axis.numTPointTorqueControlCode);
             writeValue(p_stream, p_axis.numOriginCoordinateValue);
 
-            //ポジショニングテーブルデータ（最大数分、足りない分は空のテーブル）
+            //ポジショニングテーブルデータ
+            writeTableDataList(p_stream, p_axis);
+        }
+
+        /// <summary>
+        /// 1軸分の位置決めテーブルを最大数分書き込む（足りない分は空のテーブル）
+        /// </summary>
+        private static void writeTableDataList(Stream p_stream, TFLPositioning_AxisSettings p_axis)
+        {
             int tableMax = (int)TFLConstants.en_POSITIONING_TABLE_INFORMATION.POSITIONING_TABLE_MAX;
             for (int j = 0; j < tableMax; j++)
             {
-                TFLPositioning_AxisSettings_TableData table = new TFLPositioning_AxisSettings_TableData();
-                if (p_axis.structPositioningTableDataList != null && j < p_axis.structPositioningTableDataList.Count)
-                {
-                    table = p_axis.structPositioningTableDataList[j];
-                }
-                writeTableData(p_stream, table);
+                writeTableData(p_stream, getTable(p_axis, j));
             }
         }
 
@@ -618,44 +544,25 @@ namespace CMIntegrator.Common
         }
 
         /// <summary>
-        /// MCシステム情報を読み込む
+        /// 区画を復号し、平文を解析する共通処理
         /// </summary>
-        private int loadMcSystem(byte[] p_buf, ref ulong p_numNowPos)
+        /// <param name="p_buf">ファイル全体</param>
+        /// <param name="p_numNowPos">現在の読み出し位置（区画の次へ進める）</param>
+        /// <param name="p_section">区画</param>
+        /// <param name="p_parse">平文（区画が空ならnull）を解析し、0:正常 -3:異常 を返す処理</param>
+        /// <returns>0:正常 -1～-3:異常（解析中の例外は-3）</returns>
+        private int loadSection(byte[] p_buf, ref ulong p_numNowPos, TFLConstants.en_DATA_DEFINE p_section, Func<byte[], int> p_parse)
         {
             int numRes = -3;
             try
             {
                 byte[] ret;
-                numRes = this.decryptSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enMC_SYSTEM, out ret);
+                numRes = this.decryptSection(p_buf, ref p_numNowPos, p_section, out ret);
                 if (numRes != 0)
                 {
                     return numRes;
                 }
-
-                ulong numStart = 0;
-                TFLMcSystem target = m_structMcSystem;
-                readValue(ret, ref numStart, ref target.numManagementInformationDataIdentification);
-                readValue(ret, ref numStart, ref target.numManagementInformationVersion);
-                readValue(ret, ref numStart, ref target.numKisyuCode);
-                readValue(ret, ref numStart, ref target.numFirmwareVersion);
-                for (int i = 0; i < target.numUseAxisArray.Length; i++) { readValue(ret, ref numStart, ref target.numUseAxisArray[i]); }
-                for (int i = 0; i < target.numUseVirtualAxisArray.Length; i++) { readValue(ret, ref numStart, ref target.numUseVirtualAxisArray[i]); }
-                for (int i = 0; i < target.numEncoderAxisArray.Length; i++) { readValue(ret, ref numStart, ref target.numEncoderAxisArray[i]); }
-                for (int i = 0; i < target.numEncoderVirtualAxisArray.Length; i++) { readValue(ret, ref numStart, ref target.numEncoderVirtualAxisArray[i]); }
-                for (int i = 0; i < target.numPositioningTableCountArray.Length; i++) { readValue(ret, ref numStart, ref target.numPositioningTableCountArray[i]); }
-                for (int i = 0; i < target.numInterpolationGroupAxisNoArray.Length; i++) { readValue(ret, ref numStart, ref target.numInterpolationGroupAxisNoArray[i]); }
-                readValue(ret, ref numStart, ref target.numToolOperationMonitorTime);
-                readValue(ret, ref numStart, ref target.numNodeAddressDiscrimination);
-                readValue(ret, ref numStart, ref target.numRevisionCheck);
-                readValue(ret, ref numStart, ref target.numEcPacketRequestFlag);
-                readValue(ret, ref numStart, ref target.numEcPacketMonitorRun);
-                readValue(ret, ref numStart, ref target.numReserve);
-
-                if (target.numManagementInformationDataIdentification != (UInt16)TFLConstants.en_DATA_IDENTIFICATION.MC_SYSTEM)
-                {
-                    return -3;
-                }
-                numRes = 0;
+                numRes = p_parse(ret);
             }
             catch (Exception ex)
             {
@@ -666,33 +573,46 @@ namespace CMIntegrator.Common
         }
 
         /// <summary>
+        /// MCシステム情報を読み込む
+        /// </summary>
+        private int loadMcSystem(byte[] p_buf, ref ulong p_numNowPos)
+        {
+            return this.loadSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enMC_SYSTEM, ret =>
+            {
+                ulong numStart = 0;
+                TFLMcSystem target = m_structMcSystem;
+                readValue(ret, ref numStart, ref target.numManagementInformationDataIdentification);
+                readValue(ret, ref numStart, ref target.numManagementInformationVersion);
+                readValue(ret, ref numStart, ref target.numKisyuCode);
+                readValue(ret, ref numStart, ref target.numFirmwareVersion);
+                readValues(ret, ref numStart, target.numUseAxisArray);
+                readValues(ret, ref numStart, target.numUseVirtualAxisArray);
+                readValues(ret, ref numStart, target.numEncoderAxisArray);
+                readValues(ret, ref numStart, target.numEncoderVirtualAxisArray);
+                readValues(ret, ref numStart, target.numPositioningTableCountArray);
+                readValues(ret, ref numStart, target.numInterpolationGroupAxisNoArray);
+                readValue(ret, ref numStart, ref target.numToolOperationMonitorTime);
+                readValue(ret, ref numStart, ref target.numNodeAddressDiscrimination);
+                readValue(ret, ref numStart, ref target.numRevisionCheck);
+                readValue(ret, ref numStart, ref target.numEcPacketRequestFlag);
+                readValue(ret, ref numStart, ref target.numEcPacketMonitorRun);
+                readValue(ret, ref numStart, ref target.numReserve);
+
+                return (target.numManagementInformationDataIdentification == (UInt16)TFLConstants.en_DATA_IDENTIFICATION.MC_SYSTEM) ? 0 : -3;
+            });
+        }
+
+        /// <summary>
         /// 軸コメントを読み込む
         /// </summary>
         private int loadAxisComment(byte[] p_buf, ref ulong p_numNowPos)
         {
-            int numRes = -3;
-            try
+            return this.loadSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enAXIS_COMMENT, ret =>
             {
-                byte[] ret;
-                numRes = this.decryptSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enAXIS_COMMENT, out ret);
-                if (numRes != 0)
-                {
-                    return numRes;
-                }
-
                 m_structAxisCommentList = new List<TFLAxisComment>();
-                if (ret != null)
-                {
-                    ulong numStart = 0;
-                    numRes = parseAxisComment(ret, ref numStart, m_structAxisCommentList) ? 0 : -3;
-                }
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-                numRes = -3;
-            }
-            return numRes;
+                ulong numStart = 0;
+                return (ret == null || parseAxisComment(ret, ref numStart, m_structAxisCommentList)) ? 0 : -3;
+            });
         }
 
         /// <summary>
@@ -718,29 +638,12 @@ namespace CMIntegrator.Common
         /// </summary>
         private int loadPositioningComment(byte[] p_buf, ref ulong p_numNowPos)
         {
-            int numRes = -3;
-            try
+            return this.loadSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enPOSITIONING_COMMENT, ret =>
             {
-                byte[] ret;
-                numRes = this.decryptSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enPOSITIONING_COMMENT, out ret);
-                if (numRes != 0)
-                {
-                    return numRes;
-                }
-
                 m_structPositioningCommentList = new List<TFLPositioningComment>();
-                if (ret != null)
-                {
-                    ulong numStart = 0;
-                    numRes = parsePositioningComment(ret, ref numStart, m_structPositioningCommentList) ? 0 : -3;
-                }
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-                numRes = -3;
-            }
-            return numRes;
+                ulong numStart = 0;
+                return (ret == null || parsePositioningComment(ret, ref numStart, m_structPositioningCommentList)) ? 0 : -3;
+            });
         }
 
         /// <summary>
@@ -767,16 +670,8 @@ namespace CMIntegrator.Common
         /// </summary>
         private int loadEtherCatDataFile(byte[] p_buf, ref ulong p_numNowPos)
         {
-            int numRes = -3;
-            try
+            return this.loadSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enETHERCAT_DATA, ret =>
             {
-                byte[] ret;
-                numRes = this.decryptSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enETHERCAT_DATA, out ret);
-                if (numRes != 0)
-                {
-                    return numRes;
-                }
-
                 m_structEtherCatDataList = new List<TFLEtherCatDataFile>();
                 if (ret != null)
                 {
@@ -803,14 +698,8 @@ namespace CMIntegrator.Common
                 }
 
                 //一時作業フォルダに取り出す
-                numRes = this.extractEtherCatDataFiles() ? 0 : -3;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-                numRes = -3;
-            }
-            return numRes;
+                return this.extractEtherCatDataFiles() ? 0 : -3;
+            });
         }
 
         /// <summary>
@@ -818,16 +707,8 @@ namespace CMIntegrator.Common
         /// </summary>
         private int loadMemoryMapCommon(byte[] p_buf, ref ulong p_numNowPos)
         {
-            int numRes = -3;
-            try
+            return this.loadSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enMEMORY_MAP_COMMON, ret =>
             {
-                byte[] ret;
-                numRes = this.decryptSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enMEMORY_MAP_COMMON, out ret);
-                if (numRes != 0)
-                {
-                    return numRes;
-                }
-
                 ulong numStart = 0;
                 TFLMemoryMapCommonArea target = m_structMemoryMapCommonArea;
 
@@ -844,15 +725,15 @@ namespace CMIntegrator.Common
                 readValue(ret, ref numStart, ref target.numSpeedLimitEnabledFlagAxis32to17);
                 readValue(ret, ref numStart, ref target.numSpeedLimitEnabledFlagAxis48to33);
                 readValue(ret, ref numStart, ref target.numSpeedLimitEnabledFlagAxis64to49);
-                for (int i = 0; i < target.numSpeedLimitValueArray.Length; i++) { readValue(ret, ref numStart, ref target.numSpeedLimitValueArray[i]); }
+                readValues(ret, ref numStart, target.numSpeedLimitValueArray);
 
                 readValue(ret, ref numStart, ref target.numTorqueLimitEnabledFlagAxis16to01);
                 readValue(ret, ref numStart, ref target.numTorqueLimitEnabledFlagAxis32to17);
                 readValue(ret, ref numStart, ref target.numTorqueLimitEnabledFlagAxis48to33);
                 readValue(ret, ref numStart, ref target.numTorqueLimitEnabledFlagAxis64to49);
-                for (int i = 0; i < target.numTorqueLimitValueArray.Length; i++) { readValue(ret, ref numStart, ref target.numTorqueLimitValueArray[i]); }
+                readValues(ret, ref numStart, target.numTorqueLimitValueArray);
 
-                for (int i = 0; i < target.numPositioningTableRepeatCountArray.Length; i++) { readValue(ret, ref numStart, ref target.numPositioningTableRepeatCountArray[i]); }
+                readValues(ret, ref numStart, target.numPositioningTableRepeatCountArray);
 
                 readValue(ret, ref numStart, ref target.numSystemOperationSettingsAmpControlMode);
                 readValue(ret, ref numStart, ref target.numSystemOperationSettingsEtherCatCommunicationCycle);
@@ -862,18 +743,8 @@ namespace CMIntegrator.Common
                 readValue(ret, ref numStart, ref target.numSystemOperationSettingsMcSystemOperationSettings);
                 readValue(ret, ref numStart, ref target.numSystemOperationSettingsOperationOfDecelerationStopOp);
 
-                if (target.numManagementInformationDataIdentification != (UInt16)TFLConstants.en_DATA_IDENTIFICATION.MEMORY_MAP_COMMON)
-                {
-                    return -3;
-                }
-                numRes = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-                numRes = -3;
-            }
-            return numRes;
+                return (target.numManagementInformationDataIdentification == (UInt16)TFLConstants.en_DATA_IDENTIFICATION.MEMORY_MAP_COMMON) ? 0 : -3;
+            });
         }
 
         /// <summary>
@@ -894,41 +765,24 @@ namespace CMIntegrator.Common
         /// </summary>
         private int loadSynchronizationControlSettings(byte[] p_buf, ref ulong p_numNowPos)
         {
-            int numRes = -3;
-            try
+            return this.loadSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enSYNCHRONIZATION_CONTROL_SETTINGS, ret =>
             {
-                byte[] ret;
-                numRes = this.decryptSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enSYNCHRONIZATION_CONTROL_SETTINGS, out ret);
-                if (numRes != 0)
-                {
-                    return numRes;
-                }
-
                 ulong numStart = 0;
-                readValue(ret, ref numStart, ref m_structSynchronizationControlSettings.numManagementInformationDataIdentification);
-                readValue(ret, ref numStart, ref m_structSynchronizationControlSettings.numManagementInformationVersion);
+                TFLSynchronizationControlSettings target = m_structSynchronizationControlSettings;
+                readValue(ret, ref numStart, ref target.numManagementInformationDataIdentification);
+                readValue(ret, ref numStart, ref target.numManagementInformationVersion);
 
-                for (int i = 0; i < m_structSynchronizationControlSettings.structSynchronizationSettingDataArray.Length; i++)
+                for (int i = 0; i < target.structSynchronizationSettingDataArray.Length; i++)
                 {
-                    readSynchronizationSettingData(ret, ref numStart, ref m_structSynchronizationControlSettings.structSynchronizationSettingDataArray[i]);
+                    readSynchronizationSettingData(ret, ref numStart, ref target.structSynchronizationSettingDataArray[i]);
                 }
-                for (int i = 0; i < m_structSynchronizationControlSettings.structSynchronizationSettingDataVirtualAxisArray.Length; i++)
+                for (int i = 0; i < target.structSynchronizationSettingDataVirtualAxisArray.Length; i++)
                 {
-                    readSynchronizationSettingData(ret, ref numStart, ref m_structSynchronizationControlSettings.structSynchronizationSettingDataVirtualAxisArray[i]);
+                    readSynchronizationSettingData(ret, ref numStart, ref target.structSynchronizationSettingDataVirtualAxisArray[i]);
                 }
 
-                if (m_structSynchronizationControlSettings.numManagementInformationDataIdentification != (UInt16)TFLConstants.en_DATA_IDENTIFICATION.SYNCHRONIZATION_CONTROL)
-                {
-                    return -3;
-                }
-                numRes = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-                numRes = -3;
-            }
-            return numRes;
+                return (target.numManagementInformationDataIdentification == (UInt16)TFLConstants.en_DATA_IDENTIFICATION.SYNCHRONIZATION_CONTROL) ? 0 : -3;
+            });
         }
 
         /// <summary>
@@ -974,16 +828,8 @@ namespace CMIntegrator.Common
         /// </summary>
         private int loadAmpParameterControl(byte[] p_buf, ref ulong p_numNowPos)
         {
-            int numRes = -3;
-            try
+            return this.loadSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enAMP_PARAMETER_CONTROL, ret =>
             {
-                byte[] ret;
-                numRes = this.decryptSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enAMP_PARAMETER_CONTROL, out ret);
-                if (numRes != 0)
-                {
-                    return numRes;
-                }
-
                 ulong numStart = 0;
                 TFLAmpParameterControl target = m_structAmpParameterControl;
                 readValue(ret, ref numStart, ref target.numManagementInformationDataIdentification);
@@ -995,18 +841,8 @@ namespace CMIntegrator.Common
                 readValue(ret, ref numStart, ref target.numSubindexNo);
                 readValue(ret, ref numStart, ref target.numParameterData);
 
-                if (target.numManagementInformationDataIdentification != (UInt16)TFLConstants.en_DATA_IDENTIFICATION.AMP_PARAMETER_CONTROL)
-                {
-                    return -3;
-                }
-                numRes = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-                numRes = -3;
-            }
-            return numRes;
+                return (target.numManagementInformationDataIdentification == (UInt16)TFLConstants.en_DATA_IDENTIFICATION.AMP_PARAMETER_CONTROL) ? 0 : -3;
+            });
         }
 
         /// <summary>
@@ -1014,16 +850,8 @@ namespace CMIntegrator.Common
         /// </summary>
         private int loadSecurityData(byte[] p_buf, ref ulong p_numNowPos)
         {
-            int numRes = -3;
-            try
+            return this.loadSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enSECURITY_DATA, ret =>
             {
-                byte[] ret;
-                numRes = this.decryptSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enSECURITY_DATA, out ret);
-                if (numRes != 0)
-                {
-                    return numRes;
-                }
-
                 ulong numStart = 0;
                 m_structSecurityData = new TFLSecurityData();
                 readValue(ret, ref numStart, ref m_structSecurityData.numRegistryDataCnt);
@@ -1043,14 +871,8 @@ namespace CMIntegrator.Common
                     data.strComment = readString(ret, ref numStart, data.numCommentByteCnt);
                     m_structSecurityData.structSecurityDataList.Add(data);
                 }
-                numRes = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-                numRes = -3;
-            }
-            return numRes;
+                return 0;
+            });
         }
 
         /// <summary>
@@ -1058,25 +880,11 @@ namespace CMIntegrator.Common
         /// </summary>
         private int loadCamPattern(byte[] p_buf, ref ulong p_numNowPos)
         {
-            int numRes = -3;
-            try
+            return this.loadSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enCAM_PATTERN, ret =>
             {
-                byte[] ret;
-                numRes = this.decryptSection(p_buf, ref p_numNowPos, TFLConstants.en_DATA_DEFINE.enCAM_PATTERN, out ret);
-                if (numRes != 0)
-                {
-                    return numRes;
-                }
-
                 ulong numStart = 0;
-                numRes = this.parseCamPattern(ret, ref numStart) ? 0 : -3;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-                numRes = -3;
-            }
-            return numRes;
+                return this.parseCamPattern(ret, ref numStart) ? 0 : -3;
+            });
         }
 
         /// <summary>

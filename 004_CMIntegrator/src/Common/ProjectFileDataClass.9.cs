@@ -46,6 +46,46 @@ namespace CMIntegrator.Common
 
         #endregion
 
+        #region 変換の共通処理
+
+        /// <summary>
+        /// 変換の共通処理
+        /// </summary>
+        /// <param name="p_convert">変換処理</param>
+        /// <returns>0:正常 -1:異常（例外が起きた）</returns>
+        private static int convertSection(Action p_convert)
+        {
+            try
+            {
+                p_convert();
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                CommonFunc.ProcException(ex, false);
+                return -1;
+            }
+        }
+
+        /// <summary>
+        /// MCシステム情報の使用軸（エンコーダ軸なら、エンコーダ軸も）のビットを立てる
+        /// </summary>
+        /// <param name="p_system">MCシステム情報</param>
+        /// <param name="p_index">全軸の添字（0～95）</param>
+        /// <param name="p_isEncoder">エンコーダ軸ならtrue</param>
+        private static void setUseAxisBit(TFLMcSystem p_system, int p_index, bool p_isEncoder)
+        {
+            bool isVirtual = (64 <= p_index);
+            int bitNo = isVirtual ? p_index - 64 : p_index;
+            setBit(isVirtual ? p_system.numUseVirtualAxisArray : p_system.numUseAxisArray, bitNo);
+            if (p_isEncoder)
+            {
+                setBit(isVirtual ? p_system.numEncoderVirtualAxisArray : p_system.numEncoderAxisArray, bitNo);
+            }
+        }
+
+        #endregion
+
         #region Document → プロジェクトデータ
 
         /// <summary>
@@ -63,8 +103,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertFromDocument_McSystem(Document p_DocData)
         {
-            int ret = -1;
-            try
+            return convertSection(() =>
             {
                 TFLMcSystem target = m_structMcSystem;
                 target.numKisyuCode = (UInt16)App.KISYU_CD;
@@ -79,22 +118,7 @@ namespace CMIntegrator.Common
                     }
 
                     //使用軸、エンコーダ軸
-                    if (index < 64)
-                    {
-                        setBit(target.numUseAxisArray, index);
-                        if (axis.AxisType == CommonConst.SlaveType.Encordor)
-                        {
-                            setBit(target.numEncoderAxisArray, index);
-                        }
-                    }
-                    else
-                    {
-                        setBit(target.numUseVirtualAxisArray, index - 64);
-                        if (axis.AxisType == CommonConst.SlaveType.Encordor)
-                        {
-                            setBit(target.numEncoderVirtualAxisArray, index - 64);
-                        }
-                    }
+                    setUseAxisBit(target, index, axis.AxisType == CommonConst.SlaveType.Encordor);
 
                     //位置決めテーブル数
                     target.numPositioningTableCountArray[index] = (UInt16)Math.Min(axis.PositioningTableCount, (int)TFLConstants.en_POSITIONING_TABLE_INFORMATION.POSITIONING_TABLE_MAX);
@@ -122,14 +146,7 @@ namespace CMIntegrator.Common
                 target.numRevisionCheck = (UInt16)p_DocData.McCommon.Revisioncheck;
                 target.numEcPacketRequestFlag = (UInt16)p_DocData.McCommon.EcpacketReqflg;
                 target.numEcPacketMonitorRun = (UInt16)p_DocData.McCommon.EcpacketMonitorRun;
-
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -137,8 +154,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertFromDocument_AxisComment(Document p_DocData)
         {
-            int ret = -1;
-            try
+            return convertSection(() =>
             {
                 m_structAxisCommentList = new List<TFLAxisComment>();
                 foreach (Axis axis in p_DocData.AxisList)
@@ -153,13 +169,7 @@ namespace CMIntegrator.Common
                     comment.numCommentByteCnt = (UInt16)System.Text.Encoding.Unicode.GetByteCount(axis.Comment);
                     m_structAxisCommentList.Add(comment);
                 }
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -167,8 +177,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertFromDocument_PositioningComment(Document p_DocData)
         {
-            int ret = -1;
-            try
+            return convertSection(() =>
             {
                 m_structPositioningCommentList = new List<TFLPositioningComment>();
                 foreach (Axis axis in p_DocData.AxisList)
@@ -191,13 +200,7 @@ namespace CMIntegrator.Common
                         m_structPositioningCommentList.Add(comment);
                     }
                 }
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -205,8 +208,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertFromDocument_MemoryMapCommon(Document p_DocData)
         {
-            int ret = -1;
-            try
+            return convertSection(() =>
             {
                 TFLMemoryMapCommonArea target = m_structMemoryMapCommonArea;
 
@@ -288,14 +290,7 @@ namespace CMIntegrator.Common
                 settings = setOperationBit(settings, CPrmSystemOperationSettings.MCSOPRMF_INTERPOLATION_P_POINT_OPERATION, mcCommon.InterpolationOperationControlPPointOperation == McCommonSetting.InterpolationOperationControl.DisallowDirectionDeviation);
                 settings = setOperationBit(settings, CPrmSystemOperationSettings.MCSOPRMF_MONITOR_VALUE_SIZE, mcCommon.MonitorValueSize == McCommonSetting.ValueWordSize.SizeIs2word);
                 target.numSystemOperationSettingsMcSystemOperationSettings = settings;
-
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -320,8 +315,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertFromDocument_Positioning(Document p_DocData)
         {
-            int ret = -1;
-            try
+            return convertSection(() =>
             {
                 foreach (Axis axis in p_DocData.AxisList)
                 {
@@ -356,13 +350,7 @@ namespace CMIntegrator.Common
 
                     this.setAxisSettings(axis.No, settings);
                 }
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -477,8 +465,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertFromDocument_SynchronizationControlSettings(Document p_DocData)
         {
-            int ret = -1;
-            try
+            return convertSection(() =>
             {
                 foreach (Axis axis in p_DocData.AxisList)
                 {
@@ -535,22 +522,10 @@ namespace CMIntegrator.Common
                     data.numElectronicCamAdvanceAngleCorrectionReferenceSpeed = (UInt32)cam.AdvanceAngleCorrectionReferenceSpeed;
                     data.numElectronicCamAdvanceAngleCorrectionChangeTime = (UInt16)cam.AdvanceAngleCorrectionChangeTime;
 
-                    if (index < 64)
-                    {
-                        m_structSynchronizationControlSettings.structSynchronizationSettingDataArray[index] = data;
-                    }
-                    else
-                    {
-                        m_structSynchronizationControlSettings.structSynchronizationSettingDataVirtualAxisArray[index - 64] = data;
-                    }
+                    setByAxisIndex(m_structSynchronizationControlSettings.structSynchronizationSettingDataArray,
+                        m_structSynchronizationControlSettings.structSynchronizationSettingDataVirtualAxisArray, index, data);
                 }
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -572,8 +547,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertFromDocument_CamPattern(Document p_DocData)
         {
-            int ret = -1;
-            try
+            return convertSection(() =>
             {
                 CamPatternSettingViewModelList camList = p_DocData.CamPatternView.CamPatternSettingVML;
                 int sectionMax = (int)TFLConstants.en_CAM_PATTERN_INFORMATION.SECTION_MAX;
@@ -642,14 +616,7 @@ namespace CMIntegrator.Common
                     }
                 }
                 adjust.numAdustDataTotalCnt = (UInt32)adjust.structAdjustDataDetailList.Count;
-
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+            });
         }
 
         #endregion
@@ -661,8 +628,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertToDocument_InitializeAxis(Document p_DocData)
         {
-            int ret = -1;
-            try
+            return convertSection(() =>
             {
                 TFLMcSystem system = m_structMcSystem;
 
@@ -763,14 +729,7 @@ namespace CMIntegrator.Common
                 p_DocData.SupplementGroupList = groupList;
                 p_DocData.AxisType_RealAxes = realTypes;
                 p_DocData.AxisType_VirtualAxes = virtualTypes;
-
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -791,8 +750,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertToDocument_McSystem(Document p_DocData)
         {
-            int ret = -1;
-            try
+            return convertSection(() =>
             {
                 McCommonSetting mcCommon = p_DocData.McCommon;
                 if (m_structMcSystem.numToolOperationMonitorTime != 0)
@@ -803,13 +761,7 @@ namespace CMIntegrator.Common
                 mcCommon.Revisioncheck = (McCommonSetting.RevisionCheck)m_structMcSystem.numRevisionCheck;
                 mcCommon.EcpacketReqflg = (McCommonSetting.EnabledDisabled)m_structMcSystem.numEcPacketRequestFlag;
                 mcCommon.EcpacketMonitorRun = (McCommonSetting.ExecuteUnExecute)m_structMcSystem.numEcPacketMonitorRun;
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -817,8 +769,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertToDocument_AxisComment(Document p_DocData)
         {
-            int ret = -1;
-            try
+            return convertSection(() =>
             {
                 foreach (TFLAxisComment comment in m_structAxisCommentList)
                 {
@@ -829,13 +780,7 @@ namespace CMIntegrator.Common
                         axis.Comment = comment.strComment;
                     }
                 }
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -843,8 +788,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertToDocument_MemoryMapCommon(Document p_DocData)
         {
-            int ret = -1;
-            try
+            return convertSection(() =>
             {
                 TFLMemoryMapCommonArea source = m_structMemoryMapCommonArea;
                 UInt16[] speedFlags = new UInt16[]
@@ -895,14 +839,7 @@ namespace CMIntegrator.Common
                     ? McCommonSetting.InterpolationOperationControl.DisallowDirectionDeviation : McCommonSetting.InterpolationOperationControl.AllowDirectionDeviation;
                 mcCommon.MonitorValueSize = getOperationBit(settings, CPrmSystemOperationSettings.MCSOPRMF_MONITOR_VALUE_SIZE)
                     ? McCommonSetting.ValueWordSize.SizeIs2word : McCommonSetting.ValueWordSize.SizeIs1word;
-
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -910,8 +847,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertToDocument_Positioning(Document p_DocData)
         {
-            int ret = -1;
-            try
+            return convertSection(() =>
             {
                 foreach (Axis axis in p_DocData.AxisList)
                 {
@@ -935,13 +871,7 @@ namespace CMIntegrator.Common
                         convertToPositioning(settings.structPositioningTableDataList[j], axis.Positioning.Positionings[j], isSubAxis);
                     }
                 }
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -1067,8 +997,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertToDocument_SynchronizationControlSettings(Document p_DocData)
         {
-            int ret = -1;
-            try
+            return convertSection(() =>
             {
                 foreach (Axis axis in p_DocData.AxisList)
                 {
@@ -1077,9 +1006,8 @@ namespace CMIntegrator.Common
                     {
                         continue;
                     }
-                    TFLSynchronizationControlSettings_SettingsData data = (index < 64)
-                        ? m_structSynchronizationControlSettings.structSynchronizationSettingDataArray[index]
-                        : m_structSynchronizationControlSettings.structSynchronizationSettingDataVirtualAxisArray[index - 64];
+                    TFLSynchronizationControlSettings_SettingsData data = getByAxisIndex(m_structSynchronizationControlSettings.structSynchronizationSettingDataArray,
+                        m_structSynchronizationControlSettings.structSynchronizationSettingDataVirtualAxisArray, index);
 
                     SynchronismParameter sync = axis.SynchronismParameter;
                     sync.MasterAxisNo = data.numCommonSynchronizationMasterAxis;
@@ -1124,13 +1052,7 @@ namespace CMIntegrator.Common
                     cam.AdvanceAngleCorrectionReferenceSpeed = (int)data.numElectronicCamAdvanceAngleCorrectionReferenceSpeed;
                     cam.AdvanceAngleCorrectionChangeTime = data.numElectronicCamAdvanceAngleCorrectionChangeTime;
                 }
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -1146,8 +1068,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertToDocument_PositioningComment(Document p_DocData)
         {
-            int ret = -1;
-            try
+            return convertSection(() =>
             {
                 foreach (TFLPositioningComment comment in m_structPositioningCommentList)
                 {
@@ -1159,13 +1080,7 @@ namespace CMIntegrator.Common
                     }
                     axis.Positioning.Positionings[comment.numTableNo - 1].Comment = comment.strComment;
                 }
-                ret = 0;
-            }
-            catch (Exception ex)
-            {
-                CommonFunc.ProcException(ex, false);
-            }
-            return ret;
+            });
         }
 
         /// <summary>
@@ -1214,17 +1129,7 @@ namespace CMIntegrator.Common
                     int index = axisNoToIndex(axisNo);
                     Axis oldAxis;
                     p_DocData.AxisList.GetMainAxis(axisNo, out oldAxis);
-                    bool isEncoder = (oldAxis != null && oldAxis.AxisType == CommonConst.SlaveType.Encordor);
-                    if (index < 64)
-                    {
-                        setBit(system.numUseAxisArray, index);
-                        if (isEncoder) { setBit(system.numEncoderAxisArray, index); }
-                    }
-                    else
-                    {
-                        setBit(system.numUseVirtualAxisArray, index - 64);
-                        if (isEncoder) { setBit(system.numEncoderVirtualAxisArray, index - 64); }
-                    }
+                    setUseAxisBit(system, index, oldAxis != null && oldAxis.AxisType == CommonConst.SlaveType.Encordor);
                     system.numPositioningTableCountArray[index] = (UInt16)((oldAxis != null) ? oldAxis.PositioningTableCount : App.MAX_TABLE_COUNT);
                 }
                 m_structMcSystem = system;
