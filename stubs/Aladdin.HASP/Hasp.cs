@@ -7,11 +7,7 @@ namespace Aladdin.HASP
     /// </summary>
     public class Hasp
     {
-        /// <summary>The feature the session asks for.</summary>
-        private readonly HaspFeature m_feature;
 
-        /// <summary>Folder of the key's runtime library, as set by SetLibPath.</summary>
-        private string m_libPath = string.Empty;
 
         /// <summary>
         /// Makes a session for a feature; nothing is asked of the key yet.
@@ -19,41 +15,18 @@ namespace Aladdin.HASP
         /// <param name="p_feature">the feature to log in to</param>
         public Hasp(HaspFeature p_feature)
         {
-            m_feature = p_feature;
         }
 
-        /// <summary>
-        /// The feature the session asks for.
-        /// </summary>
-        public HaspFeature Feature
-        {
-            get { return m_feature; }
-        }
+
+
 
         /// <summary>
-        /// Folder of the key's runtime library, as set by SetLibPath.
-        /// </summary>
-        public string LibPath
-        {
-            get { return m_libPath; }
-        }
-
-        /// <summary>
-        /// Always false: no key is found, so no session is ever open.
-        /// </summary>
-        public bool IsLoggedIn
-        {
-            get { return false; }
-        }
-
-        /// <summary>
-        /// Sets the folder of the key's runtime library (only remembered here).
+        /// Sets the folder of the key's runtime library (not used: no key is looked for).
         /// </summary>
         /// <param name="p_path">folder of the runtime library</param>
         /// <returns>StatusOk: the path is taken</returns>
         public HaspStatus SetLibPath(string p_path)
         {
-            m_libPath = p_path ?? string.Empty;
             return HaspStatus.StatusOk;
         }
 

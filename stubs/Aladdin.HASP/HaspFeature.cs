@@ -6,32 +6,12 @@ namespace Aladdin.HASP
     /// </summary>
     public class HaspFeature
     {
-        /// <summary>Number of the feature.</summary>
-        private readonly int m_featureId;
-
         /// <summary>
-        /// Makes a feature of the given number.
-        /// </summary>
-        /// <param name="p_featureId">number of the feature</param>
-        private HaspFeature(int p_featureId)
-        {
-            m_featureId = p_featureId;
-        }
-
-        /// <summary>
-        /// The default feature of a key (number 0).
+        /// The default feature of a key.
         /// </summary>
         public static HaspFeature Default
         {
-            get { return new HaspFeature(0); }
-        }
-
-        /// <summary>
-        /// Number of the feature.
-        /// </summary>
-        public int FeatureId
-        {
-            get { return m_featureId; }
+            get { return new HaspFeature(); }
         }
     }
 }

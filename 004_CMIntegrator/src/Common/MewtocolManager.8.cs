@@ -85,9 +85,6 @@ namespace CMIntegrator.Common
         /// <summary>EtherCAT診断モードハンドシェイク：ユニットからツールへ</summary>
         public const int ECDIAGMODE_HANDSHAKE_FROM_UNIT = 0x0002;
 
-        /// <summary>ツール通信中フラグの値</summary>
-        public const int CMI_TOOLCOMM_COMMUNICATING = 0x5555;
-
         /// <summary>PLC動作モード切替の確認時間(ms)</summary>
         public const int PLC_MODE_CHANGE_TIMEOUT_MSEC = 5000;
 

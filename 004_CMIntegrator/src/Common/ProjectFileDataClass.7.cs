@@ -145,14 +145,6 @@ namespace CMIntegrator.Common
             get { return m_structPositioningCommentList; }
         }
 
-        /// <summary>
-        /// EtherCAT接続機器関連情報
-        /// </summary>
-        public List<TFLEtherCatDataFile> StructEtherCatDataList
-        {
-            get { return m_structEtherCatDataList; }
-        }
-
         #endregion
 
         #region 生成と破棄

@@ -18,16 +18,6 @@ namespace CMIntegrator.Common
         private const int MC_HEADER_SIZE = 32 + MC_HEADER_DATAINFO_SIZE * DATA_SECTION_COUNT;
 
         /// <summary>
-        /// MCヘッダ内のファイル全体サイズの位置
-        /// </summary>
-        private const int MC_HEADER_OFFSET_TOTAL_SIZE = 24;
-
-        /// <summary>
-        /// MCヘッダ内の区画情報の先頭位置
-        /// </summary>
-        private const int MC_HEADER_OFFSET_DATAINFO = 32;
-
-        /// <summary>
         /// 区画情報1件のサイズ
         /// </summary>
         private const int MC_HEADER_DATAINFO_SIZE = 24;
