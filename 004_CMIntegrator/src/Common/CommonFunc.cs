@@ -1548,7 +1548,7 @@ namespace CMIntegrator.Common
         /// <returns>ONでtrue</returns>
         public static bool checkBitFlag(int p_numFlagValue, ushort p_numCheckBit)
         {
-            return ((p_numFlagValue & (1 << p_numCheckBit)) != 0);
+            return EcResources.EcFuncs.checkBitFlag((ushort)p_numFlagValue, p_numCheckBit);
         }
 
         /// <summary>
