@@ -1350,7 +1350,7 @@ namespace EcResources
         /// <param name="p_numCount">変換するバイト数</param>
         public static byte[] GetSubArray(byte[] p_srcByteArray, int p_numStartIndex, int p_numCount)
         {
-            int createCount = Math.Max(p_numCount, p_srcByteArray.Length);
+            int createCount = p_numCount;
             int copyCount = Math.Min(p_numCount, p_srcByteArray.Length);
 
             byte[] str = new byte[createCount];
@@ -4531,7 +4531,7 @@ namespace EcResources
                 strFileVerison = EcFuncs.GetVersionNo(EcFuncs.CMI_VERSION);
 
                 // ファイルタイプ判定
-                if (p_nDataID <= EcFuncs.TOOL_COMM_FILETYPE.GetLength(0))
+                if (p_nDataID < EcFuncs.TOOL_COMM_FILETYPE.GetLength(0))
                 {
                     strFileType = EcFuncs.TOOL_COMM_FILETYPE[p_nDataID] + FILEVERSION;
                 }

@@ -18,6 +18,11 @@ namespace Tests.EcResources
             EcFuncs.EndianConvToNum(new byte[] { 0xAA, 0xFE, 0xFF }, ref value, EcFuncs.Endian.Little, 1);
             Assert.Equal(-2, value);
 
+            // a big-endian number read at an offset of a longer buffer
+            uint word = 0;
+            EcFuncs.EndianConvToNum(new byte[] { 0xAA, 0xBB, 0x12, 0x34, 0x56, 0x78, 0xCC, 0xDD }, ref word, EcFuncs.Endian.Big, 2);
+            Assert.Equal(0x12345678u, word);
+
             // boxed values take the overload of their type
             Assert.Equal(new byte[] { 0xFF, 0xFE }, EcFuncs.NumGetByte((object)(short)-2, EcFuncs.Endian.Big));
         }
@@ -42,6 +47,18 @@ namespace Tests.EcResources
 
             Assert.Equal(new byte[] { 0x01, 0xAB, 0x50 }, EcFuncs.HexStringGetByte("0x01,0xAB,0x5", ",", "0x", null));
             Assert.Null(EcFuncs.HexStringGetByte("0xZZ", ",", "0x", null));
+        }
+
+        [Fact]
+        public void ToolCommFileNamesFollowTheDataIdTable()
+        {
+            string name;
+            EcFuncs.CMI_VERSION = new System.Reflection.AssemblyFileVersionAttribute("1.0.0.0");
+            Assert.Equal(0, EcFuncs.MewCommMakeFileName(28, out name));
+            Assert.StartsWith("090_", name);
+            // a data ID past the table gets the exception file type
+            Assert.Equal(0, EcFuncs.MewCommMakeFileName(EcFuncs.TOOL_COMM_FILETYPE.Length, out name));
+            Assert.StartsWith("XXX_", name);
         }
 
         [Fact]
