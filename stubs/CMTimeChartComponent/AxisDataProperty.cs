@@ -1,5 +1,6 @@
 // Stand-in for CMTimeChartComponent (not served here): written from its callers in CMTimeChart.
 // The time axis (its scale points, grids and unit) and the value axis (its grid rows) of the chart.
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
@@ -74,7 +75,7 @@ namespace TimeChartComponent
             set { if (m_XAxisUnitType != value) { m_XAxisUnitType = value; this.Raise(TimeChartData.XAxisPropertyIndex.XAxisUnitType); } }
         }
 
-        /// <summary>The value of one unit step of the axis.</summary>
+        /// <summary>The time of one step of the axis, in XAxisUnitType: a grid is XAxisGridDataCount steps.</summary>
         public int XAxisUnitValue
         {
             get { return m_XAxisUnitValue; }
@@ -111,6 +112,34 @@ namespace TimeChartComponent
                 }
             }
             m_Owner.OnChanged();
+        }
+
+        /// <summary>
+        /// The scale points one step of the axis spans: XAxisUnitValue's time in XAxisUnitType over the time between
+        /// two scale points (1 by SamplingNumber or while there are not two scale points to give that time).
+        /// </summary>
+        /// <returns>the scale points, at least 1</returns>
+        internal long GetUnitValueScalePoints()
+        {
+            // one XAxisUnitType in µs
+            long l_Unit;
+            switch (m_XAxisUnitType)
+            {
+                case TimeChartData.XAxisUnitTypes.ElapsedTime_US: l_Unit = 1L; break;
+                case TimeChartData.XAxisUnitTypes.ElapsedTime_MS: l_Unit = 1000L; break;
+                case TimeChartData.XAxisUnitTypes.ElapsedTime_S:
+                case TimeChartData.XAxisUnitTypes.SecSaveData: l_Unit = 1000000L; break;
+                case TimeChartData.XAxisUnitTypes.ElapsedTime_M: l_Unit = 60000000L; break;
+                case TimeChartData.XAxisUnitTypes.ElapsedTime_H: l_Unit = 3600000000L; break;
+                case TimeChartData.XAxisUnitTypes.Day: l_Unit = 86400000000L; break;
+                default: return 1L;
+            }
+            if (m_ScaleTimes.Count < 2 || m_ScaleTimes[1].Value <= m_ScaleTimes[0].Value)
+            {
+                return 1L;
+            }
+            // the scale points' time is in 10 µs
+            return Math.Max(1L, m_XAxisUnitValue * l_Unit / ((m_ScaleTimes[1].Value - m_ScaleTimes[0].Value) * 10));
         }
 
         /// <summary>

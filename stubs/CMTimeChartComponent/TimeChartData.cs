@@ -27,7 +27,7 @@ namespace TimeChartComponent
         /// <summary>
         /// The unit of the time axis. The first six are the program's display units (CMTimeChart's
         /// DisplaySetting.UnitTypes, in its order, passed over by value); the others are the units
-        /// of its time-scale expand/reduce.
+        /// of its time-scale expand/reduce, each the display unit it stands for where there is one.
         /// </summary>
         public enum XAxisUnitTypes
         {
@@ -50,22 +50,22 @@ namespace TimeChartComponent
             ElapsedTime_H,
 
             /// <summary>Milliseconds per grid.</summary>
-            Millisec,
+            Millisec = ElapsedTime_MS,
 
             /// <summary>Seconds per grid, kept.</summary>
-            SecKeep,
+            SecKeep = ElapsedTime_S,
 
-            /// <summary>Seconds per grid, as saved with the data.</summary>
-            SecSaveData,
+            /// <summary>Seconds per grid, as saved with the data (no display unit of its own).</summary>
+            SecSaveData = ElapsedTime_H + 1,
 
             /// <summary>Minutes.</summary>
-            Min,
+            Min = ElapsedTime_M,
 
             /// <summary>Hours.</summary>
-            Hour,
+            Hour = ElapsedTime_H,
 
-            /// <summary>Days.</summary>
-            Day,
+            /// <summary>Days (no display unit of its own).</summary>
+            Day = ElapsedTime_H + 2,
         }
 
         /// <summary>The cursors SetCursorPosition moves.</summary>
@@ -255,10 +255,23 @@ namespace TimeChartComponent
         /// <summary>The grid row shown at the view's top edge.</summary>
         internal int ViewRow { get; private set; }
 
+        /// <summary>
+        /// The number of scale points in one grid: XAxisGridDataCount steps of the time XAxisUnitValue gives
+        /// (kept within the scale points there are), so that a time-scale zoom widens or narrows the grids.
+        /// </summary>
+        internal int GridPointCount
+        {
+            get
+            {
+                return (int)Math.Min(Math.Max(1, this.XAxis.XAxisScaleTimes.Count),
+                    Math.Max(1, this.XAxis.XAxisGridDataCount) * this.XAxis.GetUnitValueScalePoints());
+            }
+        }
+
         /// <summary>The number of scale points the view shows: grids shown times scale points per grid.</summary>
         internal int ViewCount
         {
-            get { return Math.Max(1, this.XAxis.XAxisViewGridCount) * Math.Max(1, this.XAxis.XAxisGridDataCount); }
+            get { return Math.Max(1, this.XAxis.XAxisViewGridCount) * this.GridPointCount; }
         }
         #endregion
 

@@ -115,9 +115,9 @@ namespace TimeChartComponent
             p_Context.DrawRectangle(new SolidColorBrush(l_Data.ChartView.ChartPanelColor), null, l_Panel);
             p_Context.PushClip(new RectangleGeometry(l_Panel));
 
-            // grid: a column line every XAxisGridDataCount scale points, a line between grid rows
+            // grid: a column line every grid's scale points, a line between grid rows
             Pen l_GridPen = new Pen(new SolidColorBrush(l_Data.ChartView.GridLineColor), 1.0);
-            int l_GridData = Math.Max(1, l_Data.XAxis.XAxisGridDataCount);
+            int l_GridData = l_Data.GridPointCount;
             // (left out where they would lie closer than 2 pixels)
             for (int l_Point = l_Data.ViewPosition - l_Data.ViewPosition % l_GridData;
                  l_GridData * this.ColumnWidth(l_Panel) >= 2.0 && l_Point <= l_Data.ViewPosition + l_Data.ViewCount; l_Point += l_GridData)
@@ -299,7 +299,7 @@ namespace TimeChartComponent
             }
             else
             {
-                this.ChartData.SetViewPosition(this.ChartData.ViewPosition + l_Direction * Math.Max(1, this.ChartData.XAxis.XAxisGridDataCount));
+                this.ChartData.SetViewPosition(this.ChartData.ViewPosition + l_Direction * this.ChartData.GridPointCount);
             }
             e.Handled = true;
         }
