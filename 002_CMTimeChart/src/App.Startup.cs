@@ -115,9 +115,11 @@ namespace CMTimeChart
             try
             {
                 Type type = typeof(T);
-                return (T)(type.IsEnum
+                object value = type.IsEnum
                     ? Enum.Parse(type, p_args[p_index])
-                    : Convert.ChangeType(p_args[p_index], type, CultureInfo.InvariantCulture));
+                    : Convert.ChangeType(p_args[p_index], type, CultureInfo.InvariantCulture);
+                // 列挙型に無い値は範囲外
+                return (!type.IsEnum || Enum.IsDefined(type, value)) ? (T)value : p_default;
             }
             catch (Exception)
             {
