@@ -14,6 +14,11 @@ namespace CMTimeChart.Views
 {
     public partial class MainFrame : Window
     {
+        /// <summary>
+        /// レジストリのウインドウ情報の値の名前の頭(CMIntegrator のメインウインドウと別に持つ)
+        /// </summary>
+        private const string REGISTRY_WINDOW_PREFIX = "TimeChart_";
+
         public MainFrame()
         {
             InitializeComponent();
@@ -89,7 +94,7 @@ namespace CMTimeChart.Views
         /// <param name="e"></param>
         private void MainFrame_Loaded(object sender, RoutedEventArgs e)
         {
-            RegistryManager reg = new RegistryManager();
+            RegistryManager reg = new RegistryManager(REGISTRY_WINDOW_PREFIX);
             //ウインドウサイズ設定
             string leftStr = null;
             string topStr = null;
@@ -156,7 +161,7 @@ namespace CMTimeChart.Views
         {
             try
             {
-                RegistryManager reg = new RegistryManager();
+                RegistryManager reg = new RegistryManager(REGISTRY_WINDOW_PREFIX);
                 // ウィンドウ位置、サイズ記憶
                 if (this.WindowState == System.Windows.WindowState.Maximized)
                 {

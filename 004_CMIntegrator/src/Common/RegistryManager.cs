@@ -82,8 +82,20 @@ namespace CMIntegrator.Common
         private RegistryKey curLocalMachineregkeyInstallDay = Registry.LocalMachine.CreateSubKey(
         REGISTRY_KEY_NAME, RegistryKeyPermissionCheck.ReadSubTree);
 
+        /// <summary>メインウインドウ情報の値の名前の頭(CMTimeChart のメインウインドウは別の名前で持つ)</summary>
+        private string m_MainWindowPrefix = string.Empty;
+
         public RegistryManager()
         {
+        }
+
+        /// <summary>
+        ///     メインウインドウ情報を、値の名前に頭を付けて読み書きする
+        /// </summary>
+        /// <param name="p_MainWindowPrefix">メインウインドウ情報の値の名前の頭</param>
+        public RegistryManager(string p_MainWindowPrefix)
+        {
+            m_MainWindowPrefix = p_MainWindowPrefix;
         }
 
         /// <summary>
@@ -119,7 +131,7 @@ namespace CMIntegrator.Common
 
             try
             {
-                ReadCurUserRegistry(TREGI_MAINWINDOW_INFO.MAXIMIZED, out p_sMaximized);
+                ReadCurUserRegistry(m_MainWindowPrefix + TREGI_MAINWINDOW_INFO.MAXIMIZED, out p_sMaximized);
             }
             catch (Exception) { }
         }
@@ -144,10 +156,10 @@ namespace CMIntegrator.Common
 
             try
             {
-                ReadCurUserRegistry(TREGI_MAINWINDOW_INFO.LEFT, out p_strLeft);
-                ReadCurUserRegistry(TREGI_MAINWINDOW_INFO.TOP, out p_strTop);
-                ReadCurUserRegistry(TREGI_MAINWINDOW_INFO.WIDTH, out p_strWidth);
-                ReadCurUserRegistry(TREGI_MAINWINDOW_INFO.HEIGHT, out p_strHeight);
+                ReadCurUserRegistry(m_MainWindowPrefix + TREGI_MAINWINDOW_INFO.LEFT, out p_strLeft);
+                ReadCurUserRegistry(m_MainWindowPrefix + TREGI_MAINWINDOW_INFO.TOP, out p_strTop);
+                ReadCurUserRegistry(m_MainWindowPrefix + TREGI_MAINWINDOW_INFO.WIDTH, out p_strWidth);
+                ReadCurUserRegistry(m_MainWindowPrefix + TREGI_MAINWINDOW_INFO.HEIGHT, out p_strHeight);
             }
             catch (Exception) { }
         }
@@ -464,7 +476,7 @@ namespace CMIntegrator.Common
         {
             try
             {
-                WriteCurUserRegistry(TREGI_MAINWINDOW_INFO.MAXIMIZED, p_sMaximized);
+                WriteCurUserRegistry(m_MainWindowPrefix + TREGI_MAINWINDOW_INFO.MAXIMIZED, p_sMaximized);
             }
             catch (Exception) { }
         }
@@ -484,10 +496,10 @@ namespace CMIntegrator.Common
         {
             try
             {
-                WriteCurUserRegistry(TREGI_MAINWINDOW_INFO.LEFT, p_sLeft);
-                WriteCurUserRegistry(TREGI_MAINWINDOW_INFO.TOP, p_sTop);
-                WriteCurUserRegistry(TREGI_MAINWINDOW_INFO.WIDTH, p_sWidth);
-                WriteCurUserRegistry(TREGI_MAINWINDOW_INFO.HEIGHT, p_sHeight);
+                WriteCurUserRegistry(m_MainWindowPrefix + TREGI_MAINWINDOW_INFO.LEFT, p_sLeft);
+                WriteCurUserRegistry(m_MainWindowPrefix + TREGI_MAINWINDOW_INFO.TOP, p_sTop);
+                WriteCurUserRegistry(m_MainWindowPrefix + TREGI_MAINWINDOW_INFO.WIDTH, p_sWidth);
+                WriteCurUserRegistry(m_MainWindowPrefix + TREGI_MAINWINDOW_INFO.HEIGHT, p_sHeight);
             }
             catch (Exception) { }
         }
