@@ -746,7 +746,7 @@ namespace CMTimeChart.ViewModels
         /// </summary>
         public void ExecuteAlignDispAsc()
         {
-            
+            CMTimeChart.Common.ChartControl.SetAlignDisp(true, false);
         }
 
         /// <summary>
@@ -763,7 +763,7 @@ namespace CMTimeChart.ViewModels
         /// </summary>
         public void ExecuteAlignDispDesc()
         {
-
+            CMTimeChart.Common.ChartControl.SetAlignDisp(false, false);
         }
 
         /// <summary>
@@ -780,7 +780,7 @@ namespace CMTimeChart.ViewModels
         /// </summary>
         public void ExecuteHoverDisp()
         {
-
+            CMTimeChart.Common.ChartControl.SetHoverDisp();
         }
 
         /// <summary>
