@@ -24,13 +24,15 @@ namespace CMIntegrator.Views
         #region コンストラクタ
         /// <summary>
         /// コンストラクタ
-        /// (DataContext はペインから受け取る)
+        /// (DataContext のビューモデルは XAML で作る)
         /// </summary>
         public AxisParameterSettingView()
         {
             InitializeComponent();
 
             this.DataContextChanged += this.AxisParameterSettingView_DataContextChanged;
+            // ビューモデルは XAML で作られ、InitializeComponent の中で設定済み
+            this.AxisParameterSettingView_DataContextChanged(this, new DependencyPropertyChangedEventArgs());
         }
         #endregion
 

@@ -38,13 +38,15 @@ namespace CMIntegrator.Views
         #region コンストラクタ
         /// <summary>
         /// コンストラクタ
-        /// (DataContext はペインから受け取る)
+        /// (DataContext のビューモデルは XAML で作る)
         /// </summary>
         public CamPatternSettingView()
         {
             InitializeComponent();
 
             this.DataContextChanged += this.CamPatternSettingView_DataContextChanged;
+            // ビューモデルは XAML で作られ、InitializeComponent の中で設定済み
+            this.CamPatternSettingView_DataContextChanged(this, new DependencyPropertyChangedEventArgs());
         }
         #endregion
 

@@ -21,13 +21,15 @@ namespace CMIntegrator.Views
         #region コンストラクタ
         /// <summary>
         /// コンストラクタ
-        /// (DataContext はペインから受け取る)
+        /// (DataContext のビューモデルは XAML で作る)
         /// </summary>
         public PositioningSettingViewList()
         {
             InitializeComponent();
 
             this.DataContextChanged += this.PositioningSettingViewList_DataContextChanged;
+            // ビューモデルは XAML で作られ、InitializeComponent の中で設定済み
+            this.PositioningSettingViewList_DataContextChanged(this, new DependencyPropertyChangedEventArgs());
         }
         #endregion
 

@@ -23,13 +23,15 @@ namespace CMIntegrator.Views
         #region コンストラクタ
         /// <summary>
         /// コンストラクタ
-        /// (DataContext はペインから受け取る)
+        /// (DataContext のビューモデルは XAML で作る)
         /// </summary>
         public SpeedControlView()
         {
             InitializeComponent();
 
             this.DataContextChanged += this.SpeedControlView_DataContextChanged;
+            // ビューモデルは XAML で作られ、InitializeComponent の中で設定済み
+            this.SpeedControlView_DataContextChanged(this, new DependencyPropertyChangedEventArgs());
         }
         #endregion
 

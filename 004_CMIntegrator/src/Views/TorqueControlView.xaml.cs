@@ -23,13 +23,15 @@ namespace CMIntegrator.Views
         #region コンストラクタ
         /// <summary>
         /// コンストラクタ
-        /// (DataContext はペインから受け取る)
+        /// (DataContext のビューモデルは XAML で作る)
         /// </summary>
         public TorqueControlView()
         {
             InitializeComponent();
 
             this.DataContextChanged += this.TorqueControlView_DataContextChanged;
+            // ビューモデルは XAML で作られ、InitializeComponent の中で設定済み
+            this.TorqueControlView_DataContextChanged(this, new DependencyPropertyChangedEventArgs());
         }
         #endregion
 
