@@ -197,17 +197,13 @@ namespace CMIntegrator.Models
         }
 
         /// <summary>
-        /// この項目以下で選択されている項目(無ければ null)
+        /// この項目以下で選択されている最も深い項目(無ければ null)
+        /// (隠れたルートは選択されたままなので、子の選択を先に見る)
         /// </summary>
         public TreeMenu SelectedMenu
         {
             get
             {
-                if (this.IsSelected)
-                {
-                    return this;
-                }
-
                 foreach (TreeMenu child in this.Children)
                 {
                     TreeMenu selected = child.SelectedMenu;
@@ -217,7 +213,7 @@ namespace CMIntegrator.Models
                     }
                 }
 
-                return null;
+                return this.IsSelected ? this : null;
             }
         }
 
