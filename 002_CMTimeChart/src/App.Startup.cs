@@ -87,7 +87,7 @@ namespace CMTimeChart
         /// <param name="p_args">コマンドライン引数</param>
         private static void ReadCommandLine(string[] p_args)
         {
-            CMIntegrator.App.SLOT_NO = ReadArgument(p_args, ARG_SLOT_NO, CMIntegrator.App.SLOT_NO);
+            CMIntegrator.App.SLOT_NO = ReadArgument(p_args, ARG_SLOT_NO, SLOT_NO);
             CMIntegrator.App.Doc.McCommon.TooloperationMonitorTime =
                 ReadArgument(p_args, ARG_TOOLOPERATION_MONITOR_TIME, CMIntegrator.App.Doc.McCommon.TooloperationMonitorTime);
             CMIntegrator.App.Doc.McCommon.EtherCatCommcycle =

@@ -27,9 +27,9 @@ namespace CMIntegrator
         #region プロパティ
 
         /// <summary>
-        /// 通信対象のスロット番号(1～)
+        /// 通信対象のスロット番号(1～、0:未選択。初回の接続でスロット選択画面を表示する)
         /// </summary>
-        public static uint SLOT_NO = 1;
+        public static uint SLOT_NO = 0;
 
         /// <summary>
         /// スロットの機種コード
