@@ -77,6 +77,11 @@ namespace CMIntegrator.Models
                 this.m_bolConnectStatus = value;
                 this.RaisePropertyChanged("ConnectStatus");
                 var objMainFrame = App.Doc.MainFrame;
+                // オンライン/オフライン切替メニューの実行可否を更新する(通信スレッドからも呼ばれる。CMTimeChart にメインフレームは無い)
+                if (objMainFrame != null)
+                {
+                    objMainFrame.Dispatcher.BeginInvoke(new Action(() => ((ViewModels.MainFrameViewModel)objMainFrame.DataContext).RaiseCanExecuteSwitchOnline()));
+                }
             }
         }
 
