@@ -352,9 +352,9 @@ namespace CMIntegrator.Common
             Encordor = 1,
 
             /// <summary>
-            /// シーケンス
+            /// シーケンス(同期制御の従動軸になるサーボ軸。同期制御パラメータのCSVに出力する軸)
             /// </summary>
-            Sequence = 2,
+            Sequence = Servo,
         }
 
         /// <summary>
