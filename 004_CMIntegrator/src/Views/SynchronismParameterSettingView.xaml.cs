@@ -36,6 +36,9 @@ namespace CMIntegrator.Views
             this.DataContext = m_viewModel;
 
             this.SetComboBoxItems();
+
+            // レコードができたので、同期マスタ軸の単位系の入力範囲を設定する
+            this.UpdateInputRange();
         }
         #endregion
 
