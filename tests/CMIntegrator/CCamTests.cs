@@ -107,6 +107,18 @@ namespace Tests.CMIntegrator
         }
 
         [Fact]
+        public void ChangeResolution_Lowered_KeepsEachSectionBelowTheNewResolution()
+        {
+            var cam = new CCam(32768);
+            Assert.True(cam.InsertSectionPhaseShort(1, 32766));
+
+            cam.ChangeResolution(1024);
+
+            Assert.Equal(1023, cam.GetSectionStartPhasePoint(1));
+            Assert.Equal(1u, cam.GetSectionDataNum(1));
+        }
+
+        [Fact]
         public void PhaseShift_MovesTheSectionsOnTheShownPhase()
         {
             var cam = TwoSections(CCam.ENUM_CURVE_INDEX.F3, "100", CCam.ENUM_CURVE_INDEX.F3, "0");

@@ -651,7 +651,7 @@ namespace CMIntegrator.Common
                 oldDelta[i] = m_posArrayAdjust[i] - m_posArrayCalc[i];
             }
 
-            // 区間の開始位相(増加順を保つ)
+            // 区間の開始位相(増加順を保ち、後の区間に1点ずつ残して新しい分解能より前に収める)
             int previous = -1;
             for (int i = 0; i < m_sectionNum; i++)
             {
@@ -660,9 +660,9 @@ namespace CMIntegrator.Common
                 {
                     point = previous + 1;
                 }
-                if (0xFFFF < point)
+                if (p_resolution - (m_sectionNum - i) < point)
                 {
-                    point = 0xFFFF;
+                    point = p_resolution - (m_sectionNum - i);
                 }
                 m_sectionDataInnerArray[i].startPhase = (ushort)point;
                 previous = point;
