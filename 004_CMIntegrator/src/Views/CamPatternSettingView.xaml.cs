@@ -135,7 +135,8 @@ namespace CMIntegrator.Views
 
                 CamPatternSettingViewModelList list = m_viewModel.CamPatternSettingVML;
                 this.SelectTab(list.SelectedIndex);
-                if (0 <= list.SelectedIndex && list.SelectedIndex < list.CamPatternList.Count)
+                // カムが無くなった(-1)場合も、位相設定表を空にするため行う
+                if (list.SelectedIndex < list.CamPatternList.Count)
                 {
                     list.tabCamPattern_SelectionChangedAction();
                 }
