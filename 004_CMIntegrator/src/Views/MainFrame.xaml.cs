@@ -86,7 +86,7 @@ namespace CMIntegrator.Views
             bool ret = false;
             try
             {
-                using (FileStream stream = new FileStream(p_LayoutFileFullPath, FileMode.Open))
+                using (FileStream stream = new FileStream(p_LayoutFileFullPath, FileMode.Open, FileAccess.Read))
                 {
                     DockManager.LoadLayout(stream);
                 }
