@@ -118,6 +118,8 @@ namespace CMIntegrator.ViewModels
             }
             m_menu.Dispose();
             m_treemenu.Dispose();
+            // メインフレームを閉じたので、ツールバーのユーザ設定を作業フォルダに保存する
+            m_toolbar.SaveUserToolBar();
             m_toolbar.Dispose();
             m_statusbar.Dispose();
             m_guidance.Dispose();

@@ -630,6 +630,14 @@ namespace CMIntegrator.ViewModels
             base.Initialize();
             App.Doc.CreateMenuChildren();
 
+            // 作業フォルダのユーザツールバー設定を読み込む(無い・読めない場合は既定のツールバーのまま)
+            if (m_toolbar.LoadUserToolBar())
+            {
+                InitializeMenuCommand(m_toolbar.MenuItems);
+                RaisePropertyChanged("ToolBar");
+                UpdateMenuCommandToolBarCheck();
+            }
+
             // コマンドを定義
             this.TreeMenuExpandAllCommand = new ListenerCommand<string>(ExecuteTreeMenuExpandAll, CanExecuteTreeMenuExpandAll);
             this.TreeMenuExpandAllCloseCommand = new ListenerCommand<string>(ExecuteTreeMenuExpandAllClose, CanExecuteTreeMenuExpandAllClose);
