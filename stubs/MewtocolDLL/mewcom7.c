@@ -27,13 +27,34 @@
  *    The tool-communication flag (UM 1031) is 0x5555 while a transfer runs.
  *  - the EXID request (UM 1136..1139): the simulated unit has no EtherCAT slaves, so a read
  *    request is answered with "no station".
- * The addresses are MewtocolManager's (004 src/Common/MewtocolManager.8.cs).
+ *  - the axes: real axes 1..MEWCOM7_UNIT_AXES (default 4) are connected (UM 134), single axes of the
+ *    axis configuration (UM 1360, after the 32 interpolation groups from UM 1168) and servo ready
+ *    (axis monitor UM 9792 + 32 per axis, word 10 bit 6); their tool-operation JOG speed and inching
+ *    amount (UM 12864 + 128 per axis, words 44 and 46) hold the axis parameters' defaults 1000 and 1.
+ *  - tool operation, the request word of each axis (UM 1032 + axis): b0 shows in the servo state
+ *    (monitor word 10 bit 7, when servo ready); a rising b3 (origin return, to the origin coordinate
+ *    UM 12864 + 128 per axis + 78), b4 (positioning, to the target of the start table UM 2448 + axis in the
+ *    downloaded positioning tables, data ID 5) or b1/b2 with b7 (inching) sets the axis's BUSY bit
+ *    (UM 0x90) and moves its current position (monitor words 20 and 22) there in MOVE_READS monitor
+ *    reads, clearing BUSY at the target; b1/b2 without b7 (JOG) sets BUSY and moves it by the JOG speed
+ *    each monitor read until released; a rising b8 stops.
+ *  - CMTimeChart's logging: the trigger conditions downloaded (data ID 28) register in UM 9776 the
+ *    triggers whose block has devices; a write of UM 9747 starts the registered ones of it (UM 9778),
+ *    each monitor read samples their devices from the unit memory (up to the block's sampling count; a
+ *    slave's device reads 0), and 9747 = 0 stops them: each keeps its data ID 29 file (additional
+ *    info = trigger, in the form of CMTimeChart's ProjectFileDataClass.2.cs) and sets its bit in UM 9779.
+ *    Trigger A and B are not evaluated (logging as in the automatic mode).
+ * Each process that loads the library has a unit of its own (CMTimeChart's is not CMIntegrator's).
+ * The addresses are the program's (004 src/Common/MewtocolManager*.cs, the status monitor and tool
+ * operation view models, 002 src/ViewModels/MainFrameViewModel.cs and LoggingMonitorViewModel.cs).
  */
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
 #include <stdio.h>
 #include <pthread.h>
+#include <time.h>
+#include <sys/time.h>
 
 /* ---- the program's structures (WrapMewtocolDLL.cs) ---- */
 #pragma pack(push, 1)
@@ -130,6 +151,62 @@ enum { W_COMMAND, W_RESPONSE, W_FRAME, W_LENGTH, W_DIVISION, W_DATAID, W_ADDINFO
 #define EXID_READ_REQUEST        128
 #define EXID_NO_STATION          2
 
+/* axes (MewtocolManager.3/.4.cs, AxisMonitor.cs, StatusMonitorWindowViewModel.cs, ToolOperationWindowViewModel.cs) */
+#define AXIS_COUNT               96        /* 64 real axes, then 32 virtual axes */
+#define REAL_AXIS_COUNT          64
+#define DEFAULT_AXES             4
+#define ADDR_AXIS_CONNECT        134       /* 4 words, a bit per real axis */
+#define ADDR_AXIS_BUSY           0x90      /* 6 words, a bit per axis */
+#define ADDR_AXIS_GROUPS         1168      /* 32 interpolation groups of 6 words, then the single axes */
+#define ADDR_SINGLE_AXES         (ADDR_AXIS_GROUPS + 32 * 6)
+#define ADDR_TOOLOP_REQUEST      1032      /* a request word per axis */
+#define ADDR_START_TABLE_NO      2448      /* a word per axis */
+#define ADDR_AXIS_MONITOR        9792      /* 32 words per axis */
+#define AXIS_MONITOR_WORDS       32
+#define MONITOR_AMP_STATUS       10
+#define MONITOR_PRESENT_VALUE    20        /* 2 words, low word first */
+#define MONITOR_CONVERTED_VALUE  22        /* 2 words */
+#define ADDR_AXIS_SETTING        12864     /* 128 words per axis */
+#define AXIS_SETTING_WORDS       128
+#define SETTING_JOG_SPEED        44        /* 2 words */
+#define SETTING_INCHING_AMOUNT   46        /* 2 words */
+#define SETTING_ORIGIN           78        /* 2 words */
+#define AMP_SERVO_READY          0x0040
+#define AMP_SERVO_ON             0x0080
+#define REQ_SERVO_ON             0x0001
+#define REQ_JOG_PLUS             0x0002
+#define REQ_JOG_MINUS            0x0004
+#define REQ_ORIGIN_RETURN        0x0008
+#define REQ_POSITIONING          0x0010
+#define REQ_INCHING              0x0080
+#define REQ_STOP                 0x0100
+#define DEFAULT_JOG_SPEED        1000      /* the axis parameters' defaults (AxisParameter.cs) */
+#define DEFAULT_INCHING_AMOUNT   1
+#define MOVE_READS               10        /* monitor reads an origin return, positioning or inching takes */
+#define DATAID_TABLE             5         /* positioning tables: 96 axes x 1000 tables x 16 words, LZH packed */
+#define TABLE_MAX                1000
+#define TABLE_WORDS              16
+#define TABLE_MOVEMENT           8         /* 2 words, low word first */
+#define TABLE_CONTROL_ABSOLUTE   1         /* control code bits 0-3 */
+
+/* logging (CMTimeChart MainFrameViewModel.cs, LoggingMonitorViewModel.cs, ProjectFileDataClass.2.cs) */
+#define ADDR_LOGGING_START       9747      /* the triggers to start, 0 stops */
+#define ADDR_TRIGGER_REGISTERED  9776      /* triggers whose downloaded conditions have devices */
+#define ADDR_TRIGGER_RUNNING     9778
+#define ADDR_TRIGGER_HOLDING     9779      /* triggers with logging data */
+#define DATAID_TRIGGER_CONDITION 28
+#define DATAID_LOGGING_DATA      29
+#define TRIGGER_COUNT            16
+#define UNIT_DATA_VERSION        1
+#define LOGGING_HEADER_WORDS     10
+#define BLOCK_HEAD_WORDS         46        /* 8 words, trigger A and B of 19 words */
+#define BLOCK_SAMPLING_COUNT     3
+#define DEVICE_WORDS             8
+#define DEVICE_TARGET_MCUNIT     0
+#define DEVICE_TYPE_U32          0x0001
+#define DEVICE_TYPE_I32          0x8001
+#define DEVICE_TYPE_BIT          0x0004
+
 #define CPU_MODEL_CODE           0x7000
 #define CFGR_CODE_RACK           11
 #define CFGR_WORDS               256
@@ -169,9 +246,47 @@ static struct {
 
 static int g_fromPending;
 
+static struct {
+    uint16_t request;                   /* the request word as last written */
+    int      jog;                       /* +1 / -1 while JOG is held */
+    int      moving;                    /* monitor reads left to the target */
+    int32_t  target;
+} g_axis[AXIS_COUNT];
+
+static struct {
+    uint8_t  *block;                    /* the condition block as downloaded (big-endian words) */
+    size_t    blockLen;
+    uint16_t  words, bits;              /* word and bit devices */
+    uint32_t *samples;                  /* a row of the devices' values per sample */
+    uint16_t  count;
+    uint16_t  stamp[7];                 /* start: year, month, day, hour, minute, second, ms */
+} g_trigger[TRIGGER_COUNT];
+
+static void set_bit(int address, int bit, int on)
+{
+    if (on) {
+        g_um[address + bit / 16] |= (uint16_t)(1 << (bit % 16));
+    } else {
+        g_um[address + bit / 16] &= (uint16_t)~(1 << (bit % 16));
+    }
+}
+
+static int32_t get_um32(int address)
+{
+    return (int32_t)((uint32_t)g_um[address] | ((uint32_t)g_um[address + 1] << 16));
+}
+
+static void set_um32(int address, int32_t value)
+{
+    g_um[address] = (uint16_t)value;
+    g_um[address + 1] = (uint16_t)((uint32_t)value >> 16);
+}
+
 static void init_unit(void)
 {
     const char *env;
+    int axes = DEFAULT_AXES;
+    int i;
 
     if (g_initialized) {
         return;
@@ -184,11 +299,23 @@ static void init_unit(void)
     if (env != NULL && strtol(env, NULL, 0) > 0) {
         g_unitModel = (uint16_t)strtol(env, NULL, 0);
     }
+    env = getenv("MEWCOM7_UNIT_AXES");
+    if (env != NULL && atoi(env) >= 1 && atoi(env) <= REAL_AXIS_COUNT) {
+        axes = atoi(env);
+    }
     g_um = calloc(UM_WORDS, sizeof(uint16_t));
     if (g_um != NULL) {
         g_um[ADDR_MODEL_CODE] = g_unitModel;
         g_um[ADDR_FIRMWARE_VERSION] = 0x0120;
         g_um[ADDR_HARDWARE_VERSION] = 0x0100;
+        /* axes 1..axes: connected single axes with their servo ready */
+        for (i = 0; i < axes; i++) {
+            set_bit(ADDR_AXIS_CONNECT, i, 1);
+            set_bit(ADDR_SINGLE_AXES, i, 1);
+            g_um[ADDR_AXIS_MONITOR + AXIS_MONITOR_WORDS * i + MONITOR_AMP_STATUS] = AMP_SERVO_READY;
+            set_um32(ADDR_AXIS_SETTING + AXIS_SETTING_WORDS * i + SETTING_JOG_SPEED, DEFAULT_JOG_SPEED);
+            set_um32(ADDR_AXIS_SETTING + AXIS_SETTING_WORDS * i + SETTING_INCHING_AMOUNT, DEFAULT_INCHING_AMOUNT);
+        }
     }
     g_initialized = 1;
 }
@@ -222,6 +349,297 @@ static void keep_blob(int16_t id, const int16_t *addInfo, uint8_t *data, size_t 
     free(b->data);
     b->data = data;
     b->len = len;
+}
+
+/* ---- logging of CMTimeChart (files in big-endian words) ---- */
+static uint16_t be16(const uint8_t *p)
+{
+    return (uint16_t)((p[0] << 8) | p[1]);
+}
+
+static uint32_t be32(const uint8_t *p)
+{
+    return (uint32_t)be16(p) | ((uint32_t)be16(p + 2) << 16);      /* low word first */
+}
+
+static void put_be16(uint8_t *p, uint16_t value)
+{
+    p[0] = (uint8_t)(value >> 8);
+    p[1] = (uint8_t)value;
+}
+
+/* device d of a trigger's block: the word devices follow their count, the bit devices theirs */
+static const uint8_t *device_at(int t, int d)
+{
+    size_t word = BLOCK_HEAD_WORDS + 1 + (size_t)d * DEVICE_WORDS;
+
+    if (d >= g_trigger[t].words) {
+        word++;
+    }
+    return g_trigger[t].block + word * 2;
+}
+
+/* words per sample: [device no][target][type][node][upper address (2)][lower address (2)] */
+static int device_words(const uint8_t *dev)
+{
+    return (be16(dev + 4) == DEVICE_TYPE_U32 || be16(dev + 4) == DEVICE_TYPE_I32) ? 2 : 1;
+}
+
+/* the device's value in the unit memory (a slave's device reads 0: the unit has no slaves) */
+static uint32_t device_value(const uint8_t *dev)
+{
+    uint32_t upper = be32(dev + 8);
+
+    if (be16(dev + 2) != DEVICE_TARGET_MCUNIT || upper >= DEVICE_MAXNUM) {
+        return 0;
+    }
+    if (be16(dev + 4) == DEVICE_TYPE_BIT) {
+        return (g_um[upper] >> (be32(dev + 12) % 16)) & 1;
+    }
+    return (device_words(dev) == 2) ? (uint32_t)get_um32((int)upper) : g_um[upper];
+}
+
+/* the trigger conditions downloaded (data ID 28): [version][count], then a block per trigger */
+static void logging_conditions(const uint8_t *file, size_t len)
+{
+    size_t pos = 4;
+    uint16_t registered = 0;
+    int count = (len >= 4 && be16(file) == UNIT_DATA_VERSION) ? be16(file + 2) : 0;
+    int i;
+
+    for (i = 0; i < TRIGGER_COUNT; i++) {
+        free(g_trigger[i].block);
+        free(g_trigger[i].samples);
+        memset(&g_trigger[i], 0, sizeof(g_trigger[i]));
+    }
+    for (i = 0; i < count; i++) {
+        size_t start = pos;
+        uint16_t no, words, bits;
+
+        pos += BLOCK_HEAD_WORDS * 2;
+        if (pos + 2 > len) {
+            break;
+        }
+        words = be16(file + pos);
+        pos += 2 + (size_t)words * DEVICE_WORDS * 2;
+        if (pos + 2 > len) {
+            break;
+        }
+        bits = be16(file + pos);
+        pos += 2 + (size_t)bits * DEVICE_WORDS * 2;
+        no = be16(file + start);
+        if (pos > len || no >= TRIGGER_COUNT || (g_trigger[no].block = malloc(pos - start)) == NULL) {
+            break;
+        }
+        memcpy(g_trigger[no].block, file + start, pos - start);
+        g_trigger[no].blockLen = pos - start;
+        g_trigger[no].words = words;
+        g_trigger[no].bits = bits;
+        if (words + bits > 0) {
+            registered |= (uint16_t)(1 << no);
+        }
+    }
+    g_um[ADDR_TRIGGER_REGISTERED] = registered;
+}
+
+/* a monitor read: one sample of each device of the running triggers, up to the block's sampling count */
+static void logging_sample(void)
+{
+    int t, d;
+
+    for (t = 0; t < TRIGGER_COUNT; t++) {
+        int devices = g_trigger[t].words + g_trigger[t].bits;
+        uint32_t *row;
+
+        if (!(g_um[ADDR_TRIGGER_RUNNING] & (1 << t)) || g_trigger[t].samples == NULL
+            || g_trigger[t].count >= be16(g_trigger[t].block + BLOCK_SAMPLING_COUNT * 2)) {
+            continue;
+        }
+        row = g_trigger[t].samples + (size_t)g_trigger[t].count++ * devices;
+        for (d = 0; d < devices; d++) {
+            row[d] = device_value(device_at(t, d));
+        }
+    }
+}
+
+/* the logging data of a stopped trigger (data ID 29, additional info = trigger):
+ * [version][trigger][samples][year][month][day][hour][minute][second][ms], the block as downloaded,
+ * then the samples of each device (32-bit: 2 words, low word first) */
+static void logging_keep(int t)
+{
+    int16_t addInfo[ADDINFO_COUNT] = { (int16_t)t };
+    int devices = g_trigger[t].words + g_trigger[t].bits;
+    size_t len = LOGGING_HEADER_WORDS * 2 + g_trigger[t].blockLen;
+    size_t pos;
+    uint8_t *file;
+    int d, i;
+
+    for (d = 0; d < devices; d++) {
+        len += (size_t)g_trigger[t].count * device_words(device_at(t, d)) * 2;
+    }
+    file = malloc(len);
+    if (file == NULL) {
+        return;
+    }
+    put_be16(file, UNIT_DATA_VERSION);
+    put_be16(file + 2, (uint16_t)t);
+    put_be16(file + 4, g_trigger[t].count);
+    for (i = 0; i < 7; i++) {
+        put_be16(file + 6 + i * 2, g_trigger[t].stamp[i]);
+    }
+    memcpy(file + LOGGING_HEADER_WORDS * 2, g_trigger[t].block, g_trigger[t].blockLen);
+    pos = LOGGING_HEADER_WORDS * 2 + g_trigger[t].blockLen;
+    for (d = 0; d < devices; d++) {
+        for (i = 0; i < g_trigger[t].count; i++) {
+            uint32_t value = g_trigger[t].samples[(size_t)i * devices + d];
+
+            put_be16(file + pos, (uint16_t)value);
+            pos += 2;
+            if (device_words(device_at(t, d)) == 2) {
+                put_be16(file + pos, (uint16_t)(value >> 16));
+                pos += 2;
+            }
+        }
+    }
+    keep_blob(DATAID_LOGGING_DATA, addInfo, file, len);
+}
+
+/* UM 9747 written: the registered triggers of it start, or (0) the running ones stop and keep their data */
+static void logging_start_stop(void)
+{
+    uint16_t start = g_um[ADDR_LOGGING_START];
+    struct timeval now;
+    struct tm tm;
+    int t;
+
+    gettimeofday(&now, NULL);
+    localtime_r(&now.tv_sec, &tm);
+    for (t = 0; t < TRIGGER_COUNT; t++) {
+        if (start != 0 && (start & g_um[ADDR_TRIGGER_REGISTERED] & (1 << t))) {
+            free(g_trigger[t].samples);
+            g_trigger[t].samples = calloc((size_t)be16(g_trigger[t].block + BLOCK_SAMPLING_COUNT * 2)
+                                          * (g_trigger[t].words + g_trigger[t].bits) + 1, sizeof(uint32_t));
+            g_trigger[t].count = 0;
+            g_trigger[t].stamp[0] = (uint16_t)(tm.tm_year + 1900);
+            g_trigger[t].stamp[1] = (uint16_t)(tm.tm_mon + 1);
+            g_trigger[t].stamp[2] = (uint16_t)tm.tm_mday;
+            g_trigger[t].stamp[3] = (uint16_t)tm.tm_hour;
+            g_trigger[t].stamp[4] = (uint16_t)tm.tm_min;
+            g_trigger[t].stamp[5] = (uint16_t)tm.tm_sec;
+            g_trigger[t].stamp[6] = (uint16_t)(now.tv_usec / 1000);
+        } else if (start == 0 && (g_um[ADDR_TRIGGER_RUNNING] & (1 << t))) {
+            logging_keep(t);
+            set_bit(ADDR_TRIGGER_HOLDING, t, 1);
+        }
+    }
+    g_um[ADDR_TRIGGER_RUNNING] = start & g_um[ADDR_TRIGGER_REGISTERED];
+}
+
+/* ---- tool operation (the request word of each axis) ---- */
+static int monitor_address(int axis)
+{
+    return ADDR_AXIS_MONITOR + AXIS_MONITOR_WORDS * axis;
+}
+
+static int setting_address(int axis)
+{
+    return ADDR_AXIS_SETTING + AXIS_SETTING_WORDS * axis;
+}
+
+static void set_position(int axis, int32_t position)
+{
+    set_um32(monitor_address(axis) + MONITOR_PRESENT_VALUE, position);
+    set_um32(monitor_address(axis) + MONITOR_CONVERTED_VALUE, position);     /* the axes count in pulses */
+}
+
+static void move_axis(int axis, int jog, int32_t target)
+{
+    g_axis[axis].jog = jog;
+    g_axis[axis].target = target;
+    g_axis[axis].moving = jog ? 0 : MOVE_READS;
+    set_bit(ADDR_AXIS_BUSY, axis, 1);
+}
+
+static void stop_axis(int axis)
+{
+    g_axis[axis].jog = 0;
+    g_axis[axis].moving = 0;
+    set_bit(ADDR_AXIS_BUSY, axis, 0);
+}
+
+/* the target of the axis's start table in the downloaded positioning tables (the stored file of their
+ * level-0 LZH archive; each table 16 words, control code bits 0-3: 0 incremental, 1 absolute) */
+static int32_t table_target(int axis, int32_t position)
+{
+    static const int16_t noAddInfo[ADDINFO_COUNT];
+    const Blob *b = find_blob(DATAID_TABLE, noAddInfo);
+    uint16_t no = g_um[ADDR_START_TABLE_NO + axis];
+    const uint8_t *table;
+    size_t offset;
+
+    if (b == NULL || b->len < 22 || memcmp(b->data + 2, "-lh0-", 5) != 0 || b->data[20] != 0 || no < 1 || no > TABLE_MAX) {
+        return position;
+    }
+    offset = (size_t)b->data[0] + 2 + ((size_t)axis * TABLE_MAX + no - 1) * TABLE_WORDS * 2;
+    if (offset + TABLE_WORDS * 2 > b->len) {
+        return position;
+    }
+    table = b->data + offset;
+    if ((be16(table) & 0x0F) == TABLE_CONTROL_ABSOLUTE) {
+        return (int32_t)be32(table + TABLE_MOVEMENT * 2);
+    }
+    return (int32_t)((uint32_t)position + be32(table + TABLE_MOVEMENT * 2));
+}
+
+/* the request word of an axis written: the servo state follows b0; a rising origin return, positioning,
+ * inching or JOG starts its move (BUSY on), stop ends it, a released JOG stops */
+static void axis_request(int axis, uint16_t request)
+{
+    uint16_t rise = (uint16_t)(request & ~g_axis[axis].request);
+    uint16_t *amp = &g_um[monitor_address(axis) + MONITOR_AMP_STATUS];
+    int32_t position = get_um32(monitor_address(axis) + MONITOR_PRESENT_VALUE);
+    int32_t inching = get_um32(setting_address(axis) + SETTING_INCHING_AMOUNT);
+
+    g_axis[axis].request = request;
+    if ((request & REQ_SERVO_ON) && (*amp & AMP_SERVO_READY)) {
+        *amp |= AMP_SERVO_ON;
+    } else {
+        *amp &= (uint16_t)~AMP_SERVO_ON;
+    }
+
+    if (rise & REQ_STOP) {
+        stop_axis(axis);
+    } else if (rise & REQ_ORIGIN_RETURN) {
+        move_axis(axis, 0, get_um32(setting_address(axis) + SETTING_ORIGIN));
+    } else if (rise & REQ_POSITIONING) {
+        move_axis(axis, 0, table_target(axis, position));
+    } else if ((rise & (REQ_JOG_PLUS | REQ_JOG_MINUS)) && (request & REQ_INCHING)) {
+        move_axis(axis, 0, (int32_t)((uint32_t)position + (uint32_t)((request & REQ_JOG_PLUS) ? inching : -inching)));
+    } else if (rise & (REQ_JOG_PLUS | REQ_JOG_MINUS)) {
+        move_axis(axis, (request & REQ_JOG_PLUS) ? 1 : -1, 0);
+    } else if (g_axis[axis].jog != 0 && !(request & (REQ_JOG_PLUS | REQ_JOG_MINUS))) {
+        stop_axis(axis);
+    }
+}
+
+/* a monitor read: a held JOG moves by its JOG speed, a move one step of its MOVE_READS, BUSY off at the target */
+static void axis_step(void)
+{
+    int axis;
+
+    for (axis = 0; axis < AXIS_COUNT; axis++) {
+        int32_t position = get_um32(monitor_address(axis) + MONITOR_PRESENT_VALUE);
+
+        if (g_axis[axis].jog != 0) {
+            int32_t speed = get_um32(setting_address(axis) + SETTING_JOG_SPEED);
+            set_position(axis, (int32_t)((uint32_t)position + (uint32_t)(g_axis[axis].jog * speed)));
+        } else if (g_axis[axis].moving > 0) {
+            set_position(axis, position + (int32_t)(((int64_t)g_axis[axis].target - position) / g_axis[axis].moving));
+            if (--g_axis[axis].moving == 0) {
+                set_bit(ADDR_AXIS_BUSY, axis, 0);
+            }
+        }
+    }
 }
 
 /* ---- tool communication ---- */
@@ -319,6 +737,9 @@ static uint16_t tc_download(uint16_t cmd, int16_t frame, uint16_t len, int16_t i
     }
 
     /* the shorter frame is the last one: keep the file */
+    if (g_tc.id == DATAID_TRIGGER_CONDITION) {
+        logging_conditions(g_tc.buf, g_tc.len);
+    }
     keep_blob(g_tc.id, g_tc.addInfo, g_tc.buf, g_tc.len);
     g_tc.buf = NULL;
     tc_end();
@@ -456,6 +877,7 @@ static int mem_write(TMEWDLL_SEND *send, int count, TDEV27 *dev, const void *dat
 {
     size_t first, size;
     int ret;
+    int axis;
 
     pthread_mutex_lock(&g_lock);
     ret = check_port(send);
@@ -469,6 +891,14 @@ static int mem_write(TMEWDLL_SEND *send, int count, TDEV27 *dev, const void *dat
         }
         if (covers(first, size, ADDR_EXID_COMMAND)) {
             exid();
+        }
+        if (covers(first, size, ADDR_LOGGING_START)) {
+            logging_start_stop();
+        }
+        for (axis = 0; axis < AXIS_COUNT; axis++) {
+            if (covers(first, size, ADDR_TOOLOP_REQUEST + axis)) {
+                axis_request(axis, g_um[ADDR_TOOLOP_REQUEST + axis]);
+            }
         }
     }
     pthread_mutex_unlock(&g_lock);
@@ -634,6 +1064,8 @@ int MewMonitorRead7(TMEWDLL_SEND *send, int16_t stationNo, uint8_t *regist, uint
                 memcpy(moni + sizeof(count) + (size_t)i * sizeof(TDEV27), &dev, sizeof(TDEV27));
             }
         }
+        logging_sample();
+        axis_step();
     }
     pthread_mutex_unlock(&g_lock);
     return ret;
