@@ -747,6 +747,7 @@ namespace CMTimeChart.ViewModels
         public void ExecuteAlignDispAsc()
         {
             CMTimeChart.Common.ChartControl.SetAlignDisp(true, false);
+            TakeScaleGridFromDocument();
         }
 
         /// <summary>
@@ -764,6 +765,7 @@ namespace CMTimeChart.ViewModels
         public void ExecuteAlignDispDesc()
         {
             CMTimeChart.Common.ChartControl.SetAlignDisp(false, false);
+            TakeScaleGridFromDocument();
         }
 
         /// <summary>
@@ -781,6 +783,25 @@ namespace CMTimeChart.ViewModels
         public void ExecuteHoverDisp()
         {
             CMTimeChart.Common.ChartControl.SetHoverDisp();
+            TakeScaleGridFromDocument();
+        }
+
+        /// <summary>
+        /// チャートで並べ替えた表示範囲(グリッド)を、ドキュメントの機器からデバイスタブの機器リストに取り込む
+        /// (「適用」「OK」で並べ替える前の値に戻さないため)
+        /// </summary>
+        private void TakeScaleGridFromDocument()
+        {
+            foreach (DeviceListViewLoggingDevice deviceListViewLoggingDevice in WordBitDeviceList)
+            {
+                LoggingDevice loggingDevice = App.Doc.TriggerConditionDataList.GetDevice(deviceListViewLoggingDevice.DevicePrimaryKey);
+                if (loggingDevice != null)
+                {
+                    deviceListViewLoggingDevice.ScaleMinGrid = loggingDevice.ScaleMinGrid;
+                    deviceListViewLoggingDevice.ScaleMaxGrid = loggingDevice.ScaleMaxGrid;
+                    deviceListViewLoggingDevice.YAxisSCaleInterval = loggingDevice.YAxisSCaleInterval;
+                }
+            }
         }
 
         /// <summary>
