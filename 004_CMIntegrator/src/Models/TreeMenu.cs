@@ -198,7 +198,8 @@ namespace CMIntegrator.Models
 
         /// <summary>
         /// この項目以下で選択されている最も深い項目(無ければ null)
-        /// (隠れたルートは選択されたままなので、子の選択を先に見る)
+        /// (隠れたルートは選択されたままなので、子の選択を先に見る。
+        ///  折りたたまれた項目の下の選択は画面に無く、クリックされた項目ではないので見ない)
         /// </summary>
         public TreeMenu SelectedMenu
         {
@@ -206,7 +207,7 @@ namespace CMIntegrator.Models
             {
                 foreach (TreeMenu child in this.Children)
                 {
-                    TreeMenu selected = child.SelectedMenu;
+                    TreeMenu selected = child.IsExpanded ? child.SelectedMenu : (child.IsSelected ? child : null);
                     if (selected != null)
                     {
                         return selected;
