@@ -30,7 +30,8 @@
  *  - the axes: real axes 1..MEWCOM7_UNIT_AXES (default 4) are connected (UM 134), single axes of the
  *    axis configuration (UM 1360, after the 32 interpolation groups from UM 1168) and servo ready
  *    (axis monitor UM 9792 + 32 per axis, word 10 bit 6); their tool-operation JOG speed and inching
- *    amount (UM 12864 + 128 per axis, words 44 and 46) hold the axis parameters' defaults 1000 and 1.
+ *    amount (UM 12864 + 128 per axis, words 44 and 46) hold the axis parameters' defaults 1000 and 1,
+ *    their start table (UM 2448 + axis) the first table, the least the tool operation's input takes.
  *  - tool operation, the request word of each axis (UM 1032 + axis): b0 shows in the servo state
  *    (monitor word 10 bit 7, when servo ready); a rising b3 (origin return, to the origin coordinate
  *    UM 12864 + 128 per axis + 78), b4 (positioning, to the target of the start table UM 2448 + axis in the
@@ -315,6 +316,7 @@ static void init_unit(void)
             g_um[ADDR_AXIS_MONITOR + AXIS_MONITOR_WORDS * i + MONITOR_AMP_STATUS] = AMP_SERVO_READY;
             set_um32(ADDR_AXIS_SETTING + AXIS_SETTING_WORDS * i + SETTING_JOG_SPEED, DEFAULT_JOG_SPEED);
             set_um32(ADDR_AXIS_SETTING + AXIS_SETTING_WORDS * i + SETTING_INCHING_AMOUNT, DEFAULT_INCHING_AMOUNT);
+            g_um[ADDR_START_TABLE_NO + i] = 1;
         }
     }
     g_initialized = 1;
