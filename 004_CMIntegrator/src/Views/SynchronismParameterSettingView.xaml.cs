@@ -37,8 +37,8 @@ namespace CMIntegrator.Views
 
             this.SetComboBoxItems();
 
-            // レコードができたので、同期マスタ軸の単位系の入力範囲を設定する
-            this.UpdateInputRange();
+            // レコードは DataSource の結合後にできるので、表示されたときに同期マスタ軸の単位系の入力範囲を設定する
+            this.Loaded += (sender, e) => this.UpdateInputRange();
         }
         #endregion
 
