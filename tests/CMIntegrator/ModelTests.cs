@@ -10,7 +10,7 @@ namespace Tests.CMIntegrator
     /// <summary>
     /// The models' own rules that stand apart from App: the axis units as the panes, the CSV export and the monitors
     /// show them, the axis parameters' limits, the synchronous control's input rules and the MC common settings' check.
-    /// (SupplementGroup, Positioning's initial values, AxisStatus/AxisMonitor's filling and the other data checks read
+    /// (SupplementGroup, AxisStatus/AxisMonitor's filling and the other data checks read
     /// App and its document.)
     /// </summary>
     public class ModelTests
@@ -59,6 +59,18 @@ namespace Tests.CMIntegrator
             bool noDecimal = false;
             string noFormat = null;
             Assert.False(monitor.GetConversionValueInputRange(0x0400, ref none, ref none, ref none, ref noDecimal, ref noFormat));
+        }
+
+        /// <summary>
+        /// A new positioning table (as a new project or a new axis makes it) takes its initial values from the program's
+        /// config (004_CMIntegrator/App.config, the test's own config here): a target speed the positioning check accepts.
+        /// </summary>
+        [Fact]
+        public void NewTable_TakesATargetSpeedThePositioningCheckAccepts()
+        {
+            Positioning table = new Positioning(1, 1);
+            Assert.InRange(table.TargetSpeed, 1, int.MaxValue);
+            Assert.Equal(Positioning.Operation.EndPoint, table.OperationPattern);
         }
 
         /// <summary>
