@@ -189,13 +189,13 @@ namespace CMTimeChart.Common
                 CMTimeChart.Models.LoggingDevice tgtDevice = App.Doc.TriggerConditionDataList.GetDevice(tgtDevicePrimaryKey);
                 if (tgtDevice == null)
                 {
-                    return;
+                    continue;
                 }
 
                 CMTimeChart.Models.TriggerConditionsData tcd = App.Doc.TriggerConditionDataList[tgtDevice.TriggerNo];
                 if (tcd == null)
                 {
-                    return;
+                    continue;
                 }
 
 
