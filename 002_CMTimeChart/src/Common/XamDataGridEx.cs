@@ -618,7 +618,6 @@ namespace CMTimeChart.Common
             this.ActiveCell = null;
             this.ActiveRecord = null;
             this.ActiveDataItem = null;
-            this.InitialSelectionCellIndex = -1;
             base.OnLostFocus(e);
         }
         #region Control Events
@@ -797,7 +796,7 @@ namespace CMTimeChart.Common
                     {
                         this.RestoreSelectedCells();
 
-                        CellValuePresenter.FromCell(this.ActiveCell).Editor.StartEditMode();
+                        CellValuePresenter.FromCell(this.ActiveCell)?.Editor?.StartEditMode();
                     }
                 }
 
@@ -1112,7 +1111,7 @@ namespace CMTimeChart.Common
                         {
                             this.RestoreSelectedCells();
 
-                            CellValuePresenter.FromCell(this.ActiveCell).Editor.StartEditMode();
+                            CellValuePresenter.FromCell(this.ActiveCell)?.Editor?.StartEditMode();
                         }
                     }
                     else if ((this.ActiveCell.Field.GetType() == typeof(TextField)
@@ -1126,7 +1125,7 @@ namespace CMTimeChart.Common
                     {
                         this.RestoreSelectedCells();
 
-                        CellValuePresenter.FromCell(this.ActiveCell).Editor.StartEditMode();
+                        CellValuePresenter.FromCell(this.ActiveCell)?.Editor?.StartEditMode();
                     }
                 }
                 else
@@ -1579,8 +1578,12 @@ namespace CMTimeChart.Common
             this.RestoreSelectedCells();
             if (this.ActiveCell != null && !this.ActiveCell.IsInEditMode && this.ActiveCell.Field.GetType() == typeof(TextField))
             {
-                CellValuePresenter.FromCell(this.ActiveCell).Editor.StartEditMode();
-                CellValuePresenter.FromCell(this.ActiveCell).Editor.Text = e.Text;
+                CellValuePresenter presenter = CellValuePresenter.FromCell(this.ActiveCell);
+                if (presenter != null && presenter.Editor != null)
+                {
+                    presenter.Editor.StartEditMode();
+                    presenter.Editor.Text = e.Text;
+                }
             }
         }
 
@@ -1718,7 +1721,12 @@ namespace CMTimeChart.Common
 
             //グリッドの表示を拡大、縮小させたとき、グリッドの表示の変更が終わった後、右側に
             //スクロールしていた場合、左端の位置にスクロールさせるようにします。
-            this.lastHorizontalScrollOffset = this.ScrollInfo.ScrollOwner.HorizontalOffset;
+            if (this.ScrollInfo != null && this.ScrollInfo.ScrollOwner != null)
+            {
+                this.lastHorizontalScrollOffset = this.ScrollInfo.ScrollOwner.HorizontalOffset;
+            }
+
+            base.OnRenderSizeChanged(info);
         }
 
         /// <summary>
@@ -2182,7 +2190,7 @@ namespace CMTimeChart.Common
         /// <param name="e">イベント引数</param>
         private void XamDataGridEx_MouseMove(object sender, MouseEventArgs e)
         {
-            if (this.ViewSettings.Orientation == System.Windows.Controls.Orientation.Vertical)
+            if (this.IsDisabledLabelResize || this.ViewSettings.Orientation == System.Windows.Controls.Orientation.Vertical)
             {
                 return;
             }
