@@ -139,7 +139,12 @@ namespace CMTimeChart.Models
         
         public object Clone()
         {
-            return this.MemberwiseClone();
+            var clone = new DeviceListViewLoggingDeviceList();
+            foreach (var device in this)
+            {
+                clone.Add(device);
+            }
+            return clone;
         }
     }
 }
