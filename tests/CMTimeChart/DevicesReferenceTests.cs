@@ -82,6 +82,17 @@ namespace Tests.CMTimeChart
         }
 
         [Fact]
+        public void AddressWithoutAnItem_IsNotResolved()
+        {
+            DevicesReference.TDEVICE_REFERENCE info;
+            ushort axisNo;
+
+            // in no area, and the first word of axis 3's monitor block, which holds no item
+            Assert.Equal(-1, new DevicesReference().resolveDeviceInfo(0, LoggingDevice.EnumDeviceType.U16, 100, 0, out info, out axisNo));
+            Assert.Equal(-1, new DevicesReference().resolveDeviceInfo(0, LoggingDevice.EnumDeviceType.U16, 9792 + 32 * 2, 0, out info, out axisNo));
+        }
+
+        [Fact]
         public void AddressOutsideEveryArea_HasNoArea()
         {
             uint start;

@@ -593,6 +593,7 @@ namespace CMTimeChart.Models
 						// 引数のアドレスの範囲内にあるものを取得
 						if (this.getDeviceInfoFromUmAddressRange(p_DeviceAddress_Upper, (ushort)p_DeviceAddress_Lower, out deviceInfo_) != 0)
 						{
+							return -1;
 						}
 						else
 						{
@@ -618,6 +619,10 @@ namespace CMTimeChart.Models
 							}
 						}
 					}
+					else
+					{
+						return -1;
+					}
 					break;
 
 					// デバイス管理の単位軸割り当て可能な信号数を使用、属している装置部の開始デバイスで除した商に１を加えている項番
@@ -628,6 +633,7 @@ namespace CMTimeChart.Models
 						// 引数のアドレスの範囲内にあるものを取得
 						if (this.getDeviceInfoFromUmAddressRange(p_DeviceAddress_Upper, (ushort)p_DeviceAddress_Lower, out deviceInfo_) != 0)
 						{
+							return -1;
 						}
 						else
 						{
@@ -669,7 +675,7 @@ namespace CMTimeChart.Models
 						// 本アドレスから項目を取得
 						if (getDeviceInfoFromUmAddress(allAddress_, out deviceInfo_) != 0)
 						{
-
+							return -1;
 						}
 						else
 						{
@@ -711,7 +717,7 @@ namespace CMTimeChart.Models
 						// 本アドレスから項目を取得
 						if (getDeviceInfoFromUmAddress(allAddress_, (ushort)p_DeviceAddress_Lower, out deviceInfo_) != 0)
 						{
-
+							return -1;
 						}
 						else
 						{
@@ -730,7 +736,7 @@ namespace CMTimeChart.Models
 						// 本アドレスから項目を取得
 						if (getDeviceInfoFromUmAddress(allAddress_, out deviceInfo_) != 0)
 						{
-
+							return -1;
 						}
 						else
 						{
@@ -748,7 +754,7 @@ namespace CMTimeChart.Models
 
 				case EnumDevicesReFerenceClassfication.NONE:
 				default:
-					break;
+					return -1;
 			}
 
 			// 軸番号は解決済み
