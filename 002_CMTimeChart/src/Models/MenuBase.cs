@@ -159,8 +159,10 @@ namespace CMTimeChart.Models {
 
                 m_command = value;
                 RaisePropertyChanged("Command");
-                m_command.CanExecuteChanged-=ICommand_CanExecuteChanged;
-                m_command.CanExecuteChanged+=ICommand_CanExecuteChanged;
+                if (m_command != null) {
+                    m_command.CanExecuteChanged-=ICommand_CanExecuteChanged;
+                    m_command.CanExecuteChanged+=ICommand_CanExecuteChanged;
+                }
             }
         }
         /// <summary>
