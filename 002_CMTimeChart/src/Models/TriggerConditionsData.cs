@@ -506,7 +506,7 @@ namespace CMTimeChart.Models
         public uint GetSamplingInterval(DisplaySetting.UnitTypes p_DisplayUnitType)
         {
             uint retInterval = 0;
-            ushort cc = (ushort)((double)App.CommunicationCycle * SamplingCycleMultiple);
+            uint cc = (uint)((double)App.CommunicationCycle * SamplingCycleMultiple);
             switch (p_DisplayUnitType)
             {
                 case DisplaySetting.UnitTypes.ElapsedTime_US:
