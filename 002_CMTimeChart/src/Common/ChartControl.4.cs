@@ -348,7 +348,7 @@ namespace CMTimeChart.Common
                     CursorData = p_JumpValue / (int)App.CommunicationCycle;
                     break;
                 case CommonConst.EnumTimeScaleUnitType.Millisecond:
-                    CursorData = p_JumpValue * 1000 / (int)App.CommunicationCycle;
+                    CursorData = (int)((long)p_JumpValue * 1000 / (int)App.CommunicationCycle);
                     break;
                 case CommonConst.EnumTimeScaleUnitType.Second:
                     CursorData = p_JumpValue * 1000 / (int)App.CommunicationCycle * 1000;

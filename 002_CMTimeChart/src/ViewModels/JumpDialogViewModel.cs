@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
@@ -142,19 +143,19 @@ namespace CMTimeChart.ViewModels
 					this.m_MaxValueTime = ( maxValueSamplingCount - 1 );
 					break;
 				case CommonConst.EnumTimeScaleUnitType.Microsecond:
-					this.m_MaxValueTime = ( maxValueSamplingCount * ( int )App.CommunicationCycle );
+					this.m_MaxValueTime = ( int )Math.Min( ( long )maxValueSamplingCount * ( int )App.CommunicationCycle, int.MaxValue );
 					break;
 				case CommonConst.EnumTimeScaleUnitType.Millisecond:
-					this.m_MaxValueTime = ( maxValueSamplingCount * ( int )App.CommunicationCycle / 1000 );
+					this.m_MaxValueTime = ( int )( ( long )maxValueSamplingCount * ( int )App.CommunicationCycle / 1000 );
 					break;
 				case CommonConst.EnumTimeScaleUnitType.Second:
-					this.m_MaxValueTime = ( maxValueSamplingCount * ( int )App.CommunicationCycle / 1000 / 1000 );
+					this.m_MaxValueTime = ( int )( ( long )maxValueSamplingCount * ( int )App.CommunicationCycle / 1000 / 1000 );
 					break;
 				case CommonConst.EnumTimeScaleUnitType.Minute:
-					this.m_MaxValueTime = ( maxValueSamplingCount * ( int )App.CommunicationCycle / 1000 / 1000 / 60 );
+					this.m_MaxValueTime = ( int )( ( long )maxValueSamplingCount * ( int )App.CommunicationCycle / 1000 / 1000 / 60 );
 					break;
 				case CommonConst.EnumTimeScaleUnitType.Hour:
-					this.m_MaxValueTime = ( maxValueSamplingCount * ( int )App.CommunicationCycle / 1000 / 1000 / 60 / 60 );
+					this.m_MaxValueTime = ( int )( ( long )maxValueSamplingCount * ( int )App.CommunicationCycle / 1000 / 1000 / 60 / 60 );
 					break;
 			}
 			this.PointPossibleRange = string.Format( "[ 0 - {0:d} ]", this.m_MaxValueTime );
