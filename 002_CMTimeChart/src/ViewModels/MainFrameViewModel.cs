@@ -1408,11 +1408,23 @@ namespace CMTimeChart.ViewModels
 						string msg = string.Empty;
 						App.Doc.CommitAllData();
 
-						SetWindowTitle(App.ProjectFilePath, App.Doc.IsSaveLock, App.Doc.IsReadOnly);
-                        App.Doc.IsEdit = false;
-
-						fileData.saveProjectFile(App.ProjectFilePath);
-						nRet = 0;
+						int iCmt = fileData.saveProjectFile(App.ProjectFilePath);
+						if (iCmt == 0)
+						{
+							SetWindowTitle(App.ProjectFilePath, App.Doc.IsSaveLock, App.Doc.IsReadOnly);
+							App.Doc.IsEdit = false;
+							nRet = 0;
+						}
+						else
+						{
+							msg = (iCmt == 2) ? Resources.TC1000_00_01820 : Resources.TC1000_00_01830;
+							Mouse.OverrideCursor = null;
+							MessageBox.Show((System.Windows.Window)App.Doc.MainFrame,
+											msg,
+											"CMTimeChart",
+											MessageBoxButton.OK,
+											MessageBoxImage.Exclamation);
+						}
 					}
 				}
 			}
@@ -2663,6 +2675,7 @@ namespace CMTimeChart.ViewModels
                                 if (IsFirst)
                                 {
                                     xValue = new SeriesDataValue(scaleTimeCount, (ushort)value, 0);
+                                    xValues.Add(xValue);
                                     scaleTimeCount++;
                                     IsFirst = false;
                                 }
@@ -2672,6 +2685,7 @@ namespace CMTimeChart.ViewModels
                                 if (IsFirst)
                                 {
                                     xValue = new SeriesDataValue(scaleTimeCount, (short)value, 0);
+                                    xValues.Add(xValue);
                                     scaleTimeCount++;
                                     IsFirst = false;
                                 }
@@ -2681,6 +2695,7 @@ namespace CMTimeChart.ViewModels
                                 if (IsFirst)
                                 {
                                     xValue = new SeriesDataValue(scaleTimeCount, (uint)value, 0);
+                                    xValues.Add(xValue);
                                     scaleTimeCount++;
                                     IsFirst = false;
                                 }
@@ -2689,7 +2704,8 @@ namespace CMTimeChart.ViewModels
                             case LoggingDevice.EnumDeviceType.I32:
                                 if (IsFirst)
                                 {
-                                    xValue = new SeriesDataValue(scaleTimeCount, (int)value, xAxisValue);
+                                    xValue = new SeriesDataValue(scaleTimeCount, (int)value, 0);
+                                    xValues.Add(xValue);
                                     scaleTimeCount++;
                                     IsFirst = false;
                                 }
@@ -2745,6 +2761,7 @@ namespace CMTimeChart.ViewModels
                         if (IsFirst)
                         {
                             xValue = new SeriesDataValue(scaleTimeCount, (ushort)value, 0);
+                            xValues.Add(xValue);
                             scaleTimeCount++;
                             IsFirst = false;
                         }
