@@ -110,6 +110,12 @@ namespace CMTimeChart.ViewModels
             if (newMenu != null)
             {
                 MenuItems = newMenu;
+                RaisePropertyChanged("MenuItems");
+                RaisePropertyChanged("FileMenu");
+                RaisePropertyChanged("EditMenu");
+                RaisePropertyChanged("DisplayMenu");
+                RaisePropertyChanged("OnlineMenu");
+                RaisePropertyChanged("CursorMenu");
                 return true;
             }
             else
