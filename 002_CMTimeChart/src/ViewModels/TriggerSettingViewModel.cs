@@ -72,6 +72,8 @@ namespace CMTimeChart.ViewModels
                     return;
 
                 this.m_TriggerNo = value;
+                m_CommunicationCycleValueForMs = (decimal)(int)CommonConst.TRIGGERCONDITIONCOMMCYCLE_TO_COMMCYCLE[m_TriggerConditionsDataList[(int)m_TriggerNo].CommunicationCycle] / (decimal)1000;
+                this.RaisePropertyChanged("CommunicationCycleString");
 
                 this.RaisePropertyChanged("SelectableSamplingPeriodItems");
                 this.RaisePropertyChanged("TriggerNo");
@@ -567,6 +569,8 @@ namespace CMTimeChart.ViewModels
         public void UpdateTriggerConditionsDataList()
         {
             m_TriggerConditionsDataList = App.Doc.TriggerConditionDataList;
+            m_CommunicationCycleValueForMs = (decimal)(int)CommonConst.TRIGGERCONDITIONCOMMCYCLE_TO_COMMCYCLE[m_TriggerConditionsDataList[(int)m_TriggerNo].CommunicationCycle] / (decimal)1000;
+            this.RaisePropertyChanged("CommunicationCycleString");
 
             for (int i = 0; i < m_TriggerConditionsDataList.Count; i++)
             {
