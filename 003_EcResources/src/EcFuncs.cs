@@ -2938,6 +2938,10 @@ namespace EcResources
                         counter += 1;
                         counter += 1;
                         counter += 1;
+                        if (readBytes.Count() <= counter)
+                        {
+                            break;
+                        }
                         continue;
                     }
 
@@ -3253,7 +3257,7 @@ namespace EcResources
                         tableValue = EcFuncs.NumGetByte(Convert.ToUInt64(p_tableValue), EcFuncs.Endian.Little);
                         break;
                     default:
-                        if(registerTypeString.Contains((TEC_DATATYPE_STRING.BITS).Trim()))
+                        if(subTypeString.Contains((TEC_DATATYPE_STRING.BITS).Trim()))
                         {
                             tableValue = EcFuncs.HexStringGetByte(p_tableValue.ToString(),
                                                                 " ", string.Empty, string.Empty);
@@ -4824,7 +4828,7 @@ namespace EcResources
 
             try
             {
-                returnString = p_HeaderString + Convert.ToString(Convert.ToUInt32(p_value), 16).PadLeft(p_padSize, '0');
+                returnString = p_HeaderString + Convert.ToString(unchecked((long)p_value), 16).PadLeft(p_padSize, '0');
             }
             catch (Exception)
             {

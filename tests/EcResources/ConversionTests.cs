@@ -42,6 +42,7 @@ namespace Tests.EcResources
             Assert.Equal("0x001a", EcFuncs.ConvHexStr((ushort)0x1A, 4));
             Assert.Equal("0x001A", EcFuncs.ConvHexStr((object)(ushort)0x1A));
             Assert.Equal("-", EcFuncs.ConvHexStr((object)null));
+            Assert.Equal("0x123456789ABCDEF0", EcFuncs.ConvHexStr((object)0x123456789ABCDEF0UL));
             Assert.Equal("0x01,0xab", EcFuncs.ConvNumAryToStr(new byte[] { 0x01, 0xAB }, 0, 2));
             Assert.Equal("Null", EcFuncs.ConvNumAryToStr(new byte[0], 0, 2));
 

@@ -133,6 +133,11 @@ namespace Tests.EcResources
             Assert.Equal((byte)2, registers[0].subTables.Single(x => x.description == "Actual State").value);
             Assert.Equal((byte)1, registers[0].subTables.Single(x => x.description == "Error Ind").value);
             Assert.False(EcFuncs.createEscRegisterData(0x0003, out alStatus));
+
+            // a last record at an address that starts no register (0x0003) leaves the registers read before it
+            File.WriteAllBytes(EcFuncs.TEMP_DIRECTORY_UPLOAD_PATH + @"\gap.bin", new byte[] { 0x30, 0x01, 0, 0x12, 0x31, 0x01, 0, 0x00, 0x03, 0x00, 0, 0xFF });
+            Assert.True(EcFuncs.convertToolCommEscData("gap.bin", 0x0130, 0x0130, out registers));
+            Assert.Equal((ushort)0x0012, registers.Single().value);
         }
 
         [Fact]
