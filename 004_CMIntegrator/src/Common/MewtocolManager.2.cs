@@ -318,6 +318,8 @@ namespace CMIntegrator.Common
                                     case 98:
                                     case 99:
                                     case 100:
+                                        nRtn = 1;
+                                        isRetryOver = true;
                                         break;
                                     default:        // etc
                                         break;
@@ -457,7 +459,7 @@ namespace CMIntegrator.Common
                         }
                     }
 
-                    if (nRtn != (int)CMIConst.ResEthernetCommand.RES_CANCEL && resultDataDownLoad == true)
+                    if (nRtn != (int)CMIConst.ResEthernetCommand.RES_CANCEL && (resultDataDownLoad == true || isRetryOver == true))
                     {
                         #region [Clear Send TOOL to CMI]
                         // 作業領域データクリア
