@@ -252,7 +252,7 @@ namespace CMIntegrator.Common
                         }
                         break;
                     case 6:
-                        pj.applyUnitUploadData_MemoryMapCommon_SystemInfoArea(wordData);
+                        r = pj.applyUnitUploadData_MemoryMapCommon_SystemInfoArea(wordData);
                         if (r != 0)
                         {
                             ret = 1;
