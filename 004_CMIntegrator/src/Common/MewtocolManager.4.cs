@@ -808,6 +808,7 @@ namespace CMIntegrator.Common
                     else
                     {
                         item.isServoOn = false;
+                        numTgtAxesCount++;
                     }
 
 
@@ -1153,6 +1154,7 @@ namespace CMIntegrator.Common
 
 
                 // 正常終了。
+                isClosed = true;
                 return isClosed;
 
 
@@ -1224,6 +1226,10 @@ namespace CMIntegrator.Common
             {
                 short[] beforeToolOperationRequest = new short[1];
                 numRtn = MewCommMemReadOnly(numReadRequestAddress + offsetTargetAxisNo, 1, out beforeToolOperationRequest);
+                if (numRtn != 0)
+                {
+                    return -1;
+                }
                 hRequestedFlag = beforeToolOperationRequest[0];
             }
             else
