@@ -427,7 +427,10 @@ namespace CMIntegrator.Common
                     //エラーしたら次の保存時等にまた削除する
                 }
 
-                ret = 0;
+                if (ret != 1)
+                {
+                    ret = 0;
+                }
 
             }
             catch (Exception ex)
