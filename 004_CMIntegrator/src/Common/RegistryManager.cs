@@ -705,7 +705,11 @@ namespace CMIntegrator.Common
         {
             try
             {
-                curLocalMachineregkey.SetValue(p_sKey, p_regKeyValue);
+                using (RegistryKey regkey = Registry.LocalMachine.CreateSubKey(
+                    REGISTRY_KEY_NAME, RegistryKeyPermissionCheck.ReadWriteSubTree))
+                {
+                    regkey.SetValue(p_sKey, p_regKeyValue);
+                }
             }
             catch (Exception) { }
         }
