@@ -431,7 +431,7 @@ namespace CMIntegrator.Common
                     {
                         //エラーメッセージ：{0}の生成歯車グループ情報で\nエラーがあります？
                         m_ErrMessage =
-                            string.Format(TSYNCGROUP_MESSAGE.IDS_OPE_GROUP_MSG10, App.Doc.AxisList[axisIndex].Name);
+                            string.Format(TSYNCGROUP_MESSAGE.IDS_OPE_GROUP_MSG10, (axisIndex >= 0) ? App.Doc.AxisList[axisIndex].Name : string.Empty);
                     }
                     break;
                 case CommonConst.DataCheckErrorType.SYNC_GROUP_NUM_LIMIT_OVER:
