@@ -240,7 +240,10 @@ namespace CMIntegrator.Common
                 // 数字が入力されたら、そのまま編集モードに入る
 
                 CellValuePresenter editor = CellValuePresenter.FromCell(ActiveCell);
-                editor.Editor.StartEditMode();
+                if (editor != null && editor.Editor != null)
+                {
+                    editor.Editor.StartEditMode();
+                }
             }
             // 編集モードでないとき、Enterキー押下したら、セルを移動する
             else if (this.ActiveCell.IsInEditMode == false &&
@@ -314,7 +317,7 @@ namespace CMIntegrator.Common
                 args.Handled = true;
 
                 // TabKey押下処理
-                int moveRowIndex    = this.ActiveCell.Record.DataItemIndex;
+                DataRecord moveRecord = this.ActiveCell.Record;
                 int moveCellIndex   = this.ActiveCell.Field.ActualPosition.Column;
 
                 // アクティブセル初期化
@@ -322,7 +325,7 @@ namespace CMIntegrator.Common
 
                 /* アクティブセルセット */
                 // アクティブセルからIndex分移動してセット
-                Cell moveCell       = (this.Records[moveRowIndex] as DataRecord).Cells[moveCellIndex];
+                Cell moveCell       = moveRecord.Cells[moveCellIndex];
                 this.ActiveCell     = moveCell;
 
                 // Tabキー押下フラグ：OFF
@@ -335,7 +338,8 @@ namespace CMIntegrator.Common
         protected override void OnClipboardPasting(ClipboardPastingEventArgs args)
         {
             base.OnClipboardPasting(args);
-            if (App.Doc.Initial.GetCellChangedState(this.DataContext as ViewModelBase, this.ActiveCell.Field.Index, this.ActiveCell.Record.Index, this.ActiveCell.Value) == Models.InitialDatas.ChangedState.NoChangeFromInitial)
+            initialValue = null;
+            if (this.ActiveCell != null && App.Doc.Initial.GetCellChangedState(this.DataContext as ViewModelBase, this.ActiveCell.Field.Index, this.ActiveCell.Record.Index, this.ActiveCell.Value) == Models.InitialDatas.ChangedState.NoChangeFromInitial)
             {
                 initialValue = this.ActiveCell.Value;
             }
@@ -405,7 +409,7 @@ namespace CMIntegrator.Common
             CellValuePresenter presenter = CellValuePresenter.FromCell(this.ActiveCell);
 
             // 貼り付け禁止状態判定
-            if (!presenter.Editor.IsEnabled || presenter.Editor.IsReadOnly || !presenter.IsEnabled)
+            if (presenter != null && (!presenter.Editor.IsEnabled || presenter.Editor.IsReadOnly || !presenter.IsEnabled))
             {
                 // 貼り付け中止
                 e.Cancel = true;
@@ -423,6 +427,7 @@ namespace CMIntegrator.Common
         /// <param name="args">イベント情報</param>
         protected override void OnEditModeStarting(EditModeStartingEventArgs args)
         {
+            initialValue = null;
             if (App.Doc.Initial.GetCellChangedState(this.DataContext as ViewModelBase, args.Cell.Field.Index, args.Cell.Record.Index, args.Cell.Value) == Models.InitialDatas.ChangedState.NoChangeFromInitial)
             {
                 initialValue = args.Cell.Value;
@@ -433,11 +438,12 @@ namespace CMIntegrator.Common
         protected override void OnCellUpdated(CellUpdatedEventArgs args)
         {
             base.OnCellUpdated(args);
-            if (initialValue != null && initialValue != args.Cell.Value)
+            if (initialValue != null && !object.Equals(initialValue, args.Cell.Value))
             {
                 App.Doc.Initial.SetInitialData(this.DataContext as ViewModelBase, args.Cell.Field.Index, args.Cell.Record.Index, initialValue);
                 App.Doc.IsEdit = true;
             }
+            initialValue = null;
         }
         #endregion
 
@@ -465,13 +471,16 @@ namespace CMIntegrator.Common
             this.SelectedItems.Cells.Clear();
             isShowPastingErrorDialog = true;
 
-            if (this.ActiveCell.Record.Index + clipdataCount >= this.Records.Count)
+            if (this.ActiveCell != null)
             {
-                this.ActiveCell = (this.Records[this.Records.Count - 1] as DataRecord).Cells[this.ActiveCell.Field.Name];
-            }
-            else
-            {
-                this.ActiveCell = (this.Records[this.ActiveCell.Record.Index + clipdataCount] as DataRecord).Cells[this.ActiveCell.Field.Name];
+                if (this.ActiveCell.Record.Index + clipdataCount >= this.Records.Count)
+                {
+                    this.ActiveCell = (this.Records[this.Records.Count - 1] as DataRecord).Cells[this.ActiveCell.Field.Name];
+                }
+                else
+                {
+                    this.ActiveCell = (this.Records[this.ActiveCell.Record.Index + clipdataCount] as DataRecord).Cells[this.ActiveCell.Field.Name];
+                }
             }
 
             Mouse.OverrideCursor = null;
