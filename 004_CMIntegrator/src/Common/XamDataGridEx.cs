@@ -749,7 +749,7 @@ namespace CMIntegrator.Common
                         e.ImeProcessedKey == Key.OemEnlw)
                     {
                         this.RestoreSelectedCells();
-                        CellValuePresenter.FromCell(this.ActiveCell).Editor.StartEditMode();
+                        CellValuePresenter.FromCell(this.ActiveCell)?.Editor?.StartEditMode();
                     }
                 }
 
@@ -1115,7 +1115,7 @@ namespace CMIntegrator.Common
                         {
                             this.RestoreSelectedCells();
 
-                            CellValuePresenter.FromCell(this.ActiveCell).Editor.StartEditMode();
+                            CellValuePresenter.FromCell(this.ActiveCell)?.Editor?.StartEditMode();
                         }
                     }
                     else if ((this.ActiveCell.Field.GetType() == typeof(TextField)
@@ -1127,7 +1127,7 @@ namespace CMIntegrator.Common
                              (this.IsKeyDown(KeyType.Ctrl) == false && this.IsKeyDown(KeyType.Alt) == false))
                     {
                         this.RestoreSelectedCells();
-                        CellValuePresenter.FromCell(this.ActiveCell).Editor.StartEditMode();
+                        CellValuePresenter.FromCell(this.ActiveCell)?.Editor?.StartEditMode();
                     }
                 }
                 //IME入力中に[TAB]で編集終了にすると入力中の文字が連騰TABの入力となってしまう
@@ -1297,7 +1297,7 @@ namespace CMIntegrator.Common
 
                         cell.Record.DataItem.GetType().GetProperty(cell.Field.Name).SetValue(cell.Record.DataItem, args.Editor.Value, null);
 
-                        if (oldValue.Equals(cell.Value) == false)
+                        if (object.Equals(oldValue, cell.Value) == false)
                         {
                             this.AddCellValueToInitialDatas(cell);
                         }
@@ -1662,8 +1662,12 @@ namespace CMIntegrator.Common
             if(this.ActiveCell != null && this.ActiveCell.IsInEditMode == false &&
                this.ActiveCell.Field.GetType() == typeof(TextField))
             {
-                CellValuePresenter.FromCell(this.ActiveCell).Editor.StartEditMode();
-                CellValuePresenter.FromCell(this.ActiveCell).Editor.Text = e.Text;
+                CellValuePresenter presenter = CellValuePresenter.FromCell(this.ActiveCell);
+                if (presenter != null && presenter.Editor != null)
+                {
+                    presenter.Editor.StartEditMode();
+                    presenter.Editor.Text = e.Text;
+                }
             }
         }
 
@@ -1805,6 +1809,9 @@ namespace CMIntegrator.Common
         /// <param name="info">描画情報</param>
         protected override void OnRenderSizeChanged(SizeChangedInfo info)
         {
+            base.OnRenderSizeChanged(info);
+            if (this.ScrollInfo == null || this.ScrollInfo.ScrollOwner == null) { return; }
+
             this.LastNotFixIndexOffset = this.GetNotFitRecordIndex();
             this.lastHorizontalScrollOffset = this.ScrollInfo.ScrollOwner.HorizontalOffset;
         }
@@ -2393,7 +2400,7 @@ namespace CMIntegrator.Common
         /// <param name="e">引数</param>
         private void XamDataGridEx_MouseMove(object sender, MouseEventArgs e)
         {
-            if (this.ViewSettings.Orientation == Orientation.Vertical)
+            if (this.ViewSettings.Orientation == Orientation.Vertical || this.IsDisabledLabelResize)
             {
                 return;
             }
@@ -2872,7 +2879,7 @@ namespace CMIntegrator.Common
             position.recordIndex = updatedCell.Record.Index;
 
             if (this.initialCellValueDictionary.ContainsKey(position) &&
-                    this.initialCellValueDictionary[position].Equals(updatedCell.Value) == false)
+                    object.Equals(this.initialCellValueDictionary[position], updatedCell.Value) == false)
             {
                 App.Doc.Initial.SetInitialData(
                                 this.DataContext as INTEG.ViewModelBase,
