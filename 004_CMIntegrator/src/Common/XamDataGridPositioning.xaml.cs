@@ -678,7 +678,7 @@ namespace CMIntegrator.Common
                     // フィールドの無いものは処理を抜ける
                     if (field == null ||
                         field.Settings.EditAsType == null ||
-                        field.Settings.EditAsType == null) return;
+                        field.Settings.EditAsType == null) continue;
 
                     // 数値カラムのみ対象
                     if (field.BindingType == BindingType.Number)
