@@ -376,6 +376,7 @@ namespace CMIntegrator.Models
             item.Positioning = (AxisPositioning)this.Positioning.Clone();
             item.Comment = this.Comment;
             item.AxisType = this.AxisType;
+            item.positioningTableCount = this.positioningTableCount;
             item.Parameter.No = No;
 
             if (this.SupplementGroup != null)
