@@ -513,7 +513,7 @@ namespace CMIntegrator.ViewModels
                 return false;
             }
 
-            if (0 < m_camPatternList.Count() && SelectedCam.GetSectionNum() < 20)
+            if (0 < m_camPatternList.Count() && SelectedCam != null && SelectedCam.GetSectionNum() < 20)
             {
                 return true;
             }
