@@ -245,18 +245,20 @@ namespace CMIntegrator.ViewModels
             if (activeItem != null)
             {
                 System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
-                if (m_worker != null) { m_worker.CancelAsync(); }
-                while (m_worker != null && m_worker.IsBusy)
+                BackgroundWorker worker = m_worker;
+                if (worker != null) { worker.CancelAsync(); }
+                while (isWorkerBusy())
                 { System.Windows.Forms.Application.DoEvents(); }
                 if (m_worker == null) { return; }
 
                 MewtocolManager.MewErrorClearOnly(activeItem.No);
 
-                while (m_worker != null && m_worker.IsBusy)
+                while (isWorkerBusy())
                 { System.Windows.Forms.Application.DoEvents(); }
                 if (m_worker == null) { return; }
 
-                if (m_worker != null) { m_worker.RunWorkerAsync(); }
+                worker = m_worker;
+                if (worker != null) { worker.RunWorkerAsync(); }
                 System.Windows.Input.Mouse.OverrideCursor = null;
             }
         }
@@ -278,30 +280,39 @@ namespace CMIntegrator.ViewModels
                 }
 
                 System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
-                if (m_worker != null) { m_worker.CancelAsync(); }
-                while (m_worker != null && m_worker.IsBusy)
+                BackgroundWorker worker = m_worker;
+                if (worker != null) { worker.CancelAsync(); }
+                while (isWorkerBusy())
                 { System.Windows.Forms.Application.DoEvents(); }
                 if (m_worker == null) { return; }
 
                 MewtocolManager.MewWarningClearOnly(activeItem.No);
 
-                while (m_worker != null && m_worker.IsBusy)
+                while (isWorkerBusy())
                 { System.Windows.Forms.Application.DoEvents(); }
                 if (m_worker == null) { return; }
 
-                if (m_worker != null) { m_worker.RunWorkerAsync(); }
+                worker = m_worker;
+                if (worker != null) { worker.RunWorkerAsync(); }
                 System.Windows.Input.Mouse.OverrideCursor = null;
             }
         }
 
 
+        private bool isWorkerBusy()
+        {
+            BackgroundWorker worker = m_worker;
+            return worker != null && worker.IsBusy;
+        }
+
         protected override void Dispose(bool disposing)
         {
-            if(m_worker != null)
+            BackgroundWorker worker = m_worker;
+            if(worker != null)
             {
-                m_worker.Dispose();
-                m_worker.CancelAsync();
-                while (m_worker.IsBusy)
+                worker.Dispose();
+                worker.CancelAsync();
+                while (worker.IsBusy)
                 { System.Windows.Forms.Application.DoEvents(); }
             }
             m_worker = null;

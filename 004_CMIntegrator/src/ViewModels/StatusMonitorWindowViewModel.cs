@@ -402,12 +402,13 @@ namespace CMIntegrator.ViewModels
         /// </summary>
         protected override void Dispose(Boolean disposing)
         {
-            if (m_worker != null)
+            BackgroundWorker worker = m_worker;
+            if (worker != null)
             {
-                m_worker.Dispose();
-                m_worker.CancelAsync();
+                worker.Dispose();
+                worker.CancelAsync();
 
-                while (m_worker.IsBusy) System.Windows.Forms.Application.DoEvents();
+                while (worker.IsBusy) System.Windows.Forms.Application.DoEvents();
             }
             m_worker = null;
 

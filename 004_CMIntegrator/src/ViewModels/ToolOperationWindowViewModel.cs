@@ -121,6 +121,18 @@ namespace CMIntegrator.ViewModels
         }
 
         /// <summary>
+        /// データ取得スレッドが動作中かを取得します。
+        /// </summary>
+        public bool IsWorkerBusy
+        {
+            get
+            {
+                BackgroundWorker worker = m_worker;
+                return worker != null && worker.IsBusy;
+            }
+        }
+
+        /// <summary>
         /// 初期化処理を行います。
         /// </summary>
         public override void Initialize()
@@ -146,11 +158,12 @@ namespace CMIntegrator.ViewModels
         protected override void Dispose(bool disposing)
         {
             // v1.6.0.3 BackgroundWorkerに関する処理を変更
-            if (m_worker != null)
+            BackgroundWorker worker = m_worker;
+            if (worker != null)
             {
-                m_worker.Dispose();
-                m_worker.CancelAsync();
-                while (m_worker.IsBusy)
+                worker.Dispose();
+                worker.CancelAsync();
+                while (worker.IsBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
