@@ -678,6 +678,7 @@ namespace CMIntegrator.ViewModels
                 if (retVal != 0)
                 {
                     p_errorMessage = Properties.Resources.DM4004_04_00150;
+                    return retVal;
                 }
 
                 // ツール通信監視タイマの設定
