@@ -938,7 +938,7 @@ namespace CMIntegrator.ViewModels
                         wrote = wrote + '\0';  //Null文字追加
                         bytewriteValue = ProjectFileDataClass.StringGetByteAscii(wrote, 0, 0);
 
-                        Array.Resize(ref bytewriteValue, p_bitSize / CommonConst.TBITSIZE.WORD); //bit/byte、byte/wordに変換
+                        Array.Resize(ref bytewriteValue, p_bitSize / CommonConst.TBITSIZE.BYTE); //bit/byteに変換
 
                         //String型は今後の互換性のためにByte配列に変換してから更に反転する必要がある
                         ushort[] Words = ProjectFileDataClass.convByteArrayToUshortWordArray(bytewriteValue, false);
