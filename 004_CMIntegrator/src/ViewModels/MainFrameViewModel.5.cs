@@ -853,6 +853,8 @@ namespace CMIntegrator.ViewModels
                 }
                 catch (Exception exp)
                 {
+                    System.Windows.Input.Mouse.OverrideCursor = null;
+                    CommonFunc.ProcException(exp, true);
                 }
             }
         }
@@ -973,8 +975,10 @@ namespace CMIntegrator.ViewModels
                     }
                 }
             }
-            catch
+            catch (Exception exp)
             {
+                System.Windows.Input.Mouse.OverrideCursor = null;
+                CommonFunc.ProcException(exp, true);
             }
         }
         #region OnExecuteOfflineModeMessage
