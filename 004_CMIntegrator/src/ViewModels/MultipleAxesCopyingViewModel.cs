@@ -188,7 +188,7 @@ namespace CMIntegrator.ViewModels {
 				if (editorWithCombo is XamComboEditor) aValue = (editorWithCombo as XamComboEditor).DisplayValue;
 
 				// コピー元項目名
-				SourceItemName = string.Format("{0} [{1}]", aCrossArea, aValue.ToString());
+				SourceItemName = string.Format("{0} [{1}]", aCrossArea, aValue);
 			}
 			
 			Initialize();
