@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using CMIntegrator.Common;
 using CMIntegrator.Models;
+using CMIntegrator.ViewModels;
 using Xunit;
 
 namespace Tests.CMIntegrator
@@ -114,6 +115,19 @@ namespace Tests.CMIntegrator
             copy.ClutchSetting.OffMethod = ClutchSetting.ClutchOffMethod.Direct;
             Assert.True(sync.IsEnableClutchOffSlipCurve);
             Assert.False(copy.IsEnableClutchOffSlipCurve);
+        }
+
+        /// <summary>
+        /// A cam master cycle beyond the unit's 32-bit range, typed into the synchronous-control pane, is left out, not thrown.
+        /// </summary>
+        [Fact]
+        public void SynchronismPane_LeavesOutAMasterCycleBeyondItsRange()
+        {
+            SynchronismParameterBind bind = new SynchronismParameterBind(new SynchronismParameter(1, "Axis 1"));
+            decimal before = bind.CamSynchronizationMasterCycle;
+
+            bind.CamSynchronizationMasterCycle = 3000000000m;
+            Assert.Equal(before, bind.CamSynchronizationMasterCycle);
         }
 
         /// <summary>

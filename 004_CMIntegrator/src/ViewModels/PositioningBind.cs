@@ -300,7 +300,9 @@ namespace CMIntegrator.ViewModels
             get { return this.m_numTargetSpeed * this.GetSpeedMagnification(); }
             set
             {
-                var retVal = (int)(value / this.GetSpeedMagnification());
+                var quotient = value / this.GetSpeedMagnification();
+                if (quotient < int.MinValue || int.MaxValue < quotient) return;
+                var retVal = (int)quotient;
                 NumTargetSpeed = retVal;
             }
         }
@@ -425,9 +427,11 @@ namespace CMIntegrator.ViewModels
         {
             var num = 0;
             var mag = this.GetMoveMagnification();
-            num = (int)(value / mag);
+            var quotient = value / mag;
+            if (quotient < int.MinValue || int.MaxValue < quotient) return;
+            num = (int)quotient;
 
-            if (MovesAuxiliarys[index].MoveDistance == num || num < int.MinValue || int.MaxValue < num) return;
+            if (MovesAuxiliarys[index].MoveDistance == num) return;
 
             MovesAuxiliarys[index].MoveDistance = num;
         }
@@ -458,7 +462,9 @@ namespace CMIntegrator.ViewModels
             int numForNonInteger = 0;
             if (!int.TryParse(valueStr, out numForNonInteger)) return;
 
-            num = (int)(value / mag);
+            var quotient = value / mag;
+            if (quotient < int.MinValue || int.MaxValue < quotient) return;
+            num = (int)quotient;
 
             MovesAuxiliarys[index].AuxiliaryPoint = num;
         }

@@ -1282,7 +1282,9 @@ namespace CMIntegrator.ViewModels
                 // 1倍
                 var dMag = 1.0m;
 
-                var iValue = (int)(value / dMag);
+                var quotient = value / dMag;
+                if (quotient < int.MinValue || int.MaxValue < quotient) return;
+                var iValue = (int)quotient;
 
                 // 引用先軸データ取得（自分自身）
                 Axis ownAxis = GetAxis(GetAxisType.Own);
@@ -1387,7 +1389,9 @@ namespace CMIntegrator.ViewModels
                 // 1倍
                 var dMag = 1.0m;
 
-                var iValue = (int)(value / dMag);
+                var quotient = value / dMag;
+                if (quotient < int.MinValue || int.MaxValue < quotient) return;
+                var iValue = (int)quotient;
 
                 // モデル値と同じだったら設定しない
                 if (ownAxis.SynchronismParameter.ElectronicCamSetting.CamStroke == iValue)
@@ -1592,6 +1596,8 @@ namespace CMIntegrator.ViewModels
                 {
                     return;
                 }
+
+                if (int.MaxValue < value) return;
 
                 // 0以下の場合は1を設定
                 if (value <= 0)
