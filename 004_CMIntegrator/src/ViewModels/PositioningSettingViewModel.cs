@@ -626,6 +626,11 @@ namespace CMIntegrator.ViewModels
         /// <returns>検索対象が見つかれば、trueを返す。</returns>
         private bool Replace(string strSearch, string strReplace, string strColumn, bool ignoreCase, bool perfectMatching, bool replaceAll)
         {
+            if (this.ActiveCell == null)
+            {
+                return false;
+            }
+
             bool bResult = false;
 
             if (replaceAll)
@@ -674,7 +679,7 @@ namespace CMIntegrator.ViewModels
         {
             if (this.ActiveCell == null)
             {
-                return true;
+                return false;
             }
 
             int iStartIndex = 0;
