@@ -431,7 +431,7 @@ namespace CMIntegrator.ViewModels
                     nextIndex = Array.IndexOf(selectedList, true, this.SelectedIndex);
 
                     // 後方に軸が無い場合は前方を検索
-                    if (nextIndex < 0 && Array.LastIndexOf(selectedList, true) > 0)
+                    if (nextIndex < 0 && Array.LastIndexOf(selectedList, true) >= 0)
                     {
                         nextIndex = Array.LastIndexOf(selectedList, true);
                     }
@@ -452,6 +452,10 @@ namespace CMIntegrator.ViewModels
             }
 
             var param = (AxisParameter)sender;
+            if (this.SelectedIndex < 0)
+            {
+                return;
+            }
             var axis = this.AxisList[this.SelectedIndex];
             if (axis.No == param.No)
             {
