@@ -484,7 +484,7 @@ namespace CMIntegrator.ViewModels
         /// </summary>
         private void UpdateSynchronismMasterItems()
         {
-            if (this.SynchronismParameters == null)
+            if (this.SynchronismParameters == null || this.SynchronismParameters.Count == 0)
             {
                 return;
             }
