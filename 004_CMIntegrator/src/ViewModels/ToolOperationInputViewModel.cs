@@ -236,7 +236,7 @@ namespace CMIntegrator.ViewModels
                 case DataType.OriginCoordinate:
                     if (Decimal.TryParse(m_strLocalInputString, out dTmp))
                     {
-                        Decimal dTmp2 = (m_axisMonitor.ConvertConversionValueToUM(dTmp, m_axisMonitor.UnitCode));
+                        Decimal dTmp2 = (m_axisMonitor.ConvertOriginCoordinateToUM(dTmp, m_axisMonitor.UnitCode));
                         if (int.TryParse(dTmp2.ToString("0"),out iTmp))
                         {
                             strValue = iTmp.ToString();
