@@ -139,7 +139,7 @@ namespace CMIntegrator.ViewModels
         /// <param name="parameter"></param>
         public void ErrorClear(string parameter)
         {
-            if (m_IsProcessing) return;
+            if (m_IsProcessing || activeItem == null) return;
             m_IsProcessing = true;
 
             if (activeItem != null)
@@ -225,7 +225,7 @@ namespace CMIntegrator.ViewModels
         /// <param name="parameter"></param>
         public void WarningClear(string parameter)
         {
-            if (m_IsProcessing) return;
+            if (m_IsProcessing || activeItem == null) return;
             m_IsProcessing = true;
 
             if (activeItem != null)
@@ -309,7 +309,7 @@ namespace CMIntegrator.ViewModels
         /// <param name="parameter"></param>
         public void ChangeSynchronization(string parameter)
         {
-            if (m_IsProcessing) return;
+            if (m_IsProcessing || activeItem == null) return;
             m_IsProcessing = true;
             if (activeItem != null)
             {
@@ -744,7 +744,7 @@ namespace CMIntegrator.ViewModels
         /// <param name="parameter"></param>
         public void ExecuteInchingStop(string parameter)
         {
-            if (m_IsProcessing) return;
+            if (m_IsProcessing || activeItem == null) return;
             m_IsProcessing = true;
 
             Int32 resultData = -1;
@@ -887,6 +887,13 @@ namespace CMIntegrator.ViewModels
                     if (((ToolOperationWindowViewModel)relationViewModel).Worker != null)
                         ((ToolOperationWindowViewModel)relationViewModel).Worker.RunWorkerAsync();
                     axis.IsDecelerationStopRequesting = true;
+                    m_IsProcessing = false;
+                    Mouse.OverrideCursor = null;
+                }
+                else
+                {
+                    if (((ToolOperationWindowViewModel)relationViewModel).Worker != null)
+                        ((ToolOperationWindowViewModel)relationViewModel).Worker.RunWorkerAsync();
                     m_IsProcessing = false;
                     Mouse.OverrideCursor = null;
                 }
