@@ -251,7 +251,7 @@ namespace CMIntegrator.ViewModels
             {
                 return;
             }
-            m_IsProcessing = true;
+            m_IsProcessing = activeItem != null;
 
             if (activeItem != null)
             {
@@ -327,7 +327,7 @@ namespace CMIntegrator.ViewModels
             {
                 return;
             }
-            m_IsProcessing = true;
+            m_IsProcessing = activeItem != null;
 
             if (activeItem != null)
             {
@@ -403,7 +403,7 @@ namespace CMIntegrator.ViewModels
             {
                 return;
             }
-            m_IsProcessing = true;
+            m_IsProcessing = activeItem != null;
 
             if (activeItem != null)
             {
@@ -733,7 +733,7 @@ namespace CMIntegrator.ViewModels
             {
                 return;
             }
-            m_IsProcessing = true;
+            m_IsProcessing = activeItem != null;
 
             if (activeItem != null)
             {
