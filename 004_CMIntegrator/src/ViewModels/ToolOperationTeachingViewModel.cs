@@ -124,7 +124,7 @@ namespace CMIntegrator.ViewModels
         //異常クリア
         public void ErrorClear(string parameter)
         {
-            if (m_IsProcessing == true)
+            if (m_IsProcessing == true || activeItem == null)
             { 
                 return; 
             }
@@ -213,7 +213,7 @@ namespace CMIntegrator.ViewModels
         //警告クリア
         public void WarningClear(string parameter)
         {
-            if (m_IsProcessing == true)
+            if (m_IsProcessing == true || activeItem == null)
             {
                 return;
             }
@@ -302,7 +302,7 @@ namespace CMIntegrator.ViewModels
         //同期切離しTO
         public void ChangeSynchronization(string parameter)
         {
-            if (m_IsProcessing == true)
+            if (m_IsProcessing == true || activeItem == null)
             {
                 return;
             }
@@ -774,7 +774,7 @@ namespace CMIntegrator.ViewModels
         /// </summary>
         public void ExecuteInchingStop(string parameter)
         {
-            if (m_IsProcessing == true)
+            if (m_IsProcessing == true || activeItem == null)
             {
                 return;
             }
@@ -972,6 +972,21 @@ namespace CMIntegrator.ViewModels
                     }
 
                     axisMonitor.IsDecelerationStopRequesting = true;
+
+                    m_IsProcessing = false;
+                    System.Windows.Input.Mouse.OverrideCursor = null;
+                }
+                else
+                {
+                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    {
+                        System.Windows.Forms.Application.DoEvents();
+                    }
+
+                    if (relationViewModel.Worker != null)
+                    {
+                        relationViewModel.Worker.RunWorkerAsync();
+                    }
 
                     m_IsProcessing = false;
                     System.Windows.Input.Mouse.OverrideCursor = null;
