@@ -772,8 +772,12 @@ namespace CMIntegrator.ViewModels
                 axisList = axisList.Where(x => validAxisNoList.Contains(x.No));
 
                 //IsSynPropertyChangedに入る前に全てのマスタ軸情報を消去しておかないと、(None)に移行するときにNone否定で別の軸を参照してしまう。
+                Dictionary<int, Action> restoreMasterAxis = new Dictionary<int, Action>();
                 foreach (AxisBase axisBase in axisList)
                 {
+                    Axis restoreTarget = axisBase as Axis;
+                    var previousMasterAxisNo = restoreTarget.SynchronismParameter.MasterAxisNo;
+                    restoreMasterAxis[restoreTarget.No] = () => restoreTarget.SynchronismParameter.MasterAxisNo = previousMasterAxisNo;
                     (axisBase as Axis).SynchronismParameter.MasterAxisNo = 0;
                 }
 
@@ -785,11 +789,16 @@ namespace CMIntegrator.ViewModels
                     //貼り付けを打ち切りたい場合も同様のため、条件が同じで同時に発生する。
                     if (result == false || isContinuePaste == false)
                     {
+                        foreach (Action restore in restoreMasterAxis.Values)
+                        {
+                            restore();
+                        }
                         Keyboard.Focus(App.Doc.MainFrame.paneSystem);
                         Mouse.SetCursor(Cursors.Arrow);
                         this.IsScreenUpdateSynchronism = true;
                         return;
                     }
+                    restoreMasterAxis.Remove(axis.No);
                 }
                 this.IsScreenUpdateSynchronism = true;
             }
