@@ -272,11 +272,11 @@ namespace Infragistics.Windows.Ribbon
         {
             get
             {
-                return (ImageSource)this.GetValue( ApplicationMenu.ImageProperty );
+                return (ImageSource)this.GetValue( ApplicationMenu2010.ImageProperty );
             }
             set
             {
-                this.SetValue( ApplicationMenu.ImageProperty, value );
+                this.SetValue( ApplicationMenu2010.ImageProperty, value );
             }
         }
 
