@@ -563,6 +563,11 @@ namespace Infragistics.Windows.Ribbon
 				return;
 			}
 
+			AddItems(providers, ic);
+		}
+
+		private static void AddItems(List<IKeyTip> providers, ItemsControl ic)
+		{
 			var ig = ic.ItemContainerGenerator;
 			for (int i = 0, count = ic.Items.Count; i < count; i++)
 			{
@@ -875,7 +880,7 @@ namespace Infragistics.Windows.Ribbon
 		{
 			var items = k.Element as ItemsControl;
 			var providers = new List<IKeyTip>();
-			Add(providers, items, null);
+			AddItems(providers, items);
 
 			return providers.ToArray();
 		}
