@@ -148,7 +148,7 @@ namespace CMIntegrator.ViewModels
 
                 if (((ToolOperationWindowViewModel)relationViewModel).Worker != null)
                     ((ToolOperationWindowViewModel)relationViewModel).Worker.CancelAsync();
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     Application.DoEvents();
                 }
@@ -158,7 +158,7 @@ namespace CMIntegrator.ViewModels
                 // 異常リセットのみリクエスト
                 if (MewtocolManager.MewErrorClearOnly(activeItem.No) != 0)
                 {
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -171,7 +171,7 @@ namespace CMIntegrator.ViewModels
                     m_IsProcessing = false;
                     return;
                 }
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     Application.DoEvents();
                 }
@@ -235,7 +235,7 @@ namespace CMIntegrator.ViewModels
                 // スレッドが動作中なら停止
                 if (((ToolOperationWindowViewModel)relationViewModel).Worker != null)
                     ((ToolOperationWindowViewModel)relationViewModel).Worker.CancelAsync();
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     Application.DoEvents();
                 }
@@ -244,7 +244,7 @@ namespace CMIntegrator.ViewModels
 
                 if (MewtocolManager.MewWarningClearOnly(activeItem.No) != 0)
                 {
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -257,7 +257,7 @@ namespace CMIntegrator.ViewModels
                     m_IsProcessing = false;
                     return;
                 }
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     Application.DoEvents();
                 }
@@ -320,7 +320,7 @@ namespace CMIntegrator.ViewModels
                 // スレッドが動作中なら停止
                 if (((ToolOperationWindowViewModel)relationViewModel).Worker != null)
                     ((ToolOperationWindowViewModel)relationViewModel).Worker.CancelAsync();
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     Application.DoEvents();
                 }
@@ -338,7 +338,7 @@ namespace CMIntegrator.ViewModels
                 if (resultData != 0)
                 {
                     Mouse.OverrideCursor = null;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -355,7 +355,7 @@ namespace CMIntegrator.ViewModels
                 if (isNeutralError)
                 {
                     Mouse.OverrideCursor = null;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -373,7 +373,7 @@ namespace CMIntegrator.ViewModels
                 if (isSynchronizationCoexisting)            // 同期/解除判定
                 {
                     Mouse.OverrideCursor = null;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -392,7 +392,7 @@ namespace CMIntegrator.ViewModels
                     if (isWaitingStart)
                     {
                         Mouse.OverrideCursor = null;
-                        while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                        while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                         {
                             Application.DoEvents();
                         }
@@ -411,7 +411,7 @@ namespace CMIntegrator.ViewModels
                     if (resultData != 0)
                     {
                         Mouse.OverrideCursor = null;
-                        while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                        while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                         {
                             Application.DoEvents();
                         }
@@ -426,7 +426,7 @@ namespace CMIntegrator.ViewModels
                     if (isError)
                     {
                         Mouse.OverrideCursor = null;
-                        while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                        while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                         {
                             Application.DoEvents();
                         }
@@ -444,7 +444,7 @@ namespace CMIntegrator.ViewModels
                 if (axis.SynchronizationMasterAxisNo == 0)
                 {
                     Mouse.OverrideCursor = null;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -461,7 +461,7 @@ namespace CMIntegrator.ViewModels
                 if (axis.SynchronizationMasterAxisNo == axis.No)
                 {
                     Mouse.OverrideCursor = null;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -487,7 +487,7 @@ namespace CMIntegrator.ViewModels
                 if (resultData != 0)
                 {
                     Mouse.OverrideCursor = null;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -499,7 +499,7 @@ namespace CMIntegrator.ViewModels
                     m_IsProcessing = false;
                     return;
                 }
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     Application.DoEvents();
                 }
@@ -756,7 +756,7 @@ namespace CMIntegrator.ViewModels
                 // スレッドが動作中なら停止
                 if (((ToolOperationWindowViewModel)relationViewModel).Worker != null)
                     ((ToolOperationWindowViewModel)relationViewModel).Worker.CancelAsync();
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     Application.DoEvents();
                 }
@@ -772,7 +772,7 @@ namespace CMIntegrator.ViewModels
                 if (resultData != 0)
                 {
                     Mouse.OverrideCursor = null;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -789,7 +789,7 @@ namespace CMIntegrator.ViewModels
                 if (isNeutralError)
                 {
                     Mouse.OverrideCursor = null;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -807,7 +807,7 @@ namespace CMIntegrator.ViewModels
                 if (isSynchronizationCoexisting)            // 同期/解除判定
                 {
                     Mouse.OverrideCursor = null;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -824,7 +824,7 @@ namespace CMIntegrator.ViewModels
                 if (isWaitingStart)
                 {
                     Mouse.OverrideCursor = null;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -859,7 +859,7 @@ namespace CMIntegrator.ViewModels
                         if (resultData != -9)        // 他軸ビジー要求なら無視して処理する
                         {
                             Mouse.OverrideCursor = null;
-                            while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                            while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                             {
                                 Application.DoEvents();
                             }
@@ -877,7 +877,7 @@ namespace CMIntegrator.ViewModels
                     {
                         axis.IsDecelerationStopRequesting = true;
                     }
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -925,7 +925,7 @@ namespace CMIntegrator.ViewModels
                 // スレッドが動作中なら停止
                 if (((ToolOperationWindowViewModel)relationViewModel).Worker != null)
                     ((ToolOperationWindowViewModel)relationViewModel).Worker.CancelAsync();
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     Application.DoEvents();
                 }
@@ -941,7 +941,7 @@ namespace CMIntegrator.ViewModels
                 if (resultData != 0)
                 {
                     targetButton.FontWeight = FontWeights.Normal;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -959,7 +959,7 @@ namespace CMIntegrator.ViewModels
                 {
                     targetButton.FontWeight = FontWeights.Normal;
                     Mouse.OverrideCursor = null;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -977,7 +977,7 @@ namespace CMIntegrator.ViewModels
                 {
                     targetButton.FontWeight = FontWeights.Normal;
                     Mouse.OverrideCursor = null;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -994,7 +994,7 @@ namespace CMIntegrator.ViewModels
                 if (isWaitingStart)
                 {
                     Mouse.OverrideCursor = null;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -1021,7 +1021,7 @@ namespace CMIntegrator.ViewModels
                 if (resultData != 0)
                 {
                     targetButton.FontWeight = FontWeights.Normal;
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -1033,7 +1033,7 @@ namespace CMIntegrator.ViewModels
                     Mouse.OverrideCursor = null;
                     return;
                 }
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     Application.DoEvents();
                 }
@@ -1064,7 +1064,7 @@ namespace CMIntegrator.ViewModels
                 // スレッドが動作中なら停止
                 if (((ToolOperationWindowViewModel)relationViewModel).Worker != null)
                     ((ToolOperationWindowViewModel)relationViewModel).Worker.CancelAsync();
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     Application.DoEvents();
                 }
@@ -1084,7 +1084,7 @@ namespace CMIntegrator.ViewModels
                 }
                 if (resultData != 0)
                 {
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -1096,7 +1096,7 @@ namespace CMIntegrator.ViewModels
                     Mouse.OverrideCursor = null;
                     return;
                 }
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     Application.DoEvents();
                 }
@@ -1117,7 +1117,7 @@ namespace CMIntegrator.ViewModels
                     // スレッドが動作中なら停止
                     if (((ToolOperationWindowViewModel)relationViewModel).Worker != null)
                         ((ToolOperationWindowViewModel)relationViewModel).Worker.CancelAsync();
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -1133,7 +1133,7 @@ namespace CMIntegrator.ViewModels
                     if (resultData != 0)
                     {
                         targetButton.FontWeight = FontWeights.Normal;
-                        while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                        while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                         {
                             Application.DoEvents();
                         }
@@ -1152,7 +1152,7 @@ namespace CMIntegrator.ViewModels
                     {
                         targetButton.FontWeight = FontWeights.Normal;
                         Mouse.OverrideCursor = null;
-                        while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                        while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                         {
                             Application.DoEvents();
                         }
@@ -1170,7 +1170,7 @@ namespace CMIntegrator.ViewModels
                     {
                         targetButton.FontWeight = FontWeights.Normal;
                         Mouse.OverrideCursor = null;
-                        while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                        while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                         {
                             Application.DoEvents();
                         }
@@ -1187,7 +1187,7 @@ namespace CMIntegrator.ViewModels
                     if (isWaitingStart)
                     {
                         Mouse.OverrideCursor = null;
-                        while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                        while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                         {
                             Application.DoEvents();
                         }
@@ -1216,7 +1216,7 @@ namespace CMIntegrator.ViewModels
                         if (resultData != -9)         // 他軸ビジー要求の場合は無視して処理を行う
                         {
                             targetButton.FontWeight = FontWeights.Normal;
-                            while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                            while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                             {
                                 Application.DoEvents();
                             }
@@ -1243,7 +1243,7 @@ namespace CMIntegrator.ViewModels
                     if (resultData != 0)
                     {
                         targetButton.FontWeight = FontWeights.Normal;
-                        while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                        while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                         {
                             Application.DoEvents();
                         }
@@ -1255,7 +1255,7 @@ namespace CMIntegrator.ViewModels
                         Mouse.OverrideCursor = null;
                         return;
                     }
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         Application.DoEvents();
                     }
@@ -1282,7 +1282,7 @@ namespace CMIntegrator.ViewModels
             // スレッドが動作中なら停止
             if (((ToolOperationWindowViewModel)relationViewModel).Worker != null)
                 ((ToolOperationWindowViewModel)relationViewModel).Worker.CancelAsync();
-            while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+            while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
             {
                 Application.DoEvents();
             }
@@ -1296,7 +1296,7 @@ namespace CMIntegrator.ViewModels
             Int32 resultData = MewtocolManager.MewToolOperationPreCheckWithAllAxisBusyCheck(0, ref requestData, ref isError, ref isWarning, ref isControlBusy, ref isPriorityActive);
             if (resultData != 0)
             {
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     Application.DoEvents();
                 }
@@ -1310,7 +1310,7 @@ namespace CMIntegrator.ViewModels
             }
             if (isPriorityActive)
             {
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     Application.DoEvents();
                 }
@@ -1323,7 +1323,7 @@ namespace CMIntegrator.ViewModels
                 cancelEventArgs.Cancel = true;
                 return;
             }
-            while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+            while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
             {
                 Application.DoEvents();
             }

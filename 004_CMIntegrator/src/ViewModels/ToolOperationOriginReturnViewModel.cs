@@ -264,7 +264,7 @@ namespace CMIntegrator.ViewModels
                     ((ToolOperationWindowViewModel)relationViewModel).Worker.CancelAsync();
                 }
 
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -273,7 +273,7 @@ namespace CMIntegrator.ViewModels
 
                 if (MewtocolManager.MewErrorClearOnly(activeItem.No) != 0)
                 {
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -291,7 +291,7 @@ namespace CMIntegrator.ViewModels
                 }
 
                 //画面通信
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -340,7 +340,7 @@ namespace CMIntegrator.ViewModels
                     ((ToolOperationWindowViewModel)relationViewModel).Worker.CancelAsync();
                 }
 
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -349,7 +349,7 @@ namespace CMIntegrator.ViewModels
 
                 if (MewtocolManager.MewWarningClearOnly(activeItem.No) != 0)
                 {
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -367,7 +367,7 @@ namespace CMIntegrator.ViewModels
                 }
 
                 //画面通信
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -418,7 +418,7 @@ namespace CMIntegrator.ViewModels
                     ((ToolOperationWindowViewModel)relationViewModel).Worker.CancelAsync();
                 }
 
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -440,7 +440,7 @@ namespace CMIntegrator.ViewModels
                     //画面通信
                     Mouse.OverrideCursor = null;
 
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -462,7 +462,7 @@ namespace CMIntegrator.ViewModels
                     //画面通信
                     Mouse.OverrideCursor = null;
 
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -487,7 +487,7 @@ namespace CMIntegrator.ViewModels
                     //画面通信
                     Mouse.OverrideCursor = null;
 
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -514,7 +514,7 @@ namespace CMIntegrator.ViewModels
                         //画面通信
                         Mouse.OverrideCursor = null;
 
-                        while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                        while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                         {
                             System.Windows.Forms.Application.DoEvents();
                         }
@@ -543,7 +543,7 @@ namespace CMIntegrator.ViewModels
                             //画面通信
                             Mouse.OverrideCursor = null;
 
-                            while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                            while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                             {
                                 System.Windows.Forms.Application.DoEvents();
                             }
@@ -565,7 +565,7 @@ namespace CMIntegrator.ViewModels
                             //画面通信
                             Mouse.OverrideCursor = null;
 
-                            while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                            while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                             {
                                 System.Windows.Forms.Application.DoEvents();
                             }
@@ -592,7 +592,7 @@ namespace CMIntegrator.ViewModels
                     //画面通信
                     Mouse.OverrideCursor = null;
 
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -618,7 +618,7 @@ namespace CMIntegrator.ViewModels
                     //画面通信
                     Mouse.OverrideCursor = null;
 
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -657,7 +657,7 @@ namespace CMIntegrator.ViewModels
                     //画面通信
                     Mouse.OverrideCursor = null;
 
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -674,7 +674,7 @@ namespace CMIntegrator.ViewModels
                 }
 
                 //画面通信
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -748,7 +748,7 @@ namespace CMIntegrator.ViewModels
                     ((ToolOperationWindowViewModel)relationViewModel).Worker.CancelAsync();
                 }
 
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -770,7 +770,7 @@ namespace CMIntegrator.ViewModels
                     //画面通信
                     Mouse.OverrideCursor = null;
 
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -792,7 +792,7 @@ namespace CMIntegrator.ViewModels
                     //画面通信
                     Mouse.OverrideCursor = null;
 
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -816,7 +816,7 @@ namespace CMIntegrator.ViewModels
                     //画面通信
                     Mouse.OverrideCursor = null;
 
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -850,7 +850,7 @@ namespace CMIntegrator.ViewModels
                             //画面通信
                             Mouse.OverrideCursor = null;
 
-                            while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                            while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                             {
                                 System.Windows.Forms.Application.DoEvents();
                             }
@@ -886,7 +886,7 @@ namespace CMIntegrator.ViewModels
                     //画面通信
                     Mouse.OverrideCursor = null;
 
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -908,7 +908,7 @@ namespace CMIntegrator.ViewModels
                     //画面通信
                     Mouse.OverrideCursor = null;
 
-                    while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                    while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -936,7 +936,7 @@ namespace CMIntegrator.ViewModels
                         //画面通信
                         Mouse.OverrideCursor = null;
 
-                        while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                        while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                         {
                             System.Windows.Forms.Application.DoEvents();
                         }
@@ -961,7 +961,7 @@ namespace CMIntegrator.ViewModels
                 }
 
                 //「原点復帰中」でない間　繰り返し
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -1016,7 +1016,7 @@ namespace CMIntegrator.ViewModels
                 ((ToolOperationWindowViewModel)relationViewModel).Worker.CancelAsync();
             }
 
-            while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+            while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
             {
                 System.Windows.Forms.Application.DoEvents();
             }
@@ -1032,7 +1032,7 @@ namespace CMIntegrator.ViewModels
             if (MewtocolManager.MewToolOperationPreCheckWithAllAxisBusyCheck(0, ref syncType, ref bIsBusy
                             , ref bIsServoOnAllAxis, ref bIsError, ref bIsOthersUsed) != 0)
             {
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -1048,7 +1048,7 @@ namespace CMIntegrator.ViewModels
 
             if (bIsOthersUsed)
             {
-                while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+                while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -1069,7 +1069,7 @@ namespace CMIntegrator.ViewModels
             }
 
             //手動再取得処理のバックグラウンドワーカーが完了するまで待つように修正
-            while (((ToolOperationWindowViewModel)relationViewModel).Worker != null && ((ToolOperationWindowViewModel)relationViewModel).Worker.IsBusy)
+            while (((ToolOperationWindowViewModel)relationViewModel).IsWorkerBusy)
             {
                 System.Windows.Forms.Application.DoEvents();
             }

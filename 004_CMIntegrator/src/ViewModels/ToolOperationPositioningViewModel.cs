@@ -133,7 +133,7 @@ namespace CMIntegrator.ViewModels
 				{
 					windowViewModel.Worker.CancelAsync();
 				}
-				while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+				while (windowViewModel.IsWorkerBusy)
 				{
 					System.Windows.Forms.Application.DoEvents();
 				}
@@ -143,7 +143,7 @@ namespace CMIntegrator.ViewModels
 				}
 				if (MewtocolManager.MewErrorClearOnly(activeItem.No) != 0)
 				{
-					while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+					while (windowViewModel.IsWorkerBusy)
 					{
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -156,7 +156,7 @@ namespace CMIntegrator.ViewModels
 				}
 				else
 				{
-					while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+					while (windowViewModel.IsWorkerBusy)
 					{
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -226,7 +226,7 @@ namespace CMIntegrator.ViewModels
 				{
 					windowViewModel.Worker.CancelAsync();
 				}
-				while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+				while (windowViewModel.IsWorkerBusy)
 				{
 					System.Windows.Forms.Application.DoEvents();
 				}
@@ -236,7 +236,7 @@ namespace CMIntegrator.ViewModels
 				}
 				if (MewtocolManager.MewWarningClearOnly(activeItem.No) != 0)
 				{
-					while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+					while (windowViewModel.IsWorkerBusy)
 					{
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -249,7 +249,7 @@ namespace CMIntegrator.ViewModels
 				}
 				else
 				{
-					while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+					while (windowViewModel.IsWorkerBusy)
 					{
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -321,7 +321,7 @@ namespace CMIntegrator.ViewModels
 				{
 					windowViewModel.Worker.CancelAsync();
 				}
-				while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+				while (windowViewModel.IsWorkerBusy)
 				{
 					System.Windows.Forms.Application.DoEvents();
 				}
@@ -340,7 +340,7 @@ namespace CMIntegrator.ViewModels
 				if (ret != 0)
 				{
 					Mouse.OverrideCursor = null;		// カーソル形状を戻す
-					while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+					while (windowViewModel.IsWorkerBusy)
 					{
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -355,7 +355,7 @@ namespace CMIntegrator.ViewModels
 				if (isQRCodeStatus)
 				{
 					Mouse.OverrideCursor = null;		// カーソル形状を戻す
-					while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+					while (windowViewModel.IsWorkerBusy)
 					{
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -371,7 +371,7 @@ namespace CMIntegrator.ViewModels
 				if (isBusy)
 				{
 					Mouse.OverrideCursor = null;		// カーソル形状を戻す
-					while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+					while (windowViewModel.IsWorkerBusy)
 					{
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -389,7 +389,7 @@ namespace CMIntegrator.ViewModels
 					if (isMasterReference)
 					{
 						Mouse.OverrideCursor = null;		// カーソル形状を戻す
-						while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+						while (windowViewModel.IsWorkerBusy)
 						{
 							System.Windows.Forms.Application.DoEvents();
 						}
@@ -407,7 +407,7 @@ namespace CMIntegrator.ViewModels
 					if (ret != 0)
 					{
 						Mouse.OverrideCursor = null;		// カーソル形状を戻す
-						while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+						while (windowViewModel.IsWorkerBusy)
 						{
 							System.Windows.Forms.Application.DoEvents();
 						}
@@ -422,7 +422,7 @@ namespace CMIntegrator.ViewModels
 					if (isErrorAxis)
 					{
 						Mouse.OverrideCursor = null;		// カーソル形状を戻す
-						while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+						while (windowViewModel.IsWorkerBusy)
 						{
 							System.Windows.Forms.Application.DoEvents();
 						}
@@ -439,7 +439,7 @@ namespace CMIntegrator.ViewModels
 				if (am.SynchronizationMasterAxisNo == 0)
 				{
 					Mouse.OverrideCursor = null;		// カーソル形状を戻す
-					while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+					while (windowViewModel.IsWorkerBusy)
 					{
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -455,7 +455,7 @@ namespace CMIntegrator.ViewModels
 				if (am.SynchronizationMasterAxisNo == am.No)			// 同期マスタ軸から変更不可能
 				{
 					Mouse.OverrideCursor = null;		// カーソル形状を戻す
-					while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+					while (windowViewModel.IsWorkerBusy)
 					{
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -480,7 +480,7 @@ namespace CMIntegrator.ViewModels
 				if (ret != 0)
 				{
 					Mouse.OverrideCursor = null;		// カーソル形状を戻す
-					while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+					while (windowViewModel.IsWorkerBusy)
 					{
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -492,7 +492,7 @@ namespace CMIntegrator.ViewModels
 					m_IsProcessing = false;
 					return;
 				}
-				while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+				while (windowViewModel.IsWorkerBusy)
 				{
 					System.Windows.Forms.Application.DoEvents();
 				}
@@ -773,7 +773,7 @@ namespace CMIntegrator.ViewModels
 				{
 					windowViewModel.Worker.CancelAsync();
 				}
-				while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+				while (windowViewModel.IsWorkerBusy)
 				{
 					System.Windows.Forms.Application.DoEvents();
 				}
@@ -792,7 +792,7 @@ namespace CMIntegrator.ViewModels
 				if (ret != 0)
 				{
 					Mouse.OverrideCursor = null;		// カーソル形状を戻す
-					while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+					while (windowViewModel.IsWorkerBusy)
 					{
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -808,7 +808,7 @@ namespace CMIntegrator.ViewModels
 				if (isQRCodeStatus)
 				{
 					Mouse.OverrideCursor = null;		// カーソル形状を戻す
-					while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+					while (windowViewModel.IsWorkerBusy)
 					{
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -824,7 +824,7 @@ namespace CMIntegrator.ViewModels
 				if (isBusy)
 				{
 					Mouse.OverrideCursor = null;		// カーソル形状を戻す
-					while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+					while (windowViewModel.IsWorkerBusy)
 					{
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -857,7 +857,7 @@ namespace CMIntegrator.ViewModels
 					if (ret != 0 && ret != -9)
 					{
 						Mouse.OverrideCursor = null;		// カーソル形状を戻す
-						while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+						while (windowViewModel.IsWorkerBusy)
 						{
 							System.Windows.Forms.Application.DoEvents();
 						}
@@ -870,7 +870,7 @@ namespace CMIntegrator.ViewModels
 						return;
 					}
 					am.IsDecelerationStopRequesting = true;
-					while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+					while (windowViewModel.IsWorkerBusy)
 					{
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -889,7 +889,7 @@ namespace CMIntegrator.ViewModels
 					if (isMasterReference)
 					{
 						Mouse.OverrideCursor = null;		// カーソル形状を戻す
-						while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+						while (windowViewModel.IsWorkerBusy)
 						{
 							System.Windows.Forms.Application.DoEvents();
 						}
@@ -908,7 +908,7 @@ namespace CMIntegrator.ViewModels
 					if (ret != 0 && ret != -9)
 					{
 						Mouse.OverrideCursor = null;		// カーソル形状を戻す
-						while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+						while (windowViewModel.IsWorkerBusy)
 						{
 							System.Windows.Forms.Application.DoEvents();
 						}
@@ -921,7 +921,7 @@ namespace CMIntegrator.ViewModels
 						return;
 					}
 				}
-				while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+				while (windowViewModel.IsWorkerBusy)
 				{
 					System.Windows.Forms.Application.DoEvents();
 				}
@@ -1008,7 +1008,7 @@ namespace CMIntegrator.ViewModels
 			{
 				windowViewModel.Worker.CancelAsync();
 			}
-			while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+			while (windowViewModel.IsWorkerBusy)
 			{
 				System.Windows.Forms.Application.DoEvents();
 			}
@@ -1021,7 +1021,7 @@ namespace CMIntegrator.ViewModels
 			ushort masterAxisNo = 0;
 			if (MewtocolManager.MewToolOperationPreCheckWithAllAxisBusyCheck(0, ref masterAxisNo, ref isPlus, ref isMinus, ref isZero, ref isBusy) != 0)
 			{
-				while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+				while (windowViewModel.IsWorkerBusy)
 				{
 					System.Windows.Forms.Application.DoEvents();
 				}
@@ -1034,7 +1034,7 @@ namespace CMIntegrator.ViewModels
 			}
 			if (isBusy)
 			{
-				while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+				while (windowViewModel.IsWorkerBusy)
 				{
 					System.Windows.Forms.Application.DoEvents();
 				}
@@ -1048,7 +1048,7 @@ namespace CMIntegrator.ViewModels
 				return;
 			}
 
-			while (windowViewModel.Worker != null && windowViewModel.Worker.IsBusy)
+			while (windowViewModel.IsWorkerBusy)
 			{
 				System.Windows.Forms.Application.DoEvents();
 			}

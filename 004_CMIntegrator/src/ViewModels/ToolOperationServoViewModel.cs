@@ -471,7 +471,7 @@ namespace CMIntegrator.ViewModels
             {
                 p_windowViewModel.Worker.CancelAsync();
             }
-            while (p_windowViewModel.Worker != null && p_windowViewModel.Worker.IsBusy)
+            while (p_windowViewModel.IsWorkerBusy)
             {
                 System.Windows.Forms.Application.DoEvents();
             }
@@ -484,7 +484,7 @@ namespace CMIntegrator.ViewModels
         /// <returns>スレッドがあればtrue(ウィンドウが閉じられていればfalse)</returns>
         private static bool RestartWorker(ToolOperationWindowViewModel p_windowViewModel)
         {
-            while (p_windowViewModel.Worker != null && p_windowViewModel.Worker.IsBusy)
+            while (p_windowViewModel.IsWorkerBusy)
             {
                 System.Windows.Forms.Application.DoEvents();
             }

@@ -139,7 +139,7 @@ namespace CMIntegrator.ViewModels
                     relationViewModel.Worker.CancelAsync();
                 }
 
-                while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                while (relationViewModel.IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -151,7 +151,7 @@ namespace CMIntegrator.ViewModels
 
                 if (MewtocolManager.MewErrorClearOnly(activeItem.No) != 0)
                 {
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -171,7 +171,7 @@ namespace CMIntegrator.ViewModels
                     return;
                 }
 
-                while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                while (relationViewModel.IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -228,7 +228,7 @@ namespace CMIntegrator.ViewModels
                     relationViewModel.Worker.CancelAsync();
                 }
 
-                while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                while (relationViewModel.IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -240,7 +240,7 @@ namespace CMIntegrator.ViewModels
 
                 if (MewtocolManager.MewWarningClearOnly(activeItem.No) != 0)
                 {
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -260,7 +260,7 @@ namespace CMIntegrator.ViewModels
                     return;
                 }
 
-                while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                while (relationViewModel.IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -319,7 +319,7 @@ namespace CMIntegrator.ViewModels
                     relationViewModel.Worker.CancelAsync();
                 }
 
-                while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                while (relationViewModel.IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -636,7 +636,7 @@ namespace CMIntegrator.ViewModels
                     return;
                 }
 
-                while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                while (relationViewModel.IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -793,7 +793,7 @@ namespace CMIntegrator.ViewModels
                     relationViewModel.Worker.CancelAsync();
                 }
 
-                while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                while (relationViewModel.IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -822,7 +822,7 @@ namespace CMIntegrator.ViewModels
                     // キー操作維持
                     System.Windows.Input.Mouse.OverrideCursor = null;
 
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -849,7 +849,7 @@ namespace CMIntegrator.ViewModels
                     // キー操作維持
                     System.Windows.Input.Mouse.OverrideCursor = null;
 
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -879,7 +879,7 @@ namespace CMIntegrator.ViewModels
                     // キー操作維持
                     System.Windows.Input.Mouse.OverrideCursor = null;
 
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -926,7 +926,7 @@ namespace CMIntegrator.ViewModels
                             // キー操作維持
                             System.Windows.Input.Mouse.OverrideCursor = null;
 
-                            while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                            while (relationViewModel.IsWorkerBusy)
                             {
                                 System.Windows.Forms.Application.DoEvents();
                             }
@@ -956,7 +956,7 @@ namespace CMIntegrator.ViewModels
                         axisMonitor.IsDecelerationStopRequesting = true;
                     }
 
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -978,7 +978,7 @@ namespace CMIntegrator.ViewModels
                 }
                 else
                 {
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -1023,7 +1023,7 @@ namespace CMIntegrator.ViewModels
                     relationViewModel.Worker.CancelAsync();
                 }
 
-                while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                while (relationViewModel.IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -1051,7 +1051,7 @@ namespace CMIntegrator.ViewModels
                 {
                     button.FontWeight = System.Windows.FontWeights.Normal;
 
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -1080,7 +1080,7 @@ namespace CMIntegrator.ViewModels
                     // キー操作維持
                     System.Windows.Input.Mouse.OverrideCursor = null;
 
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -1109,7 +1109,7 @@ namespace CMIntegrator.ViewModels
                     // キー操作維持
                     System.Windows.Input.Mouse.OverrideCursor = null;
 
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -1136,7 +1136,7 @@ namespace CMIntegrator.ViewModels
                     // キー操作維持
                     System.Windows.Input.Mouse.OverrideCursor = null;
 
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -1172,7 +1172,7 @@ namespace CMIntegrator.ViewModels
                 {
                     button.FontWeight = System.Windows.FontWeights.Normal;
 
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -1194,7 +1194,7 @@ namespace CMIntegrator.ViewModels
                     return;
                 }
 
-                while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                while (relationViewModel.IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -1240,7 +1240,7 @@ namespace CMIntegrator.ViewModels
                     relationViewModel.Worker.CancelAsync();
                 }
 
-                while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                while (relationViewModel.IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -1265,7 +1265,7 @@ namespace CMIntegrator.ViewModels
 
                 if (iRet != 0)
                 {
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -1285,7 +1285,7 @@ namespace CMIntegrator.ViewModels
                     return;
                 }
 
-                while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                while (relationViewModel.IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -1314,7 +1314,7 @@ namespace CMIntegrator.ViewModels
                         relationViewModel.Worker.CancelAsync();
                     }
 
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -1343,7 +1343,7 @@ namespace CMIntegrator.ViewModels
                         button.FontWeight = System.Windows.FontWeights.Normal;
 
                         // キー操作維持
-                        while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                        while (relationViewModel.IsWorkerBusy)
                         {
                             System.Windows.Forms.Application.DoEvents();
                         }
@@ -1371,7 +1371,7 @@ namespace CMIntegrator.ViewModels
                         // キー操作維持
                         System.Windows.Input.Mouse.OverrideCursor = null;
 
-                        while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                        while (relationViewModel.IsWorkerBusy)
                         {
                             System.Windows.Forms.Application.DoEvents();
                         }
@@ -1400,7 +1400,7 @@ namespace CMIntegrator.ViewModels
                         // キー操作維持
                         System.Windows.Input.Mouse.OverrideCursor = null;
 
-                        while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                        while (relationViewModel.IsWorkerBusy)
                         {
                             System.Windows.Forms.Application.DoEvents();
                         }
@@ -1426,7 +1426,7 @@ namespace CMIntegrator.ViewModels
                         // キー操作維持
                         System.Windows.Input.Mouse.OverrideCursor = null;
 
-                        while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                        while (relationViewModel.IsWorkerBusy)
                         {
                             System.Windows.Forms.Application.DoEvents();
                         }
@@ -1461,7 +1461,7 @@ namespace CMIntegrator.ViewModels
                     {
                         button.FontWeight = System.Windows.FontWeights.Normal;
 
-                        while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                        while (relationViewModel.IsWorkerBusy)
                         {
                             System.Windows.Forms.Application.DoEvents();
                         }
@@ -1500,7 +1500,7 @@ namespace CMIntegrator.ViewModels
                         {
                             button.FontWeight = System.Windows.FontWeights.Normal;
 
-                            while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                            while (relationViewModel.IsWorkerBusy)
                             {
                                 System.Windows.Forms.Application.DoEvents();
                             }
@@ -1524,7 +1524,7 @@ namespace CMIntegrator.ViewModels
 
                     }
 
-                    while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                    while (relationViewModel.IsWorkerBusy)
                     {
                         System.Windows.Forms.Application.DoEvents();
                     }
@@ -1618,7 +1618,7 @@ namespace CMIntegrator.ViewModels
                 relationViewModel.Worker.CancelAsync();
             }
 
-            while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+            while (relationViewModel.IsWorkerBusy)
             {
                 System.Windows.Forms.Application.DoEvents();
             }
@@ -1648,7 +1648,7 @@ namespace CMIntegrator.ViewModels
 
             if (iRet != 0)
             {
-                while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                while (relationViewModel.IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -1669,7 +1669,7 @@ namespace CMIntegrator.ViewModels
             // 処理中の場合
             if (isBusy == true)
             {
-                while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+                while (relationViewModel.IsWorkerBusy)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -1695,7 +1695,7 @@ namespace CMIntegrator.ViewModels
                 return;
             }
 
-            while (relationViewModel.Worker != null && relationViewModel.Worker.IsBusy == true)
+            while (relationViewModel.IsWorkerBusy)
             {
                 System.Windows.Forms.Application.DoEvents();
             }
