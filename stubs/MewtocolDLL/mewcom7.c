@@ -43,7 +43,7 @@
  *    triggers whose block has devices; a write of UM 9747 starts the registered ones of it (UM 9778),
  *    each monitor read samples their devices from the unit memory (up to the block's sampling count; a
  *    slave's device reads 0), and 9747 = 0 stops them: each keeps its data ID 29 file (additional
- *    info = trigger, in the form of CMTimeChart's ProjectFileDataClass.2.cs) and sets its bit in UM 9779.
+ *    info = trigger, in the form of CMTimeChart's ProjectFileDataClass.UnitData.cs) and sets its bit in UM 9779.
  *    Trigger A and B are not evaluated (logging as in the automatic mode).
  * Each process that loads the library has a unit of its own (CMTimeChart's is not CMIntegrator's).
  * The addresses are the program's (004 src/Common/MewtocolManager*.cs, the status monitor and tool
@@ -115,7 +115,7 @@ _Static_assert(sizeof(TMEWDLL_SEND) == 128, "TMEWDLL_SEND is 128 bytes");
 #define MEW_ERR_NO_UNIT      (-10004)
 #define MEW_ERR_MEMORY       (-10005)
 
-/* ---- unit memory map (MewtocolManager.8.cs) ---- */
+/* ---- unit memory map (MewtocolManager.Constants.cs) ---- */
 #define DEVICE_MAXNUM            0x7FFFF
 #define UM_WORDS                 (DEVICE_MAXNUM + 1)
 #define DEVICE_CODE_UM           37
@@ -152,7 +152,7 @@ enum { W_COMMAND, W_RESPONSE, W_FRAME, W_LENGTH, W_DIVISION, W_DATAID, W_ADDINFO
 #define EXID_READ_REQUEST        128
 #define EXID_NO_STATION          2
 
-/* axes (MewtocolManager.3/.4.cs, AxisMonitor.cs, StatusMonitorWindowViewModel.cs, ToolOperationWindowViewModel.cs) */
+/* axes (MewtocolManager.ReceiveAndMemory/.ToolOperation.cs, AxisMonitor.cs, StatusMonitorWindowViewModel.cs, ToolOperationWindowViewModel.cs) */
 #define AXIS_COUNT               96        /* 64 real axes, then 32 virtual axes */
 #define REAL_AXIS_COUNT          64
 #define DEFAULT_AXES             4
@@ -190,7 +190,7 @@ enum { W_COMMAND, W_RESPONSE, W_FRAME, W_LENGTH, W_DIVISION, W_DATAID, W_ADDINFO
 #define TABLE_MOVEMENT           8         /* 2 words, low word first */
 #define TABLE_CONTROL_ABSOLUTE   1         /* control code bits 0-3 */
 
-/* logging (CMTimeChart MainFrameViewModel.cs, LoggingMonitorViewModel.cs, ProjectFileDataClass.2.cs) */
+/* logging (CMTimeChart MainFrameViewModel.cs, LoggingMonitorViewModel.cs, ProjectFileDataClass.UnitData.cs) */
 #define ADDR_LOGGING_START       9747      /* the triggers to start, 0 stops */
 #define ADDR_TRIGGER_REGISTERED  9776      /* triggers whose downloaded conditions have devices */
 #define ADDR_TRIGGER_RUNNING     9778
