@@ -848,13 +848,13 @@ namespace CMTimeChart.Models
         {
             get
             {
-                DevicesReference derigger = new DevicesReference();
+                DevicesReference devicesReference = new DevicesReference();
 
                 DevicesReference.TDEVICE_REFERENCE devInfo;
 
                 ushort nullConvVal;
 
-                derigger.resolveDeviceInfo(NodeAddress, DeviceType, DeviceAddressUpper, DeviceAddressLower, out devInfo, out nullConvVal);
+                devicesReference.resolveDeviceInfo(NodeAddress, DeviceType, DeviceAddressUpper, DeviceAddressLower, out devInfo, out nullConvVal);
 
                 return devInfo;
 

@@ -113,14 +113,14 @@ namespace CMIntegrator.ViewModels
                 ObservableCollection<KeyValuePair<string, short>> list = new ObservableCollection<KeyValuePair<string, short>>();
 
                 Type type = typeof(CommonConst.TKISYU_CD);
-                CommonConst.TKISYU_CD aok = new CommonConst.TKISYU_CD();
+                CommonConst.TKISYU_CD kisyuCodes = new CommonConst.TKISYU_CD();
                 System.Reflection.MemberInfo[] ms = type.GetMembers(
                     System.Reflection.BindingFlags.Public |
                     System.Reflection.BindingFlags.Static);
 
                 foreach (var m in ms)
                 {
-                    short kisyu = (short)type.GetField(m.Name).GetValue(aok);
+                    short kisyu = (short)type.GetField(m.Name).GetValue(kisyuCodes);
                     string strCode = string.Empty;
                     string strName = string.Empty;
                     CommonFunc.InitialKisyuName(kisyu, out strCode, out strName);

@@ -659,7 +659,7 @@ namespace CMIntegrator.ViewModels
                         uint slotno = App.SLOT_NO;
                         int[] addr_stt = new int[5];
                         int dev_cnt = 0;
-                        int eposh = 0;
+                        int errorStatus = 0;
                         WrapMewtocolDLL.TMEWCOM7_MONI wMoniTbl = new WrapMewtocolDLL.TMEWCOM7_MONI();
 
                         wMoniTbl.dev2 = new WrapMewtocolDLL.TDEV27[2304];
@@ -790,7 +790,7 @@ namespace CMIntegrator.ViewModels
 
                         //======================================================
                         // エラーの場合
-                        if (eposh != 0)          // エラーの場合
+                        if (errorStatus != 0)          // エラーの場合
                         {
                             MewtocolManager.HasErrorToolOperationComm = true;
                             return false;
