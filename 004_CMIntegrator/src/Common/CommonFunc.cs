@@ -515,15 +515,15 @@ namespace CMIntegrator.Common
         public static bool InitialKisyuInfo(short p_KisyuCd, bool p_onEdit = false)
         {
             bool flag = true;
-            short kISYU_CD = App.KISYU_CD;
-            int mAX_AXIS = App.MAX_AXIS;
+            short savedKisyuCd = App.KISYU_CD;
+            int savedMaxAxis = App.MAX_AXIS;
             App.KISYU_CD = p_KisyuCd;
             App.KISYU_CD_EDIT = App.KISYU_CD;
             try
             {
                 switch (p_KisyuCd)
                 {
-                    case 0x616:
+                    case CommonConst.TKISYU_CD.AFP7MC16EC:
                         App.MAX_AXIS = 0x10;
                         App.MAX_AXIS_EDIT = App.MAX_AXIS;
                         App.MAX_VIRTUAL_AXIS = 8;
@@ -533,7 +533,7 @@ namespace CMIntegrator.Common
                         App.MAX_SUPPLEMENT_AXIS = 4;
                         break;
 
-                    case 0x617:
+                    case CommonConst.TKISYU_CD.AFP7MC32EC:
                         App.MAX_AXIS = 0x20;
                         App.MAX_AXIS_EDIT = App.MAX_AXIS;
                         App.MAX_VIRTUAL_AXIS = 0x10;
@@ -543,7 +543,7 @@ namespace CMIntegrator.Common
                         App.MAX_SUPPLEMENT_AXIS = 4;
                         break;
 
-                    case 0x618:
+                    case CommonConst.TKISYU_CD.AFP7MC64EC:
                         App.MAX_AXIS = 0x40;
                         App.MAX_AXIS_EDIT = App.MAX_AXIS;
                         App.MAX_VIRTUAL_AXIS = 0x20;
@@ -565,8 +565,8 @@ namespace CMIntegrator.Common
             }
             if (p_onEdit)
             {
-                App.KISYU_CD = kISYU_CD;
-                App.MAX_AXIS = mAX_AXIS;
+                App.KISYU_CD = savedKisyuCd;
+                App.MAX_AXIS = savedMaxAxis;
             }
             return flag;
         }
@@ -574,25 +574,25 @@ namespace CMIntegrator.Common
         public static bool InitialKisyuName(short p_kisyuCd, out string o_kisyuName, out string o_kisyuPart)
         {
             bool flag = true;
-            string tAXIS_MODEL_NAME = string.Empty;
-            string str2 = string.Empty;
+            string kisyuName = string.Empty;
+            string kisyuPart = string.Empty;
             try
             {
                 switch (p_kisyuCd)
                 {
-                    case 0x616:
-                        tAXIS_MODEL_NAME = CommonConst.TAXIS_MODEL_NAME.AFP7MC16EC_NAME;
-                        str2 = "AFP7MC16EC";
+                    case CommonConst.TKISYU_CD.AFP7MC16EC:
+                        kisyuName = CommonConst.TAXIS_MODEL_NAME.AFP7MC16EC_NAME;
+                        kisyuPart = "AFP7MC16EC";
                         break;
 
-                    case 0x617:
-                        tAXIS_MODEL_NAME = CommonConst.TAXIS_MODEL_NAME.AFP7MC32EC_NAME;
-                        str2 = "AFP7MC32EC";
+                    case CommonConst.TKISYU_CD.AFP7MC32EC:
+                        kisyuName = CommonConst.TAXIS_MODEL_NAME.AFP7MC32EC_NAME;
+                        kisyuPart = "AFP7MC32EC";
                         break;
 
-                    case 0x618:
-                        tAXIS_MODEL_NAME = CommonConst.TAXIS_MODEL_NAME.AFP7MC64EC_NAME;
-                        str2 = "AFP7MC64EC";
+                    case CommonConst.TKISYU_CD.AFP7MC64EC:
+                        kisyuName = CommonConst.TAXIS_MODEL_NAME.AFP7MC64EC_NAME;
+                        kisyuPart = "AFP7MC64EC";
                         break;
 
                     default:
@@ -605,8 +605,8 @@ namespace CMIntegrator.Common
                 flag = false;
                 ProcException(exception, true);
             }
-            o_kisyuName = tAXIS_MODEL_NAME;
-            o_kisyuPart = str2;
+            o_kisyuName = kisyuName;
+            o_kisyuPart = kisyuPart;
             return flag;
         }
 
