@@ -394,13 +394,13 @@ namespace CMIntegrator.Common
 
                     if (numCommonSynchronizationMasterAxis <= 64)
                     {
-                        // Not a speed limit value
+                        // Real axis
                         structSetting.numCommonSynchronizationMasterAxis = numCommonSynchronizationMasterAxis;
                     }
                     else
                     {
-                        // Speed limit value
-                        structSetting.numCommonSynchronizationMasterAxis = (UInt16)((numCommonSynchronizationMasterAxis - 64) + CONVERSIONRATIO_SPEEDLIMITVALUE);
+                        // Virtual axis
+                        structSetting.numCommonSynchronizationMasterAxis = (UInt16)((numCommonSynchronizationMasterAxis - 64) + CommonConst.VIRTUALAXIS_NO_START);
                     }
 
                     // Synchronization master output function selection

@@ -45,11 +45,6 @@ namespace CMIntegrator.Common
         private const int DATA_SECTION_COUNT = 10;
 
         /// <summary>
-        /// 同期対象軸番号の仮想軸のオフセット（ファイル上の仮想軸番号 = 仮想軸No + 100）
-        /// </summary>
-        private const int CONVERSIONRATIO_SPEEDLIMITVALUE = 100;
-
-        /// <summary>
         /// 比較用NADファイル名（比較元：画面のDocから作成）
         /// </summary>
         public const string FILENAME_NAD_COMPARE_SOURCE = "_NAD_COMPAER_SOURCE";

@@ -78,9 +78,9 @@ namespace CMIntegrator.Common
         /// </summary>
         private static UInt16 toUnitMasterAxisNo(UInt16 p_fileMasterAxisNo)
         {
-            if (CONVERSIONRATIO_SPEEDLIMITVALUE < p_fileMasterAxisNo)
+            if (CommonConst.VIRTUALAXIS_NO_START < p_fileMasterAxisNo)
             {
-                return (UInt16)(p_fileMasterAxisNo - CONVERSIONRATIO_SPEEDLIMITVALUE + 64);
+                return (UInt16)(p_fileMasterAxisNo - CommonConst.VIRTUALAXIS_NO_START + 64);
             }
             return p_fileMasterAxisNo;
         }
