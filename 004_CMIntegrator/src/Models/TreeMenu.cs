@@ -38,11 +38,6 @@ namespace CMIntegrator.Models
         #region 定数定義
 
         /// <summary>
-        /// 仮想軸の軸番号オフセット(軸番号 101～ が仮想軸)
-        /// </summary>
-        private const int VIRTUAL_AXIS_NO_OFFSET = 100;
-
-        /// <summary>
         /// 軸メニュー名の書式(軸名:コメント)
         /// </summary>
         private const string AXIS_MENU_NAME_FORMAT = "{0}:{1}";
@@ -404,9 +399,9 @@ namespace CMIntegrator.Models
         private static string GetAxisMenuName(Axis axis)
         {
             string axisName;
-            if (axis.No > VIRTUAL_AXIS_NO_OFFSET)
+            if (axis.No > CommonConst.VIRTUALAXIS_NO_START)
             {
-                axisName = string.Format(Resources.CM6003_00_00090, axis.No - VIRTUAL_AXIS_NO_OFFSET);
+                axisName = string.Format(Resources.CM6003_00_00090, axis.No - CommonConst.VIRTUALAXIS_NO_START);
             }
             else
             {
@@ -442,7 +437,7 @@ namespace CMIntegrator.Models
         /// <returns>軸の項目</returns>
         private static TreeMenu CreateSynchronismMenu(TreeMenu parent, Axis axis, List<Axis> axes)
         {
-            MenuCommand command = (axis.No > VIRTUAL_AXIS_NO_OFFSET)
+            MenuCommand command = (axis.No > CommonConst.VIRTUALAXIS_NO_START)
                                 ? MenuCommand.SynchronizationParameterSettingVirtual
                                 : MenuCommand.SynchronizationParameterSetting;
 
