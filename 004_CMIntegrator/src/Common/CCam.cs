@@ -622,7 +622,7 @@ namespace CMIntegrator.Common
         /// <param name="p_phasePoint">位相点</param>
         public double ConvPhasePointToParcent(int p_phasePoint)
         {
-            return (double)Wrap(p_phasePoint) * PARCENT_MAX / m_resolution;
+            return Wrap(p_phasePoint) * PARCENT_MAX / m_resolution;
         }
 
         /// <summary>
@@ -990,8 +990,8 @@ namespace CMIntegrator.Common
             {
                 return false;
             }
-            p_start = Math.Min((int)m_sectionDataInnerArray[p_sectionNumber].startPhase, (int)m_resolution);
-            p_end = (p_sectionNumber + 1 < m_sectionNum) ? Math.Min((int)m_sectionDataInnerArray[p_sectionNumber + 1].startPhase, (int)m_resolution) : m_resolution;
+            p_start = Math.Min(m_sectionDataInnerArray[p_sectionNumber].startPhase, m_resolution);
+            p_end = (p_sectionNumber + 1 < m_sectionNum) ? Math.Min(m_sectionDataInnerArray[p_sectionNumber + 1].startPhase, m_resolution) : m_resolution;
             if (p_end <= p_start)
             {
                 p_end = p_start;

@@ -663,7 +663,7 @@ namespace CMIntegrator.Common
                 }
 
                 //MC共通設定を設定画面へ
-                settingEtherCat.MasterCycleTimeInCMI = (uint)(int)App.Doc.McCommon.EtherCatCommcycle;
+                settingEtherCat.MasterCycleTimeInCMI = (uint)App.Doc.McCommon.EtherCatCommcycle;
                 settingEtherCat.CmiRevisionCheck = CommonFunc.ConvertRevisionCheckCMItoEC(App.Doc.McCommon.Revisioncheck);
                 updateEtherCatAxisInformation(App.Doc);
 

@@ -201,7 +201,7 @@ namespace CMIntegrator.Common
         {
             Array.Copy(FILE_IDENTIFICATION, m_structMCHeader.byteFileIdentification, FILE_IDENTIFICATION.Length);
             m_structMCHeader.numFileVersion = (UInt16)EVersion.enCurrent;
-            m_structMCHeader.numHeaderSize = (UInt16)MC_HEADER_SIZE;
+            m_structMCHeader.numHeaderSize = MC_HEADER_SIZE;
             m_structMCHeader.numDataCount = DATA_SECTION_COUNT;
 
             m_structMCHeader.structDataInfoArray[(int)TFLConstants.en_DATA_DEFINE.enMC_SYSTEM].numDataVersion = (UInt16)TFLConstants.en_DATA_VERSION.MC_SYSTEM;

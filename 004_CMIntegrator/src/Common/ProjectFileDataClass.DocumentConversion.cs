@@ -93,7 +93,7 @@ namespace CMIntegrator.Common
         /// </summary>
         private int convertFromDocument_McHeader(Document p_DocData)
         {
-            m_structMCHeader.numMcuModelInfo = (UInt32)(UInt16)App.KISYU_CD;
+            m_structMCHeader.numMcuModelInfo = (UInt16)App.KISYU_CD;
             m_structMCHeader.numFirmwareVersion = App.FIRM_VERSION_CMI;
             return 0;
         }
@@ -1110,7 +1110,7 @@ namespace CMIntegrator.Common
                 TFLMcSystem system = new TFLMcSystem();
                 system.numManagementInformationDataIdentification = (UInt16)TFLConstants.en_DATA_IDENTIFICATION.MC_SYSTEM;
                 system.numManagementInformationVersion = (UInt16)TFLConstants.en_DATA_VERSION.MC_SYSTEM;
-                system.numKisyuCode = (UInt16)((m_structMCHeader.numMcuModelInfo != 0) ? m_structMCHeader.numMcuModelInfo : (UInt32)(UInt16)App.KISYU_CD);
+                system.numKisyuCode = (UInt16)((m_structMCHeader.numMcuModelInfo != 0) ? m_structMCHeader.numMcuModelInfo : (UInt16)App.KISYU_CD);
                 system.numFirmwareVersion = m_structMCHeader.numFirmwareVersion;
 
                 List<int> useAxisNos = getAxisGroupAxisNos(m_structMemoryMapCommonArea.structIndependentAxisSettings);

@@ -302,8 +302,7 @@ namespace CMIntegrator.ViewModels
             {
                 var quotient = value / this.GetSpeedMagnification();
                 if (quotient < int.MinValue || int.MaxValue < quotient) return;
-                var retVal = (int)quotient;
-                NumTargetSpeed = retVal;
+                NumTargetSpeed = (int)quotient;
             }
         }
 

@@ -635,8 +635,7 @@ namespace Infragistics.Windows.DataPresenter
                 slot.Element.Measure(slot.Rect.Size);
             }
 
-            Size size = this.GetExtent();
-            return size;
+            return this.GetExtent();
         }
 
         /// <summary>Places each element at its field's place.</summary>

@@ -131,7 +131,7 @@ namespace Infragistics.Windows.DockManager
             bool focused = content != null && content.Focusable ? content.Focus() : false;
             if (!focused)
             {
-                focused = this.MoveFocus(new TraversalRequest(FocusNavigationDirection.First));
+                this.MoveFocus(new TraversalRequest(FocusNavigationDirection.First));
             }
 
             XamDockManager manager = XamDockManager.GetDockManager(this);
