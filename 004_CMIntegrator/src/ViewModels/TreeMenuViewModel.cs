@@ -772,12 +772,10 @@ namespace CMIntegrator.ViewModels
                 axisList = axisList.Where(x => validAxisNoList.Contains(x.No));
 
                 //IsSynPropertyChangedに入る前に全てのマスタ軸情報を消去しておかないと、(None)に移行するときにNone否定で別の軸を参照してしまう。
-                Dictionary<int, Action> restoreMasterAxis = new Dictionary<int, Action>();
+                Dictionary<int, int> previousMasterAxisNo = new Dictionary<int, int>();
                 foreach (AxisBase axisBase in axisList)
                 {
-                    Axis restoreTarget = axisBase as Axis;
-                    var previousMasterAxisNo = restoreTarget.SynchronismParameter.MasterAxisNo;
-                    restoreMasterAxis[restoreTarget.No] = () => restoreTarget.SynchronismParameter.MasterAxisNo = previousMasterAxisNo;
+                    previousMasterAxisNo[axisBase.No] = (axisBase as Axis).SynchronismParameter.MasterAxisNo;
                     (axisBase as Axis).SynchronismParameter.MasterAxisNo = 0;
                 }
 
@@ -789,16 +787,16 @@ namespace CMIntegrator.ViewModels
                     //貼り付けを打ち切りたい場合も同様のため、条件が同じで同時に発生する。
                     if (result == false || isContinuePaste == false)
                     {
-                        foreach (Action restore in restoreMasterAxis.Values)
+                        foreach (Axis rest in axisList.Where(x => previousMasterAxisNo.ContainsKey(x.No)))
                         {
-                            restore();
+                            rest.SynchronismParameter.MasterAxisNo = previousMasterAxisNo[rest.No];
                         }
                         Keyboard.Focus(App.Doc.MainFrame.paneSystem);
                         Mouse.SetCursor(Cursors.Arrow);
                         this.IsScreenUpdateSynchronism = true;
                         return;
                     }
-                    restoreMasterAxis.Remove(axis.No);
+                    previousMasterAxisNo.Remove(axis.No);
                 }
                 this.IsScreenUpdateSynchronism = true;
             }
