@@ -656,7 +656,7 @@ namespace CMTimeChart.ViewModels
 
 
             // 表示設定値をドキュメントのデータに適用する
-            App.Doc.DisplaySetting = this.DisplaySetting;
+            App.Doc.DisplaySetting = (DisplaySetting)this.DisplaySetting.Clone();
 
             // デバイスタブで設定された値をオリジナルの機器リストに適応させる。
             // Viewからは、DeviceListViemLoggingDevice型で受け取るため、LoggingDevice型に変換して、
