@@ -121,9 +121,9 @@ namespace CMIntegrator.Common
                         case (UInt16)ProductFirmVersion.ProductFirmVersion_Version1_0:
                             // Only the lower word is used
                             UInt16 numPG1 = 0;
-                            numDataOffset += (UInt64)Marshal.SizeOf(numPG1);
                             EndianConvToNum(numByteArray, ref numPG1, Endian.Little, (int)numDataOffset);
                             structAxisSettings.numCompletionWidth = numPG1;
+                            numDataOffset += (UInt64)Marshal.SizeOf(numPG1);
                             numDataOffset += (UInt64)Marshal.SizeOf(numPG1);
                             break;
 

@@ -194,9 +194,9 @@ namespace CMIntegrator.Common
                     //移動量確認パルス数は下位1ワードのみ
                     writeValue(p_stream, (UInt16)Math.Min(axis.numMoveDistanceCheckPulse, UInt16.MaxValue));
                     writeReserve(p_stream, 2);
-                    //完了幅は2ワード目の1ワードのみ
-                    writeReserve(p_stream, 2);
+                    //完了幅は下位1ワードのみ
                     writeValue(p_stream, (UInt16)Math.Min(axis.numCompletionWidth, UInt16.MaxValue));
+                    writeReserve(p_stream, 2);
                     //モニタ値エラー判定のワーニング（bit4）は非対応
                     writeValue(p_stream, (UInt16)(axis.numMonitorValueErrorSettings & ~0x10));
                     writeValue(p_stream, axis.numTorqueJudgmentValue);
