@@ -4273,7 +4273,7 @@ namespace EcResources
 					// テーブルの件数が0の場合は処理しない
 					if (tgtTdoDataList == null || tgtTdoDataList.Count() == 0)
 					{
-						return false;
+						continue;
 					}
 
 					byte[] tgtSrcByteArray;

@@ -63,6 +63,15 @@ namespace Tests.EcResources
         }
 
         [Fact]
+        public void PdoDataOfASlaveWithOnlyInputsIsConverted()
+        {
+            EcFuncs.TPDODATA_VALUE input = new EcFuncs.TPDODATA_VALUE { stationAddress = 1, name = "In", dataType = "UINT", useBitSize = 16, direction = EcFuncs.CommDirection.Tx };
+            System.Collections.Generic.List<EcFuncs.TPDODATA_VALUE> values;
+            Assert.True(EcFuncs.convPdoData(new System.Collections.Generic.List<EcFuncs.TPDODATA_VALUE> { input }, new byte[] { 0x12, 0x34 }, new byte[0], 1, out values));
+            Assert.Equal((ushort)0x1234, Assert.Single(values).value);
+        }
+
+        [Fact]
         public void BitFlagsAreCheckedAcrossBytes()
         {
             Assert.True(EcFuncs.checkBitFlag(new byte[] { 0x00, 0x02 }, 9));
