@@ -1011,8 +1011,9 @@ namespace CMTimeChart.ViewModels
             // デバイスタブの対象デバイスの数だけ繰り返す
             foreach (DeviceListViewLoggingDevice deviceListViewLoggingDevice in this.WordBitDeviceList)
             {
-                // Max設定値<Min設定値なら入力エラー
-                if (deviceListViewLoggingDevice.ScaleMaxValue < deviceListViewLoggingDevice.ScaleMinValue)
+                // Max設定値<Min設定値なら入力エラー（ビットデバイスの範囲はチャートが決めるため対象外）
+                if (deviceListViewLoggingDevice.DeviceType != LoggingDevice.EnumDeviceType.BIT &&
+                    deviceListViewLoggingDevice.ScaleMaxValue < deviceListViewLoggingDevice.ScaleMinValue)
                 {
                     p_ErrorMessaage = deviceListViewLoggingDevice.DescriptionDispSet + "\n" + Properties.Resources.TC0100_00_03040;
                     return true;
