@@ -5535,7 +5535,7 @@ namespace EcResources
                     default:
                         p_value = p_srcByteArray;
                         isSuccess = false;
-                        break;
+                        return isSuccess;
                 }
 
                 isSuccess = true;

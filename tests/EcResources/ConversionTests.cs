@@ -63,12 +63,14 @@ namespace Tests.EcResources
         }
 
         [Fact]
-        public void PdoDataOfASlaveWithOnlyInputsIsConverted()
+        public void PdoDataOfOneDirectionIsConvertedAndAnUnknownTypeRefused()
         {
             EcFuncs.TPDODATA_VALUE input = new EcFuncs.TPDODATA_VALUE { stationAddress = 1, name = "In", dataType = "UINT", useBitSize = 16, direction = EcFuncs.CommDirection.Tx };
             System.Collections.Generic.List<EcFuncs.TPDODATA_VALUE> values;
             Assert.True(EcFuncs.convPdoData(new System.Collections.Generic.List<EcFuncs.TPDODATA_VALUE> { input }, new byte[] { 0x12, 0x34 }, new byte[0], 1, out values));
             Assert.Equal((ushort)0x1234, Assert.Single(values).value);
+            input.dataType = "REAL";
+            Assert.False(EcFuncs.convPdoData(new System.Collections.Generic.List<EcFuncs.TPDODATA_VALUE> { input }, new byte[] { 0x12, 0x34 }, new byte[0], 1, out values));
         }
 
         [Fact]
