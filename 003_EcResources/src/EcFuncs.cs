@@ -4448,7 +4448,7 @@ namespace EcResources
 
                 p_diagnosisHistoryData.diagMessages = new List<TDIAGNOSIS_HISTORY_DIGAMESSAGE>();
 
-                for (byte lstSub = 0x06; lstSub <= p_diagnosisHistoryData.numberOfEntries; lstSub++)
+                for (byte lstSub = 0x06; lstSub >= 0x06 && lstSub <= p_diagnosisHistoryData.numberOfEntries; lstSub++)
                 {
                     if (p_CoeDiag.IsContain(index, lstSub))
                     {

@@ -43,6 +43,21 @@ namespace Tests.EcResources
         }
 
         [Fact]
+        public void DiagnosisHistoryReadsTheMessagesUpToTheLastSubIndex255()
+        {
+            ushort octet = (ushort)ObjectDictionaryList.ENUM_EC_TYPE.OCTET_STRING;
+            byte[] data = Entry(0x10F3, 0, 0x0007, (ushort)ObjectDictionaryList.ENUM_EC_TYPE.UNSIGNED8, 8, "", 255)
+                .Concat(Entry(0x10F3, 1, 0x0007, (ushort)ObjectDictionaryList.ENUM_EC_TYPE.UNSIGNED8, 8, "", 250))
+                .Concat(Entry(0x10F3, 5, 0x0007, (ushort)ObjectDictionaryList.ENUM_EC_TYPE.UNSIGNED16, 16, "", 0))
+                .Concat(Entry(0x10F3, 6, 0x0007, octet, 160, "", new ushort[10]))
+                .Concat(Entry(0x10F3, 255, 0x0007, octet, 160, "", new ushort[10])).ToArray();
+
+            EcFuncs.TDIAGNOSIS_HISTORY history;
+            Assert.True(EcFuncs.convDiagnosisHistory(new ObjectDictionaryList(data), out history));
+            Assert.Equal(2, history.diagMessages.Count);
+        }
+
+        [Fact]
         public void XmlExportImportKeepsTheObjects()
         {
             byte[] data = Entry(0x6060, 0, 0x003F, (ushort)ObjectDictionaryList.ENUM_EC_TYPE.INTEGER8, 8, "Modes of operation", 0x0008);
