@@ -2372,12 +2372,14 @@ namespace EcResources
 						case ObjectDictionaryList.ENUM_EC_TYPE.UNSIGNED56:
 						case ObjectDictionaryList.ENUM_EC_TYPE.UNSIGNED64:
 							lstBytes = EcFuncs.convByteOrderToWordOrder(BitConverter.GetBytes((UInt64)data.settingValue));
+							Array.Resize(ref lstBytes, lstOffset * 2);
 							break;
 						case ObjectDictionaryList.ENUM_EC_TYPE.INTEGER40:
 						case ObjectDictionaryList.ENUM_EC_TYPE.INTEGER48:
 						case ObjectDictionaryList.ENUM_EC_TYPE.INTEGER56:
 						case ObjectDictionaryList.ENUM_EC_TYPE.INTEGER64:
 							lstBytes = EcFuncs.convByteOrderToWordOrder(BitConverter.GetBytes((Int64)data.settingValue));
+							Array.Resize(ref lstBytes, lstOffset * 2);
 							break;
 						case ObjectDictionaryList.ENUM_EC_TYPE.VISIBLE_STRING:
 							string tmpVisibleString = string.Empty;
@@ -2413,7 +2415,7 @@ namespace EcResources
 						case ObjectDictionaryList.ENUM_EC_TYPE.NULL:
 							break;
 						default:
-							break;
+							return false;
 					}
 
 					if (lstBytes != null)
@@ -2609,12 +2611,14 @@ namespace EcResources
                             case ObjectDictionaryList.ENUM_EC_TYPE.UNSIGNED56:
                             case ObjectDictionaryList.ENUM_EC_TYPE.UNSIGNED64:
                                 lstBytes = EcFuncs.convByteOrderToWordOrder(BitConverter.GetBytes((UInt64)obj.settingValue));
+                                Array.Resize(ref lstBytes, lstOffset * 2);
                                 break;
                             case ObjectDictionaryList.ENUM_EC_TYPE.INTEGER40:
                             case ObjectDictionaryList.ENUM_EC_TYPE.INTEGER48:
                             case ObjectDictionaryList.ENUM_EC_TYPE.INTEGER56:
                             case ObjectDictionaryList.ENUM_EC_TYPE.INTEGER64:
                                 lstBytes = EcFuncs.convByteOrderToWordOrder(BitConverter.GetBytes((Int64)obj.settingValue));
+                                Array.Resize(ref lstBytes, lstOffset * 2);
                                 break;
                             case ObjectDictionaryList.ENUM_EC_TYPE.VISIBLE_STRING:
                                 string tmpVisibleString = string.Empty;
@@ -2650,7 +2654,7 @@ namespace EcResources
                             case ObjectDictionaryList.ENUM_EC_TYPE.NULL:
                                 break;
                             default:
-                                break;
+                                return false;
                         }
 
                         if (lstBytes != null)

@@ -741,6 +741,7 @@ namespace EcResources
                         case ENUM_EC_TYPE.INTEGER16:
                             obj.logicType = typeof(Int16);
                             break;
+                        case ENUM_EC_TYPE.INTEGER24:
                         case ENUM_EC_TYPE.INTEGER32:
                             obj.logicType = typeof(Int32);
                             break;
@@ -817,7 +818,7 @@ namespace EcResources
                         }
                         else if (obj.logicType == typeof(Int64))
                         {
-                            obj.settingValue = (Int32)tmpLongValue;
+                            obj.settingValue = (Int64)tmpLongValue;
                         }
                         else if (obj.logicType == typeof(Boolean))
                         {
@@ -972,6 +973,7 @@ namespace EcResources
                     case ENUM_EC_TYPE.INTEGER16:
                         curObj.logicType = typeof(Int16);
                         break;
+                    case ENUM_EC_TYPE.INTEGER24:
                     case ENUM_EC_TYPE.INTEGER32:
                         curObj.logicType = typeof(Int32);
                         break;

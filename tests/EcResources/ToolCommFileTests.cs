@@ -73,9 +73,14 @@ namespace Tests.EcResources
                 CoeObject(0x6040, 0, ObjectDictionaryList.ENUM_EC_TYPE.UNSIGNED16, 16, (ushort)0x000F),
                 CoeObject(0x607A, 0, ObjectDictionaryList.ENUM_EC_TYPE.INTEGER32, 32, -1000),
                 CoeObject(0x1000, 0, ObjectDictionaryList.ENUM_EC_TYPE.UNSIGNED32, 32, (uint)0x00020192),
+                CoeObject(0x6100, 0, ObjectDictionaryList.ENUM_EC_TYPE.UNSIGNED48, 48, (ulong)0x112233445566),
+                CoeObject(0x6101, 0, ObjectDictionaryList.ENUM_EC_TYPE.INTEGER64, 64, -5000000000L),
+                CoeObject(0x6102, 0, ObjectDictionaryList.ENUM_EC_TYPE.INTEGER24, 24, -2),
             };
 
             Assert.True(EcFuncs.makeToolCommCoeDataDownloadFile("coe.bin", objects, 0x6000, 0x6FFF));
+            // each record is its size word and the 6 header words and value words that it counts (the 48-bit value takes 3)
+            Assert.Equal(2 * (8 + 9 + 10 + 11 + 9), File.ReadAllBytes(Path.Combine(EcFuncs.TEMP_DIRECTORY_DOWNLOAD_PATH, "coe.bin")).Length);
             ObjectDictionaryList list;
             Assert.True(EcFuncs.convertToolCommCoeData(Upload("coe.bin"), out list));
 
@@ -83,6 +88,13 @@ namespace Tests.EcResources
             Assert.Equal(-1000, list[0x607A, 0].settingValue);
             Assert.Equal(typeof(int), list[0x607A, 0].logicType);
             Assert.False(list.IsContain(0x1000, 0));
+            Assert.Equal((ulong)0x112233445566, list[0x6100, 0].settingValue);
+            Assert.Equal(-5000000000L, list[0x6101, 0].settingValue);
+            Assert.Equal(-2, list[0x6102, 0].settingValue);
+            // what was uploaded downloads again; a type the file has no form for is refused, not written short
+            Assert.True(EcFuncs.makeToolCommCoeDataDownloadFile("coe2.bin", list.getTObjectsList(), 0x6000, 0x6FFF));
+            objects.Add(CoeObject(0x6103, 0, ObjectDictionaryList.ENUM_EC_TYPE.REAL32, 32, (ulong)0x3F800000));
+            Assert.False(EcFuncs.makeToolCommCoeDataDownloadFile("coe3.bin", objects, 0x6000, 0x6FFF));
         }
 
         [Fact]
