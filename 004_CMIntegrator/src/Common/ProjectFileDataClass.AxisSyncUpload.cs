@@ -123,8 +123,7 @@ namespace CMIntegrator.Common
                             UInt16 numPG1 = 0;
                             EndianConvToNum(numByteArray, ref numPG1, Endian.Little, (int)numDataOffset);
                             structAxisSettings.numCompletionWidth = numPG1;
-                            numDataOffset += (UInt64)Marshal.SizeOf(numPG1);
-                            numDataOffset += (UInt64)Marshal.SizeOf(numPG1);
+                            numDataOffset += (UInt64)Marshal.SizeOf(structAxisSettings.numCompletionWidth);
                             break;
 
                         default:
